@@ -1,0 +1,12 @@
+namespace drametro.helper.list
+{
+    /// <summary>
+    /// Undo and Redo take a step count and report whether any value changed.
+    /// </summary>
+    internal interface IStripStack
+    {
+        bool Undo(int steps);
+        bool Redo(int steps);
+        void Purge();
+    }
+}

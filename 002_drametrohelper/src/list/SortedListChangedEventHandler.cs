@@ -1,0 +1,9 @@
+using System;
+
+namespace drametro.helper.list
+{
+    /// <summary>
+    /// The handler gets only the event arguments, with no sender.
+    /// </summary>
+    public delegate void SortedListChangedEventHandler(EventArgs e);
+}

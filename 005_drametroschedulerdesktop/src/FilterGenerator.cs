@@ -1,0 +1,141 @@
+using drametro.helper;
+using drametro.helper.list;
+using drametro.repository.catalogue;
+using DevExpress.Data.Filtering;
+using DevExpress.XtraScheduler;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace drametro.scheduler.desktop
+{
+    /// <summary>
+    /// Builds an appointment filter and a German description of it from date range, therapist,
+    /// room, name and subject.
+    /// </summary>
+    class FilterGenerator
+    {
+        /// <summary>
+        /// Values of 0 or below mean no therapist or room filter; -1 is the default.
+        /// </summary>
+        public int TherapistOid { get; set; } = -1;
+        public int RoomOid { get; set; } = -1;
+
+        private DateTime? _DatumVon;
+        public DateTime? DateStart
+        {
+            get { return _DatumVon; }
+            set { _DatumVon = value ?? null; }
+        }
+
+        private DateTime? _DatumBis;
+        public DateTime? DateEnd
+        {
+            get { return _DatumBis; }
+            set { _DatumBis = value ?? null; }
+        }
+        public string Name { get; set; }
+        public string Subject { get; set; }
+
+        public bool HasCriteria
+        {
+            get
+            {
+                if (_DatumVon.HasValue) return true;
+                if (_DatumBis.HasValue) return true;
+                // A combined name and subject length under 2 counts as no text criterion, so a
+                // single character alone does not start a search.
+                if (!IsSeekStringToShort) return true;
+                if (TherapistOid > 0 || RoomOid > 0) return true;
+                return false;
+            }
+        }
+        public bool IsSeekStringToShort
+        {
+            get { return (drametro.helper.String.IfNull(Name, true).Length + drametro.helper.String.IfNull(Subject, true).Length) < 2; }
+        }
+
+        public DevExpress.Data.Filtering.CriteriaOperator FilterCriteria
+        {
+            get
+            {
+                if (!HasCriteria)
+                {
+                    // With no criteria, a filter on an id that is never positive is returned so
+                    // the result stays empty instead of listing every appointment.
+                    return new BinaryOperator("TherapistOid", -10);
+                }
+                List<CriteriaOperator> crops = new List<CriteriaOperator>();
+
+                if (_DatumVon.HasValue) crops.Add(new BinaryOperator("Start", _DatumVon.Value, BinaryOperatorType.GreaterOrEqual));
+                // The end date is inclusive: 2024-03-05 becomes 2024-03-05 23:59:59, any time part
+                // is dropped.
+                if (_DatumBis.HasValue) crops.Add(new BinaryOperator("End", _DatumBis.Value.Date.AddDays(1).AddSeconds(-1), BinaryOperatorType.LessOrEqual));
+
+                if (TherapistOid > 0) crops.Add(new BinaryOperator("TherapistOid", TherapistOid));
+                if (RoomOid > 0) crops.Add(new BinaryOperator("RoomOid", RoomOid));
+
+                string sSubject = drametro.helper.String.IfNull(Subject, true);
+                if (!sSubject.Equals("")) crops.Add(new FunctionOperator("Like", new OperandProperty("Subject"), new OperandValue("%" + sSubject + "%")));
+
+                string sName = drametro.helper.String.IfNull(Name, true);
+                if (!sName.Equals(""))
+                {
+                    // Each space-separated word must appear in first or last name; words are
+                    // joined with AND, so "Anna Meier" needs both words to match. Empty words from
+                    // double spaces are skipped.
+                    string[] names = sName.Split(' ');
+                    foreach (string name in names)
+                    {
+                        string sName4F = name.Trim();
+                        if (sName4F.Length > 0)
+                            crops.Add(CriteriaOperator.Or(
+                                      new FunctionOperator("Like",
+                                                               new OperandProperty("FirstName"),
+                                                               new OperandValue("%" + sName4F + "%")),
+                                      new FunctionOperator("Like",
+                                                               new OperandProperty("LastName"),
+                                                               new OperandValue("%" + sName4F + "%"))
+                                     ));
+                    }
+                }
+
+                return CriteriaOperator.And(crops);
+            }
+        }
+
+        public override string ToString()
+        {
+            JoinList<string> li = new JoinList<string>() { "Alle Termine" };
+            // Equal start and end give a single "am" day; otherwise "ab dem" and "bis zum" are
+            // added for whichever dates are set.
+            if (_DatumVon.HasValue && _DatumBis.HasValue && _DatumVon.Equals(_DatumBis))
+                li.Add(string.Format("am {0}", _DatumVon.Value.ToShortDateString()));
+            else if (_DatumVon.HasValue && !_DatumVon.Equals(_DatumBis))
+                li.Add(string.Format("ab dem {0}", _DatumVon.Value.ToShortDateString()));
+            if (_DatumBis.HasValue && !_DatumBis.Equals(_DatumVon))
+                li.Add(string.Format("bis zum {0}", _DatumBis.Value.ToShortDateString()));
+
+            string sName = drametro.helper.String.IfNull(Name, true);
+            if (!sName.Equals("")) li.Add(string.Format("mit '{0}' im Namen", sName));
+            string sSubject = drametro.helper.String.IfNull(Subject, true);
+            if (!sSubject.Equals(""))
+            {
+                // The list always holds "Alle Termine", so "und" is always added before the
+                // subject part.
+                if (li.Count > 0)
+                    li.Add("und");
+                li.Add(string.Format("mit '{0}' im Betreff", sSubject));
+            }
+
+            if (TherapistOid > 0)
+                li.Add(string.Format("bei {0}", LCDBMinister.LCResources.GetLCTherapistResource(TherapistOid).Name));
+
+            if (RoomOid > 0)
+                li.Add(string.Format("im Raum {0}", LCDBMinister.LCResources.GetLCRoomResource(RoomOid).Name));
+
+            // Collapses double spaces left by empty entries in the joined text.
+            return drametro.helper.String.TrimToSingleSpace(li.Join(" "));
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using DevExpress.XtraScheduler;
+
+using System.Windows.Forms;
+
+namespace drametro.scheduler.desktop
+{
+    /// <summary>
+    /// NewAppointment stays null until the sender assigns it.
+    /// </summary>
+    class MsgNewAppointmentSelection : MsgModule
+    {
+        /// <summary>
+        /// نوبت جدید انتخاب شده
+        /// </summary>
+        public Appointment NewAppointment;
+
+        /// <summary>
+        /// The same control fills both base constructor arguments.
+        /// </summary>
+        public MsgNewAppointmentSelection(Control signation)
+            : base(signation, signation)
+        { }
+    }
+}

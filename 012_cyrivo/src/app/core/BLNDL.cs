@@ -1,0 +1,17 @@
+using cyrivo.fso.common;
+using cyrivo.helper;
+using cyrivo.xpo;
+
+namespace cyrivo.app.core
+{
+    public class BLNDL : BLNDA
+    { 
+        /// <summary>
+        /// Separate property type that takes the DVPBLND rule from BLNDA.
+        /// </summary>
+        public BLNDL()
+        {
+            
+        }
+    }
+}

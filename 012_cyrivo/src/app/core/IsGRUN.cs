@@ -1,0 +1,9 @@
+namespace cyrivo.app.core {
+  public class IsGRUN : xpo.PropertyBaseBool {
+    /// <summary>
+    /// Property type for the GRUN flag.
+    /// </summary>
+    public IsGRUN() : base() {
+    }
+  }
+}

@@ -1,0 +1,10 @@
+namespace cyrivo.app.core
+{
+    public static class VPExportFactory
+    {
+        public static IVPExporter GetVPExporter(VPAbrechnung abr)
+        {
+            return null;
+        }
+    }
+}
