@@ -25,9 +25,8 @@ namespace drametro.scheduler.sync
 
             try
             {
-                // OpenOrCreate does not truncate, so a shorter run leaves old bytes after the new
-                // text.
-                _Streamer = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write);
+                // Create truncates, so no old bytes of a longer run stay after the new text.
+                _Streamer = new FileStream(fileName, FileMode.Create, FileAccess.Write);
                 _Writer = new StreamWriter(_Streamer);
 
                 Console.SetOut(_Writer);

@@ -58,6 +58,8 @@ namespace drametro.db.backupwriter
                 {
                     BackupFile newBackupFile = backupFiles.Add(dateTime, elapsedIntervals);
                     bool result = newBackupFile.CopyDataFrom(sourceFile);
+                    if (!result)
+                        backupFiles.BackupFiles.Remove(newBackupFile);
                     backupFiles.DeleteObsoleteFiles(backupIntervals);
 
                     // Exit codes: 0 backup written, 1 nothing written, 2 any exception.
