@@ -667,6 +667,12 @@ namespace System.Data.SQLiteServer {
                 _connectionParams.Add(PARAM_DATA_SOURCE, databaseId);
             }
 
+            // Open re-reads the connection string, so the new database goes there too.
+            var builder = new DbConnectionStringBuilder();
+            builder.ConnectionString = _connectionString;
+            builder[PARAM_DATA_SOURCE] = databaseId;
+            _connectionString = builder.ConnectionString;
+
             if (reopen) {
                 Open();
             }

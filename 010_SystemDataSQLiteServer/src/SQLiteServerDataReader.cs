@@ -602,7 +602,7 @@ namespace System.Data.SQLiteServer {
             }
 
             switch (_columns[i].affinity) {
-            case SQLiteTypeAffinity.NULL: return typeof(byte[]);
+            case SQLiteTypeAffinity.Blob: return typeof(byte[]);
             case SQLiteTypeAffinity.Text: return typeof(string);
             case SQLiteTypeAffinity.Numeric: return typeof(decimal);
             case SQLiteTypeAffinity.Integer: return typeof(long);

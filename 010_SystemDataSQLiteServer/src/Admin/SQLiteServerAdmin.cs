@@ -246,10 +246,10 @@ namespace System.Data.SQLiteServer.Admin
 
             // An empty path is left empty, so the executable is looked up relative to the current
             // process without a working directory prefix.
-            if (exeFolderPath.Length > 0 && !exeFolderPath.EndsWith(@"\"))
+            if (exeFolderPath.Length > 0 && !exeFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 // Example: "C:\srv" becomes "C:\srv\", giving file name "C:\srv\sqliteserver".
-                exeFolderPath += @"\";
+                exeFolderPath += Path.DirectorySeparatorChar;
             }
 
             // start process in background
@@ -325,7 +325,9 @@ namespace System.Data.SQLiteServer.Admin
             // and no request is sent, so the result is an empty list after the timeout.
             foreach (NetworkInterface networkInterface in NetworkInterface.GetAllNetworkInterfaces())
             {
-                if (networkInterface.OperationalStatus == OperationalStatus.Up)
+                // Mono reports the loopback interface as Unknown rather than Up.
+                if (networkInterface.OperationalStatus == OperationalStatus.Up ||
+                    networkInterface.NetworkInterfaceType == NetworkInterfaceType.Loopback)
                 {
                     foreach (UnicastIPAddressInformation addressInformation in networkInterface.GetIPProperties().UnicastAddresses)
                     {
@@ -367,6 +369,8 @@ namespace System.Data.SQLiteServer.Admin
             // broadcast request
             using (UdpClient client = new UdpClient())
             {
+                client.EnableBroadcast = true;
+
                 // A single client sends to every broadcast address and then receives all replies
                 // on the same local port.
                 foreach (IPAddress broadcastAddress in broadcastAddresses)
