@@ -112,12 +112,12 @@ namespace drametro.helper
 
     /// <summary>
     /// Truncates a date for a specific resolution, i.e. a time resolution for nodes
-    /// With resolution always given in Ticks
+    /// With resolution always given in Ticks; without one, to whole seconds
     /// </summary>
     /// <param name="date"></param>
     /// <param name="resolution"></param>
     /// <returns></returns>
-    public static DateTime Truncate(this DateTime date, long resolution)
+    public static DateTime Truncate(this DateTime date, long resolution = TimeSpan.TicksPerSecond)
     {
       // resolution must be positive, and zero throws. Kind is preserved. Example: a one-minute
       // resolution turns 10:17:45 into 10:17:00.

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 
+#if CYRIVO
+namespace cyrivo.helper
+#else
 namespace drametro.helper
+#endif
 {
 /// <summary>
 /// Added and Removed carry the affected items as one batch. Changed carries no items.

@@ -361,31 +361,31 @@ namespace drametro.helper
         }
 
         /// <summary>
-        /// Negates IsLessOrEqual, so the result means strictly greater, not less. A null on either
-        /// side also returns true because IsLessOrEqual is false then.
+        /// Negates IsGreaterOrEqual, so the result means less by more than epsilon. A null on either
+        /// side also returns true because IsGreaterOrEqual is false then.
         /// </summary>
         public static bool IsLess(double? value1, double? value2, double epsilon)
         {
-            return !IsLessOrEqual(value1, value2, epsilon);
+            return !IsGreaterOrEqual(value1, value2, epsilon);
         }
 
         public static bool IsLess(double? value1, double? value2)
         {
-            return !IsLessOrEqual(value1, value2);
+            return !IsGreaterOrEqual(value1, value2);
         }
 
         public static bool IsLess(this double value1, double? value2)
         {
-            return !IsLessOrEqual(value1, value2);
+            return !IsGreaterOrEqual(value1, value2);
         }
 
         /// <summary>
-        /// Negates IsGreaterOrEqual, so the result means less by more than epsilon. A null on
+        /// Negates IsLessOrEqual, so the result means greater by more than epsilon. A null on
         /// either side returns true.
         /// </summary>
         public static bool IsGreater(double? value1, double? value2, double epsilon)
         {
-            return !IsGreaterOrEqual(value1, value2, epsilon);
+            return !IsLessOrEqual(value1, value2, epsilon);
         }
 
         /// <summary>
@@ -394,12 +394,12 @@ namespace drametro.helper
         /// </summary>
         public static bool IsGreater(double value1, double value2)
         {
-            return !IsGreaterOrEqual(value1, value2);
+            return !IsLessOrEqual(value1, value2);
         }
 
         public static bool IsGreater(this double value1, double? value2)
         {
-            return !IsGreaterOrEqual(value1, value2);
+            return !IsLessOrEqual(value1, value2);
         }
         ////////////////////////////////////////////////////////////
 
@@ -461,32 +461,32 @@ namespace drametro.helper
         }
 
         /// <summary>
-        /// As with the double overloads, the result is the negation of IsLessOrEqual, so nulls also
-        /// give true.
+        /// As with the double overloads, the result is the negation of IsGreaterOrEqual, so nulls
+        /// also give true.
         /// </summary>
         public static bool IsLess(float? value1, float? value2, float epsilon)
         {
-            return !IsLessOrEqual(value1, value2, epsilon);
+            return !IsGreaterOrEqual(value1, value2, epsilon);
         }
 
         public static bool IsLess(float? value1, float? value2)
         {
-            return !IsLessOrEqual(value1, value2);
+            return !IsGreaterOrEqual(value1, value2);
         }
 
         public static bool IsLess(this float value1, float? value2)
         {
-            return !IsLessOrEqual(value1, value2);
+            return !IsGreaterOrEqual(value1, value2);
         }
 
         public static bool IsGreater(float? value1, float? value2)
         {
-            return !IsGreaterOrEqual(value1, value2);
+            return !IsLessOrEqual(value1, value2);
         }
 
         public static bool IsGreater(float? value1, float? value2, float epsilon)
         {
-            return !IsGreaterOrEqual(value1, value2, epsilon);
+            return !IsLessOrEqual(value1, value2, epsilon);
         }
 
         /// <summary>
@@ -495,7 +495,7 @@ namespace drametro.helper
         /// </summary>
         public static bool IsGreater(this float value1, float? value2, float epsilon)
         {
-            return !IsGreaterOrEqual(value1, value2, epsilon);
+            return !IsLessOrEqual(value1, value2, epsilon);
         }
 
         /// <summary>returns true if `int` value is even</summary>

@@ -18,7 +18,7 @@ namespace drametro.helper
         /// <returns>
         /// Returns `input` if not null, otherwise returns empty string.
         /// </returns>
-        public static string IfNull(string input, bool optionTrimAll = false)
+        public static string IfNull(this string input, bool optionTrimAll = false)
         {
             return IfNull(input, string.Empty, optionTrimAll);
         }
@@ -45,7 +45,7 @@ namespace drametro.helper
         /// <returns>
         /// Returns string representacion of `input``, if its not null or DBValue, otherwise returns empty string.
         /// </returns>
-        public static string IfNull(object input, bool optionTrimAll = false)
+        public static string IfNull(this object input, bool optionTrimAll = false)
         {
             // DBNull, the value database readers use for a missing column, is treated like null so
             // it becomes the empty string rather than its text form.

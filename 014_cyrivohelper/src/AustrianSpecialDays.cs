@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+// The keys are the special days drametro.helper.DateTimeHelper knows for Austria.
+using AustrianSpecialDayKey = drametro.helper.SpecialDay.Type;
 
 namespace cyrivo.helper
 {

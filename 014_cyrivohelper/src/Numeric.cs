@@ -79,6 +79,11 @@ namespace cyrivo.helper
             return false;
         }
 
+        /// <summary>
+        /// Wie oben, die Entitäten werden einzeln übergeben: Among(wert, 1, 3, 6, 12).
+        /// </summary>
+        public static bool Among<T>(T searchfor, params T[] amongthis) where T : IComparable<T> => Among(searchfor, (IEnumerable<T>)amongthis);
+
         #endregion
         #region IsBetween
 
@@ -90,7 +95,7 @@ namespace cyrivo.helper
         /// <param name="bound1"></param>
         /// <param name="bound2"></param>
         /// <returns></returns>
-        public static bool IsBetween<T>(T value, T bound1, T bound2) where T : IComparable
+        public static bool IsBetween<T>(this T value, T bound1, T bound2) where T : IComparable
         {
             // Bounds may be in any order. The swap uses the non-generic CompareTo, while the test
             // uses Comparer<T>.Default, so both orderings must agree.
@@ -386,32 +391,32 @@ namespace cyrivo.helper
         #region double: IsLess
 
         /// <summary>
-        /// Defined as the negation of IsLessOrEqual, so it is true when value1 is clearly greater
+        /// Defined as the negation of IsGreaterOrEqual, so it is true when value1 is clearly smaller
         /// and also when either side is null.
         /// </summary>
         public static bool IsLess(double? value1, double? value2, double epsilon) =>
-          !IsLessOrEqual(value1, value2, epsilon);
+          !IsGreaterOrEqual(value1, value2, epsilon);
 
         public static bool IsLess(double? value1, double? value2) =>
-          !IsLessOrEqual(value1, value2, DoubleEpsilonDefault);
+          !IsGreaterOrEqual(value1, value2, DoubleEpsilonDefault);
 
         public static bool IsLess(this double value1, double? value2) =>
-          !IsLessOrEqual(value1, value2, DoubleEpsilonDefault);
+          !IsGreaterOrEqual(value1, value2, DoubleEpsilonDefault);
         #endregion
         #region double: IsGreater
 
         /// <summary>
-        /// Defined as the negation of IsGreaterOrEqual, so it is true when value1 is clearly
-        /// smaller and also when either side is null.
+        /// Defined as the negation of IsLessOrEqual, so it is true when value1 is clearly
+        /// greater and also when either side is null.
         /// </summary>
         public static bool IsGreater(double? value1, double? value2, double epsilon) =>
-          !IsGreaterOrEqual(value1, value2, epsilon);
+          !IsLessOrEqual(value1, value2, epsilon);
 
         public static bool IsGreater(double value1, double value2) =>
-          !IsGreaterOrEqual(value1, value2, DoubleEpsilonDefault);
+          !IsLessOrEqual(value1, value2, DoubleEpsilonDefault);
 
         public static bool IsGreater(this double value1, double? value2) =>
-          !IsGreaterOrEqual(value1, value2, DoubleEpsilonDefault);
+          !IsLessOrEqual(value1, value2, DoubleEpsilonDefault);
         #endregion
         #endregion
         #region float
@@ -470,31 +475,31 @@ namespace cyrivo.helper
         #region float: IsLess
 
         /// <summary>
-        /// As with double, this is the negation of IsLessOrEqual and is true for a null argument.
+        /// As with double, this is the negation of IsGreaterOrEqual and is true for a null argument.
         /// </summary>
         public static bool IsLess(float? value1, float? value2, float epsilon) =>
-          !IsLessOrEqual(value1, value2, epsilon);
+          !IsGreaterOrEqual(value1, value2, epsilon);
 
         public static bool IsLess(float? value1, float? value2) =>
-          !IsLessOrEqual(value1, value2, FloatEpsilonDefault);
+          !IsGreaterOrEqual(value1, value2, FloatEpsilonDefault);
 
         public static bool IsLess(this float value1, float? value2) =>
-          !IsLessOrEqual(value1, value2, FloatEpsilonDefault);
+          !IsGreaterOrEqual(value1, value2, FloatEpsilonDefault);
         #endregion
         #region float: IsGreater
 
         /// <summary>
-        /// As with double, this is the negation of IsGreaterOrEqual and is true for a null
+        /// As with double, this is the negation of IsLessOrEqual and is true for a null
         /// argument.
         /// </summary>
         public static bool IsGreater(float? value1, float? value2) =>
-          !IsGreaterOrEqual(value1, value2, FloatEpsilonDefault);
+          !IsLessOrEqual(value1, value2, FloatEpsilonDefault);
 
         public static bool IsGreater(float? value1, float? value2, float epsilon) =>
-          !IsGreaterOrEqual(value1, value2, epsilon);
+          !IsLessOrEqual(value1, value2, epsilon);
 
         public static bool IsGreater(this float value1, float? value2, float epsilon) =>
-          !IsGreaterOrEqual(value1, value2, epsilon);
+          !IsLessOrEqual(value1, value2, epsilon);
         #endregion
         #endregion
 

@@ -24,7 +24,7 @@ public static class String
     /// <see langword="input"/> wird überprüft, ob er <see langword="null"/>  ist.
     /// Wenn input <see langword="null"/> ist, wird string.Empty geliefert, ansonsten input.
     /// </summary>
-    public static string IfNull(string input)
+    public static string IfNull(this string input)
     {
         return input ?? string.Empty;
     }

@@ -1,4 +1,8 @@
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// The handler gets only the event arguments, with no sender.

@@ -1,4 +1,8 @@
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// States of a command run, covering both abort and rollback.
@@ -7,6 +11,12 @@ namespace drametro.helper.list
         Executing, 
         Aborted,
         Finished,
-        RollBack
+        RollBack,
+        // The names under which devx.ctrl.ctrlCommandList reads the states.
+        Idle = Starting,
+        Working = Executing,
+        Blocked = Aborted,
+        Succeeded = Finished,
+        Undone = RollBack
     }
 }

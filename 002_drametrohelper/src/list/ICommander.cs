@@ -1,4 +1,8 @@
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
 	/// <summary>
 	/// Description of ICommander.

@@ -1,4 +1,8 @@
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// Undo and Redo take a step count and report whether any value changed.

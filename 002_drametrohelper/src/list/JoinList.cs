@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     public class JoinList<T> : List<T>
     {
@@ -25,7 +29,7 @@ namespace drametro.helper.list
         public void AddIfNotEmpty(T item)
         {
             // Added only when its text, trimmed, is not empty.
-            if (String.IfNull(item,false).Trim()!="")
+            if (String.IfNull(item).Trim()!="")
             {
                 Add(item);
             }

@@ -1,6 +1,10 @@
 using System;
 
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// The handler gets only the event arguments, with no sender.

@@ -1,7 +1,12 @@
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
     /// <summary>
-    /// The kinds of change reported for a sorted list.
+    /// The kinds of change reported for a sorted list. ItemDeleted is the name some callers read
+    /// for ItemRemoved.
     /// </summary>
-    public enum SortedListChangedType { ItemAdded, ItemRemoved, ItemsCleared, ItemsReSorted }
+    public enum SortedListChangedType { ItemAdded, ItemRemoved, ItemsCleared, ItemsReSorted, ItemDeleted = ItemRemoved }
 }

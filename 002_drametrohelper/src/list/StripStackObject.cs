@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 
+#if CYRIVO
+namespace cyrivo.helper.list
+#else
 namespace drametro.helper.list
+#endif
 {
 	/// <summary>
 	/// Kann mit Objekten unterschiedlicher Typen, Objekte nicht von einander subklassierenfür die ValueStrips gefüttert werden.
@@ -169,22 +173,24 @@ namespace drametro.helper.list
 
 		/// <summary>
 		/// Slots are compared by reference, not Equals, and the first differing index is returned.
-		/// Throws when the strips have the same length and no slot differs.
+		/// Only the slots both strips hold are compared; when they agree, a longer strip names the
+		/// key added at its level, its last index. Throws when the strips have the same length and
+		/// no slot differs.
 		/// </summary>
 		private int pCompareValueStrips(out bool isdifferentlength, List<object> oldValueStrip, List<object> newValueStrip)
 		{
-			if (oldValueStrip.Count!=newValueStrip.Count)
-			{
-				isdifferentlength=true;
-				return (oldValueStrip.Count>newValueStrip.Count)?oldValueStrip.Count:newValueStrip.Count;
-			}
 			isdifferentlength=false;
-			for (int vi=0;vi<oldValueStrip.Count;vi++)
+			for (int vi=0;vi<Math.Min(oldValueStrip.Count,newValueStrip.Count);vi++)
 			{
 				if (oldValueStrip[vi]!=newValueStrip[vi])
 				{
 					return vi;
 				}
+			}
+			if (oldValueStrip.Count!=newValueStrip.Count)
+			{
+				isdifferentlength=true;
+				return ((oldValueStrip.Count>newValueStrip.Count)?oldValueStrip.Count:newValueStrip.Count)-1;
 			}
 			throw new IndexOutOfRangeException();
 		}

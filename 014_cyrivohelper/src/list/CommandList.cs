@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+#if CYRIVO
 namespace cyrivo.helper.list
+#else
+namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// Ist die Steuerung für mehrere Kommandos, die als <see cref="Commander"/> formuliert werden.
@@ -84,9 +88,10 @@ namespace cyrivo.helper.list
         public bool Execute()
         {
             bool myResult = true;
-            // _Progress is never reset, so a second Execute keeps counting on from the previous
-            // total. Events carry the 1-based progress value.
-            _CommanderList.ForEach(delegate(ICommander cmd)
+            // Each run counts from the first command again. Events carry the 1-based progress
+            // value.
+            _Progress = 0;
+            foreach (ICommander cmd in _CommanderList)
             { _Progress++;
                 _State = CommanderState.Executing;
                 pRaiseEvent(cmd, _Progress);
@@ -96,15 +101,15 @@ namespace cyrivo.helper.list
                     _State = CommanderState.Aborted;
 
                     pRaiseEvent(cmd, _Progress);
-                    // Returning leaves only this delegate call. ForEach goes on with the next
-                    // command, and _State ends as the outcome of the last command run.
-                    return;
+                    // The run stops at the failed command; _State stays Aborted, so RollBack can
+                    // follow.
+                    break;
                 }
                 else
                 { _State = CommanderState.Finished;
                   pRaiseEvent(cmd, _Progress);
                 }
-            } );
+            }
             return myResult;
         }
         /// <summary>
@@ -126,9 +131,9 @@ namespace cyrivo.helper.list
             _State = CommanderState.RollBack;
 
             // Walks back from Progress - 1 down to 0. Example: Progress 3 rolls back indices 2, 1,
-            // 0. Events here carry the 0-based index.
+            // 0. Events carry the 1-based position, as during Execute.
             for (int x = Progress - 1; x >= 0; x--)
-            { pRaiseEvent(_CommanderList[x], x);
+            { pRaiseEvent(_CommanderList[x], x + 1);
                 // The first failed rollback throws, and State is left at RollBack.
                 if (!_CommanderList[x].RollBack())
                 { throw new CommandListException("Rollback misslungen: " + _CommanderList[x].Description); }

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 
+#if CYRIVO
 namespace cyrivo.helper.list
+#else
+namespace drametro.helper.list
+#endif
 {
     /// <summary>
     /// Allows the creation of a generic list that is permanently sorted based on an IComparer.
