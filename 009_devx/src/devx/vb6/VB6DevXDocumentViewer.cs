@@ -16,7 +16,7 @@ namespace devx.vb6
     [Guid(ClassId)]
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
-    public class VB6DevXDocumentViewer
+    public class VB6DevXDocumentViewer : IVB6DevXDocumentViewer
     {
         public const string InterfaceId = "dd7f2011-79de-4c8e-86c7-008ae3c2189a";
         public const string ClassId = "666e4748-9ee4-4421-816a-f08e8d1b0d47";

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Codecrete.SwissQRBill.Generator;
 
@@ -14,7 +15,7 @@ namespace drametro.zalvoro.ea
 
         public enum EPCQRCharCode
         {
-            utf8,
+            utf8 = 1,
 
             iso8859_1,
 
@@ -122,6 +123,17 @@ namespace drametro.zalvoro.ea
         {
             get;
             set;
+        }
+
+        /// <summary>
+        /// The EPC text, one element a line: the purpose code stays empty, an amount of 0 is left out
+        /// and trailing empty lines are dropped.
+        /// </summary>
+        public string ToEPCText()
+        {
+            string amount = this.Amount == 0 ? "" : this.Currency + this.Amount.ToString("0.00", CultureInfo.InvariantCulture);
+            return string.Join("\n", this.ServiceTag, this.Version.ToString().Substring(1), (int)this.CharCode, this.Function,
+                               this.BIC, this.CreditorName, this.IBAN, amount, "", this.Reference, this.Usage, this.PayInformation).TrimEnd('\n');
         }
 
 
