@@ -33,6 +33,12 @@ namespace drametro.scheduler
     {
         public SecretaryUser(long drametroUserID, Guid userGuid) : base(drametroUserID, CalendarUserRole.SecretaryUser, userGuid)
         { }
+
+        /// <summary>
+        /// For a user known only by the calendar's user guid (drametro user ID 0).
+        /// </summary>
+        public SecretaryUser(Guid userGuid) : this(0, userGuid)
+        { }
     }
 
     public class TherapistUser : CalendarUser
@@ -53,6 +59,12 @@ namespace drametro.scheduler
                 throw new InvalidOperationException("A therapist user can't have the secretary role.");
             }
         }
+
+        /// <summary>
+        /// For a user known only by the calendar's user guid (drametro user ID 0).
+        /// </summary>
+        public TherapistUser(CalendarUserRole userRole, Guid userGuid) : this(0, userRole, userGuid)
+        { }
 
         public void SetPermissionType(Guid grantedToUserGuid, PermissionType permissionType)
         {

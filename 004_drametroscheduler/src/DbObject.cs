@@ -328,7 +328,8 @@ namespace drametro.scheduler
             New,
             Modified,
             Saved,
-            Deleted
+            Deleted,
+            InSync = Saved
         }
 
         protected enum DatabaseOperation

@@ -50,6 +50,13 @@ namespace drametro.scheduler {
             return Select<Patient>($"t.{CreatorTherapistGuidField} = ? AND t.{NaturalPersonGuidField} = ?", therapistGuid, naturalPersonGuid).FirstOrDefault();
         }
 
+        /// <summary>
+        /// All records of one natural person, one per therapist.
+        /// </summary>
+        public static List<Patient> SelectByNaturalPersonGuid(Guid naturalPersonGuid) {
+            return Select<Patient>($"t.{NaturalPersonGuidField} = ?", naturalPersonGuid);
+        }
+
         public static List<Patient> SelectByTherapists(IEnumerable<Therapist> therapists) => SelectByTherapistGuids(therapists.Select(therapist => therapist.Guid.Value));
 
         public static List<Patient> SelectByTherapistGuids(IEnumerable<Guid> therapistGuids) {
@@ -185,7 +192,7 @@ namespace drametro.scheduler {
             // A new natural person identity is generated only when none was set, so copies keep
             // the identity they were given.
             if (!HasProperty(NaturalPersonGuidField)) {
-                NaturalPersonGuid = Guid.NewGuid();
+                NaturalPersonGuid = System.Guid.NewGuid();
             }
         }
     }

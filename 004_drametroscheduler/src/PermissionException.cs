@@ -1,5 +1,5 @@
 using System;
-using static PersistencyBase;
+using static drametro.scheduler.PersistencyBase;
 
 namespace drametro.scheduler
 {

@@ -101,6 +101,20 @@ namespace drametro.scheduler
             this.User = user;
         }
 
+        /// <summary>
+        /// Logs in the calendar user of the given role, a therapist user or the secretary.
+        /// </summary>
+        public void LoginUser(CalendarUserRole userRole, Guid userGuid)
+        {
+            switch (userRole)
+            {
+                case CalendarUserRole.TherapistAndAdmin: LoginUser(new AdminTherapistUser(userGuid)); break;
+                case CalendarUserRole.TherapistAndGuest: LoginUser(new GuestTherapistUser(userGuid)); break;
+                case CalendarUserRole.SecretaryUser: LoginUser(new SecretaryUser(userGuid)); break;
+                default: LoginUser(new NormalTherapistUser(userGuid)); break;
+            }
+        }
+
         public void LogoutUser()
         {
             this.User = null;

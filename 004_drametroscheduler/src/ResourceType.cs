@@ -1,0 +1,8 @@
+namespace drametro.scheduler
+{
+	public enum ResourceType
+	{
+		Therapist,
+		Room,
+	}
+}

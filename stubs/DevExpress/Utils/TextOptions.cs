@@ -1,0 +1,45 @@
+// Stand-in for DevExpress (not served by any registry): text layout options, turned into a StringFormat.
+using System.Drawing;
+
+namespace DevExpress.Utils
+{
+    public class TextOptions
+    {
+        public TextOptions(HorzAlignment hAlignment, VertAlignment vAlignment, WordWrap wordWrap, Trimming trimming)
+        {
+            HAlignment = hAlignment;
+            VAlignment = vAlignment;
+            WordWrap = wordWrap;
+            Trimming = trimming;
+        }
+
+        public HorzAlignment HAlignment { get; set; }
+        public VertAlignment VAlignment { get; set; }
+        public WordWrap WordWrap { get; set; }
+        public Trimming Trimming { get; set; }
+
+        public StringFormat GetStringFormat()
+        {
+            var format = new StringFormat();
+            format.Alignment = pAlignment(HAlignment == HorzAlignment.Center, HAlignment == HorzAlignment.Far);
+            format.LineAlignment = pAlignment(VAlignment == VertAlignment.Center, VAlignment == VertAlignment.Bottom);
+            if (WordWrap == WordWrap.NoWrap)
+                format.FormatFlags |= StringFormatFlags.NoWrap;
+            switch (Trimming)
+            {
+                case Trimming.None: format.Trimming = StringTrimming.None; break;
+                case Trimming.Word: format.Trimming = StringTrimming.Word; break;
+                case Trimming.EllipsisCharacter: format.Trimming = StringTrimming.EllipsisCharacter; break;
+                case Trimming.EllipsisWord: format.Trimming = StringTrimming.EllipsisWord; break;
+                case Trimming.EllipsisPath: format.Trimming = StringTrimming.EllipsisPath; break;
+                default: format.Trimming = StringTrimming.Character; break;
+            }
+            return format;
+        }
+
+        static StringAlignment pAlignment(bool center, bool far)
+        {
+            return center ? StringAlignment.Center : far ? StringAlignment.Far : StringAlignment.Near;
+        }
+    }
+}

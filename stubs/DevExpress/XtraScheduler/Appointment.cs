@@ -1,0 +1,21 @@
+// Stand-in for DevExpress (not served by any registry): an appointment of the scheduler storage.
+using System;
+
+namespace DevExpress.XtraScheduler
+{
+    public interface Appointment
+    {
+        object LabelKey { get; set; }
+        object StatusKey { get; set; }
+        bool IsDisposed { get; }
+        string Subject { get; set; }
+        DateTime Start { get; set; }
+        DateTime End { get; set; }
+        TimeSpan Duration { get; set; }
+
+        /// <summary>
+        /// The data object the appointment was loaded from.
+        /// </summary>
+        object GetSourceObject(ISchedulerStorageBase storage);
+    }
+}

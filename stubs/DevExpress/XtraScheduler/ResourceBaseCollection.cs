@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served by any registry): the resources of a storage.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraScheduler
+{
+    public class ResourceBaseCollection : Collection<Resource>
+    {
+    }
+}
