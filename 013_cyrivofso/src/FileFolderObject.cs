@@ -71,7 +71,9 @@ namespace cyrivo.fso
 
 			if (pathinput == null) return enFileFolderOperationSucceed.InvalidPathOrFileStringNull;
 			if (pathinput == string.Empty) return enFileFolderOperationSucceed.InvalidPathOrFileStringEmpty;
-			if (pathinput.Contains(System.IO.Path.AltDirectorySeparatorChar.ToString()))
+			// On Unix the alternative separator is the separator itself and so no error.
+			if (System.IO.Path.AltDirectorySeparatorChar != System.IO.Path.DirectorySeparatorChar
+				&& pathinput.Contains(System.IO.Path.AltDirectorySeparatorChar.ToString()))
 				return enFileFolderOperationSucceed.InvalidPathOrFileNameAltDirSepChar;
 
 			// IsRoot reads _path, not pathinput, so this shortcut depends on _path being set
@@ -100,6 +102,10 @@ namespace cyrivo.fso
 				case enRootType.UNC:
 					root = pathinput.Substring(0, 2);
 					mid = pathinput.Substring(2);
+					break;
+				case enRootType.Unix:
+					root = pathinput.Substring(0, 1);
+					mid = pathinput.Substring(1);
 					break;
 				default:
 						root = string.Empty;
@@ -178,6 +184,8 @@ namespace cyrivo.fso
 					// GetDirectoryName keeps the separator for a root such as "C:\", so it is
 					// trimmed to store "C:" the same way RootPath does.
 					refpath = refpath.TrimEnd(System.IO.Path.DirectorySeparatorChar);
+					// Under the Unix root only the root itself is left: "/tmp" gives "/".
+					if (refpath == string.Empty) refpath = root;
 				}
 				catch (System.Exception ex)
 				{
@@ -272,6 +280,8 @@ namespace cyrivo.fso
 			get
 			{
 				if (string.IsNullOrEmpty(this._path)) return false;
+				// Unix knows no drives or shares, the one root is "/".
+				if (_volumeseparator == '\0') return this._path == System.IO.Path.DirectorySeparatorChar.ToString();
 
 				if (this._path.Length < 2) return false;
 				if (this._path.Length == 2)
@@ -318,6 +328,7 @@ namespace cyrivo.fso
 			get
 			{
 				if (this.IsPathRooted == false) return enRootType.Unknown;
+				if (_volumeseparator == '\0') return enRootType.Unix;
 
 				// RootType reads fpath, the directory part, so a bare name without a folder is
 				// always Unknown even when the input was rooted.
@@ -337,7 +348,7 @@ namespace cyrivo.fso
 		{
 			get
 			{
-				if (this.RootType != enRootType.Drive)
+				if (this.RootType != enRootType.Drive && this.RootType != enRootType.Unix)
 					return enDriveType.Unknown;
 
 				try
@@ -360,9 +371,9 @@ namespace cyrivo.fso
 		{
 			get
 			{
-				if (this.RootType != enRootType.Drive) return string.Empty;
+				if (this.RootType != enRootType.Drive && this.RootType != enRootType.Unix) return string.Empty;
 
-				// Only the letter is passed on; DriveInfo accepts a single letter as the drive
+				// Only the letter (on Unix the root "/") is passed on; DriveInfo accepts a single letter as the drive
 				// name.
 				return this.fpath.Substring(0, 1);
 			}
@@ -413,6 +424,11 @@ namespace cyrivo.fso
 				// For a relative item fpath is empty, so the added leading separator is removed;
 				// for UNC the leading "\\" must survive. Example: fpath "C:\a", fname "b.txt"
 				// gives "C:\a\b.txt".
+				// A Unix path keeps its one leading separator, the root stays "/".
+				if (RootType == enRootType.Unix)
+				{
+					return System.IO.Path.DirectorySeparatorChar + root.Trim(System.IO.Path.DirectorySeparatorChar);
+				}
 				if(RootType != enRootType.UNC)
 				{
 					root = root.TrimStart(System.IO.Path.DirectorySeparatorChar);
@@ -490,6 +506,10 @@ namespace cyrivo.fso
 		#endregion Public Properties
 
 
+		/// <summary>
+		/// The drive separator, '\0' on Unix where Path.VolumeSeparatorChar is '/' and there are no drives.
+		/// </summary>
+		internal static readonly char _volumeseparator = System.IO.Path.VolumeSeparatorChar == System.IO.Path.DirectorySeparatorChar ? '\0' : System.IO.Path.VolumeSeparatorChar;
 		internal static readonly string _doublebackslash = new string(System.IO.Path.DirectorySeparatorChar, 2);
 		internal static enFileFolderOperationSucceed EnumFileFolderExceptions(System.Exception ex, string path)
 		{
@@ -625,6 +645,10 @@ namespace cyrivo.fso
 					root = path.Substring(0, 2);
 					mid = path.Substring(2);
 					break;
+				case enRootType.Unix:
+					root = path.Substring(0, 1);
+					mid = path.Substring(1);
+					break;
 				default:
 					root = string.Empty;
 					mid = path;
@@ -671,6 +695,8 @@ namespace cyrivo.fso
 		{
 			// Two chars are needed to see either "X:" or "\\"; shorter input is Unknown and never
 			// throws.
+			if (_volumeseparator == '\0')
+				return path.StartsWith(System.IO.Path.DirectorySeparatorChar.ToString()) ? enRootType.Unix : enRootType.Unknown;
 			if (path.Length < 2) return enRootType.Unknown;
 
 			if (path[1] == System.IO.Path.VolumeSeparatorChar)

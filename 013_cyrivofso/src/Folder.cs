@@ -190,6 +190,10 @@ namespace cyrivo.fso
           _path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
           pParsePathSpecial();
           break;
+        case enFolderInitialize.CommonApplicationData:
+          _path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+          pParsePathSpecial();
+          break;
         case enFolderInitialize.FolderSystem:
           _path = Environment.SystemDirectory;
           pParsePathSpecial();
@@ -211,8 +215,9 @@ namespace cyrivo.fso
             // every call leaves a fresh directory under the temp path.
             string newleafname = FileFolderObject.RandomFileOrFolderString();
             string pathtemp = FileFolderObject.PathStringTemp();
-            // Trim strips separators at both ends, so a trailing one does not end up in fpath.
-            pathtemp = pathtemp.Trim(new char[] { System.IO.Path.DirectorySeparatorChar });
+            // TrimEnd strips a trailing separator, so it does not end up in fpath; the leading one of a Unix
+            // path stays.
+            pathtemp = pathtemp.TrimEnd(new char[] { System.IO.Path.DirectorySeparatorChar });
             // s. http://msdn2.microsoft.com/de-de/library/y0ywdh2f.aspx. 
             DirectoryInfo di = Directory.CreateDirectory(System.IO.Path.Combine(pathtemp, newleafname));
             // The path parts come from the created DirectoryInfo rather than from parsing, so
@@ -1103,6 +1108,7 @@ namespace cyrivo.fso
       FolderDesktop = (int)Environment.SpecialFolder.DesktopDirectory,
       FolderApplicationData = (int)Environment.SpecialFolder.ApplicationData,
       FolderLocalApplicationData = (int)Environment.SpecialFolder.LocalApplicationData,
+      CommonApplicationData = (int)Environment.SpecialFolder.CommonApplicationData,
       FolderTemp = 0,
       /// <summary>
       /// folder pathTemp but new (random) leaf are created Folder to this instance is pathTemp

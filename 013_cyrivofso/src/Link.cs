@@ -25,7 +25,7 @@ namespace cyrivo.fso
 
       if(ffo is File)
       {
-        TargetPath = ffo.Path;
+        TargetPath = ffo.FullPath;
       }
       else
         if (ffo is Folder)

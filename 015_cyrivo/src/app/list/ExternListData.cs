@@ -8,7 +8,6 @@ using System.Linq;
 using cyrivo.fso;
 using cyrivo.helper;
 using cyrivo.helper.list;
-using cyrivo.helper.sql;
 using File = cyrivo.fso.File;
 using String = cyrivo.helper.String;
 
@@ -95,6 +94,8 @@ namespace cyrivo.app.list {
         // The first column is the key the database assigns; it accepts null so new rows can be
         // added without an ID.
         DataTable.Columns[0].AutoIncrement = true;
+        // SQLite counts from 1; from 0 the first row of an empty list would get the ID that means "none".
+        DataTable.Columns[0].AutoIncrementSeed = 1;
         DataTable.Columns[0].AllowDBNull = true;
 
         _DataAdapter.Fill(_DataSet);

@@ -3,7 +3,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Localization;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
 using System.Collections.Generic;
 using System.Drawing;
 namespace cyrivo.app.local {
