@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using DevExpress.Data.Filtering;
 namespace drametro.scheduler.desktop
 {
+    using Session = DevExpress.Xpo.Session;
     /// <summary>
     /// Hält die Daten eines kopierten Termins zum späteren Einfügen.
     /// </summary>

@@ -1,6 +1,5 @@
 using drametro.helper;
 using drametro.helper.list;
-using drametro.repository.catalogue;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraScheduler;
 using System;

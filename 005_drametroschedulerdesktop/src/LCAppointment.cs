@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Xpo;
 using drametro.helper;
+using drametro.helper.list;
 using drametro.scheduler;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Xml;
-using DevExpress.XtraScheduler.iCalendar.Components;
 using DevExpress.Utils.Serializing;
 
 namespace drametro.scheduler.desktop
 {
+    using Session = DevExpress.Xpo.Session;
     /// <summary>
     /// Index matches the lookups by therapist, room and time range.
     /// </summary>

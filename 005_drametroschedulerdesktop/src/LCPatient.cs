@@ -9,6 +9,7 @@ using drametro.helper.list;
 
 namespace drametro.scheduler.desktop
 {
+   using Session = DevExpress.Xpo.Session;
    /// <summary>
    /// The index covers LastName, FirstName and Phone together.
    /// </summary>

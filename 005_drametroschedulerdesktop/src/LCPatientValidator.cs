@@ -7,6 +7,7 @@ using drametro.helper;
 
 namespace drametro.scheduler.desktop
 {
+    using Session = DevExpress.Xpo.Session;
     /// <summary>
     /// Gemeint ist hier Therapeuten- bzw. Patienten-bezogen 
     /// und nicht resourcenbezogen

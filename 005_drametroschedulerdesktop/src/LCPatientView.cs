@@ -2,13 +2,14 @@ using drametro.helper.list;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LCDBMinister = drametro.repository.SLC.DBMinister;
+using LCDBMinister = drametro.scheduler.desktop.LCDBMinister;
 using DevExpress.Xpo.DB;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 
 namespace drametro.scheduler.desktop
 {
+    using Session = DevExpress.Xpo.Session;
     internal static class LCPatientView
     {
         /// <summary>

@@ -229,6 +229,7 @@ namespace drametro.scheduler.desktop
 			_ResourceType = ResourceType.Therapist;
             Color = LCResource.DefaultColor;
 			FK_LCResourceObj = anwender.Oid;
+			Guid = anwender.Guid;
 			Name = anwender.LastName;
 		}
 
@@ -244,6 +245,7 @@ namespace drametro.scheduler.desktop
 			_ResourceType = ResourceType.Room;
 			Color = LCResource.DefaultColor;
 			FK_LCResourceObj = raum.Oid;
+			Guid = raum.Guid;
 			Name = raum.Name;
 		}
 
@@ -272,7 +274,7 @@ namespace drametro.scheduler.desktop
 			// with a different time.
 			foreach (var element in Coll_LCTimeTable)
 				if (element.Start.Date == startDate.Date) throw new InvalidOperationException("Für dieses Datum ist bereits ein Stundenplan vorhanden.");
-			var timeTable = new LCTimeTable(Coll_LCTimeTable.Session);
+			var timeTable = new LCTimeTable((UnitOfWork)Coll_LCTimeTable.Session);
 			timeTable.CreatorTherapist = LCSession.CurrentSession.CalendarUser.TherapistGuid;
 			timeTable.Start = startDate;
 			Coll_LCTimeTable.Add(timeTable);

@@ -17,7 +17,7 @@ namespace drametro.scheduler.desktop
 
         #region Internals
 
-        private MainDBCalendarUser _MainDBCalendarUser = null;
+        private CalendarDRAMETROUser _MainDBCalendarUser = null;
 
         private LCCalendarUser _CalendarUser = null;
 
@@ -27,7 +27,7 @@ namespace drametro.scheduler.desktop
 
         #region ctor & ini
 
-        public LCSession(MainDBCalendarUser mainDBCalendarUser)
+        public LCSession(CalendarDRAMETROUser mainDBCalendarUser)
         {
             _MainDBCalendarUser = mainDBCalendarUser;
         }
@@ -48,11 +48,11 @@ namespace drametro.scheduler.desktop
                     {
                         case CalendarUserRole.Administrator:
                         case CalendarUserRole.Therapist:
-                            _CalendarUser = new LCTherapistUser(_MainDBCalendarUser.Role, _MainDBCalendarUser.UserGuid);
+                            _CalendarUser = new LCTherapistUser(_MainDBCalendarUser.Role, _MainDBCalendarUser.UserGuid.Value);
                             break;
 
                         case CalendarUserRole.Secretary:
-                            _CalendarUser = new LCSecretaryUser(_MainDBCalendarUser.UserGuid);
+                            _CalendarUser = new LCSecretaryUser(_MainDBCalendarUser.UserGuid.Value);
                             break;
 
                         // Guests are refused on the desktop, so any access to CalendarUser throws
@@ -77,7 +77,7 @@ namespace drametro.scheduler.desktop
             {
                 if (_UserSetting == null)
                 {
-                    Guid userGuid = _MainDBCalendarUser.UserGuid;
+                    Guid userGuid = _MainDBCalendarUser.UserGuid.Value;
 
                     _UserSetting = LCDBConnection.GlobalSession.FindObject<LCUserSetting>(
                                          new BinaryOperator("UserGuid", userGuid, BinaryOperatorType.Equal));

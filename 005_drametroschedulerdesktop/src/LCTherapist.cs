@@ -148,7 +148,7 @@ namespace drametro.scheduler.desktop
 
 		private void pAddPermission(Guid grantedToUserGuid, PermissionType permission)
 		{
-			var pr = new LCPermission(Session)
+			var pr = new LCPermission((UnitOfWork)Session)
 			{
 				GrantedToUserGuid = grantedToUserGuid,
 				PermissionType = permission

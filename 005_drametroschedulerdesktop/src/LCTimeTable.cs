@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace drametro.scheduler.desktop
 {
+	using Session = DevExpress.Xpo.Session;
 	internal class LCTimeTable : XPObject, ILCDefaultObject
     {
 		private int _ID;
@@ -116,7 +117,7 @@ namespace drametro.scheduler.desktop
         /// </summary>
         /// <param name="date"></param>
         /// <returns></returns>
-		public static List<LCWorkTime> DefaultWorkDay(UnitOfWork session, int date)
+		public static List<LCWorkTime> DefaultWorkDay(Session session, int date)
         {
             var dayWT = new List<LCWorkTime>();
 			if (date > 0 && date < 6)

@@ -207,7 +207,7 @@ public class LCUserSetting: XPObject
 	public string ThemeName 
 	{
 		get { return _ThemeName; }
-		set { SetPropertyValue("SkinName", ref _ThemeName, value); }
+		set { SetPropertyValue("ThemeName", ref _ThemeName, value); }
 	}
 
    private FormWindowState _WindowState;
@@ -273,7 +273,7 @@ public class LCUserSetting: XPObject
 	private int _SplitterPositionAppmtList;
 	public int SplitterPositionAppmtList 
 	{
-		get { return _SplitterPositionXO; }
+		get { return _SplitterPositionAppmtList; }
 		set { SetPropertyValue("SplitterPositionAppmtList", ref _SplitterPositionAppmtList, value); }
 	}
 	

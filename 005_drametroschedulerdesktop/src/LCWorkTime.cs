@@ -4,6 +4,7 @@ using System;
 
 namespace drametro.scheduler.desktop
 {
+	using Session = DevExpress.Xpo.Session;
 	internal class LCWorkTime : XPObject, ILCDefaultObject
 	{
 		[Association("LCTimeTable_LCWorkTime"), Persistent("FK_LCTimeTable")]
@@ -21,7 +22,7 @@ namespace drametro.scheduler.desktop
         /// <summary>
         /// Create a worktime object for the specified weekday and TimeOfDayInterval.
         /// </summary>
-        public LCWorkTime(UnitOfWork session, int tag, TimeOfDayInterval timeOfDayInterval)
+        public LCWorkTime(Session session, int tag, TimeOfDayInterval timeOfDayInterval)
 			: base(session)
 		{
 			Day = tag;
@@ -33,7 +34,7 @@ namespace drametro.scheduler.desktop
         /// <summary>
         /// Create a worktime object for the specified weekday and hours.
         /// </summary>
-        public LCWorkTime(UnitOfWork session, int tag, double beginn, double ende)
+        public LCWorkTime(Session session, int tag, double beginn, double ende)
             : base(session)
         {
             Day = tag;

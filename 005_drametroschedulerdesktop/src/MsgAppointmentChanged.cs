@@ -2,6 +2,7 @@ using DevExpress.XtraScheduler;
 using drametro.helper;
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     /// <summary>
     /// MsgTerminChange
     /// Es gibt zwei Möglichkeiten: ein LCTermin als auch ein Xpo-Appointment wird

@@ -3,6 +3,7 @@ using drametro.helper;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     internal class MsgAppointmentGetByLCAppointment : MsgBase
     {
         public readonly LCAppointment LCAppointment;

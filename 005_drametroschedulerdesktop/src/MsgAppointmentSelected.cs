@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     /* Diese Message dient dazu, dass wenn aus einer anderen Maske heraus
      * auf einen (bereits angezeigten) Termin gezielt werden soll, dies auch
      * geschieht. D.h. aus dem Anliegenmodul soll gezielt auf z.B. einen Termin

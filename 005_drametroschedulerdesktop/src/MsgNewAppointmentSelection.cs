@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     /// <summary>
     /// NewAppointment stays null until the sender assigns it.
     /// </summary>

@@ -1,9 +1,7 @@
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
-using DevExpress.Utils.Frames;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
-using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.ViewInfo;
 using System;
 using System.Windows.Forms;

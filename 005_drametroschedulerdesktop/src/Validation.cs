@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DevExpress.XtraScheduler;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using DevExpress.XtraScheduler.Services;
 
 namespace drametro.scheduler.desktop
 {

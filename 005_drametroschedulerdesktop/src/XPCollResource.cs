@@ -56,6 +56,7 @@ namespace drametro.scheduler.desktop
         public LCResource CreateNewLCRoomResource(string name)
         {
             LCRoom aNewRoom = new LCRoom((UnitOfWork)base.Session);
+            aNewRoom.Guid = Guid.NewGuid();
             aNewRoom.Name = name;
 
             // The room is committed first so it is stored before the resource that refers to it is

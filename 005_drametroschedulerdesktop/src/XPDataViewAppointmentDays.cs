@@ -4,6 +4,7 @@ using System;
 
 namespace drametro.scheduler.desktop
 {
+    using Session = DevExpress.Xpo.Session;
     /// <summary>
     /// Lists the distinct appointment starts between StartDate and EndDate, to tell which days hold
     /// appointments.

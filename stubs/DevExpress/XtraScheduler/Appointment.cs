@@ -12,6 +12,16 @@ namespace DevExpress.XtraScheduler
         DateTime Start { get; set; }
         DateTime End { get; set; }
         TimeSpan Duration { get; set; }
+        bool AllDay { get; set; }
+        bool SameDay { get; }
+        string Description { get; set; }
+
+        /// <summary>
+        /// The first resource id; ResourceIds holds all of them.
+        /// </summary>
+        object ResourceId { get; set; }
+        ResourceIdCollection ResourceIds { get; }
+        CustomFieldCollection CustomFields { get; }
 
         /// <summary>
         /// The data object the appointment was loaded from.

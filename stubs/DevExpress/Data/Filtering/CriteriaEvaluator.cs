@@ -105,19 +105,16 @@ namespace DevExpress.Data.Filtering
         }
 
         /// <summary>The value of a property path on an object: persistent members through their
-        /// class info, records by column name, anything else through its property descriptors.</summary>
+        /// class info, records by column name, anything else (also the other public properties of a
+        /// persistent object, as a grid shows them) through its property descriptors.</summary>
         internal static object GetPathValue(object target, string path)
         {
             foreach (string part in path.Split('.'))
             {
                 if (target == null) return null;
                 if (part == "This" || part == "^") continue;
-                if (target is DevExpress.Xpo.XPBaseObject obj)
-                {
-                    var member = obj.ClassInfo.FindMember(part) ?? obj.ClassInfo.FindMemberByColumn(part);
-                    if (member == null) throw new InvalidOperationException("Property '" + part + "' not found on " + obj.ClassInfo.FullName + ".");
+                if (target is DevExpress.Xpo.XPBaseObject obj && (obj.ClassInfo.FindMember(part) ?? obj.ClassInfo.FindMemberByColumn(part)) is DevExpress.Xpo.Metadata.XPMemberInfo member)
                     target = member.GetValue(obj);
-                }
                 else if (target is DevExpress.Xpo.DataViewRecord record)
                     target = record[part];
                 else

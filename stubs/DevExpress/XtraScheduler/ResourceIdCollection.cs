@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served by any registry): the ids of the resources an appointment belongs to.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraScheduler
+{
+    public class ResourceIdCollection : Collection<object>
+    {
+    }
+}
