@@ -5,8 +5,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.Accessibility;
 using drametro.helper;
+using devx.ctrl;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors;
 
@@ -86,8 +86,8 @@ namespace drametro.ctrl
             _TextEdit.EditValueChanged -= pTextEditValueChanged;
             _UpDownListBoxControl.Items.ListChanged -= pItemsListChanged;
             // Handlers are detached before clearing, so the clear triggers no button refresh
-            // during disposal.
-            _UpDownListBoxControl.Items.Clear();
+            // during disposal. From the finalizer (disposing false) the list is left alone.
+            if (disposing) _UpDownListBoxControl.Items.Clear();
             base.Dispose(disposing);
         }
 
@@ -269,7 +269,7 @@ namespace drametro.ctrl
                 pSetBarButtonAddBehavior();
             }
         }
-        private Boolean _EnableButtonAdd;
+        private Boolean _EnableButtonAdd = true;
 
         /// <summary>
         /// Get or set whether the 'Remove' button is enabled.
@@ -284,7 +284,7 @@ namespace drametro.ctrl
                 pSetBarButtonDelBehavior();
             }
         }
-        private Boolean _EnableButtonRemove;
+        private Boolean _EnableButtonRemove = true;
 
         /// <summary>
         /// Get or set whether the 'Up' and 'Down' buttons are enabled.
@@ -300,7 +300,7 @@ namespace drametro.ctrl
                 pSetBarButtonDownBehavior();
             }
         }
-        private Boolean _EnableButtonUpDown;
+        private Boolean _EnableButtonUpDown = true;
 
         /// <summary>
         /// Get or set whether a Button should be displayed.
@@ -354,7 +354,11 @@ namespace drametro.ctrl
         /// Gets or sets the method in which items are selected in the ListBox.
         /// </summary>
         [DefaultValue(SelectionMode.One)]
-        public System.Windows.Forms.SelectionMode SelectionMode { get; set; }
+        public System.Windows.Forms.SelectionMode SelectionMode
+        {
+            get { return _UpDownListBoxControl.SelectionMode; }
+            set { _UpDownListBoxControl.SelectionMode = value; }
+        }
 
         #endregion
 

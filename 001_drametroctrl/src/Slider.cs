@@ -7,7 +7,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 
 namespace drametro.ctrl {
-  using DevExpress.Utils.Drawing.Helpers;
   using DevExpress.XtraEditors.Repository;
   using DevExpress.XtraEditors.Registrator;
   using DevExpress.XtraEditors.ViewInfo;

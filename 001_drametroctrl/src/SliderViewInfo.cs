@@ -4,7 +4,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Designer;
 using DevExpress.Utils;
 
 namespace drametro.ctrl {

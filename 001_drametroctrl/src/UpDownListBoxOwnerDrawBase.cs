@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Drawing;
-using DevExpress.Data.Utils;
 
 namespace drametro.ctrl
 {

@@ -186,6 +186,10 @@ namespace drametro.repository
         AppEmptyColor,
         Information,
         Warning,
-        SelectedBorder
+        SelectedBorder,
+        // names the callers also read: the same colours
+        DarkBlue = SelectedBorder,
+        WarningColor = Warning,
+        FontColor = Information
     }
 }

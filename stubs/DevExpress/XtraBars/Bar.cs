@@ -1,0 +1,61 @@
+// Stand-in for DevExpress (not served by any registry): a tool bar: its item links, shown in a standalone dock control.
+using System.Collections.ObjectModel;
+using System.Drawing;
+
+namespace DevExpress.XtraBars
+{
+    public class Bar
+    {
+        StandaloneBarDockControl _StandaloneBarDockControl;
+
+        public int BarItemVertIndent { get; set; }
+        public string BarName { get; set; }
+        public int DockCol { get; set; }
+        public int DockRow { get; set; }
+        public BarDockStyle DockStyle { get; set; }
+        public Point FloatLocation { get; set; }
+        public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
+        public BarOptions OptionsBar { get; } = new BarOptions();
+        public string Text { get; set; }
+
+        /// <summary> The dock control shows the bar's links as buttons. </summary>
+        public StandaloneBarDockControl StandaloneBarDockControl
+        {
+            get { return _StandaloneBarDockControl; }
+            set
+            {
+                _StandaloneBarDockControl = value;
+                value?.pShow(this);
+            }
+        }
+    }
+
+    public class LinksInfo : Collection<LinkPersistInfo>
+    {
+        public void AddRange(LinkPersistInfo[] links)
+        {
+            foreach (LinkPersistInfo link in links) Add(link);
+        }
+    }
+
+    public class LinkPersistInfo
+    {
+        public LinkPersistInfo(BarItem item)
+        {
+            Item = item;
+        }
+
+        public BarItem Item { get; }
+    }
+
+    public class BarOptions
+    {
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool DisableCustomization { get; set; }
+        public bool DrawBorder { get; set; } = true;
+        public bool DrawDragBorder { get; set; } = true;
+        public bool UseWholeRow { get; set; }
+    }
+
+    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+}

@@ -1,0 +1,20 @@
+// Stand-in for DevExpress (not served by any registry): an item of a checked list changed its check state.
+using System;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public delegate void ItemCheckEventHandler(object sender, ItemCheckEventArgs e);
+
+    public class ItemCheckEventArgs : EventArgs
+    {
+        public ItemCheckEventArgs(int index, CheckState state)
+        {
+            Index = index;
+            State = state;
+        }
+
+        public int Index { get; }
+        public CheckState State { get; }
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for DevExpress (not served by any registry): a combo box of Properties.Items; it shows the description
+// of the item whose value is the edit value, and its popup lists the items to pick from.
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class ImageComboBoxEdit : PopupBaseEdit
+    {
+        ListBox _List;
+
+        public ImageComboBoxEdit()
+        {
+            ReadOnly = true;
+        }
+
+        public override string EditorTypeName { get { return "ImageComboBoxEdit"; } }
+
+        public new RepositoryItemImageComboBox Properties { get { return (RepositoryItemImageComboBox)pProperties; } }
+
+        internal override Type pDefaultPropertiesType { get { return typeof(RepositoryItemImageComboBox); } }
+
+        protected override string GetDisplayText(object value)
+        {
+            ImageComboBoxItem item = Properties.Items.FirstOrDefault(i => Equals(i.Value, value));
+            return item != null ? item.Description : base.GetDisplayText(value);
+        }
+
+        protected override Control GetPopupContent()
+        {
+            _List = new ListBox { Width = Width, Height = 120 };
+            _List.Items.AddRange(Properties.Items.ToArray());
+            _List.SelectedItem = Properties.Items.FirstOrDefault(i => Equals(i.Value, EditValue));
+            _List.Click += (s, e) => ClosePopup();
+            return _List;
+        }
+
+        protected override object GetPopupResult()
+        {
+            var item = _List?.SelectedItem as ImageComboBoxItem;
+            return item != null ? item.Value : EditValue;
+        }
+    }
+}

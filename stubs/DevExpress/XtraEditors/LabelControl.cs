@@ -1,0 +1,51 @@
+// Stand-in for DevExpress (not served by any registry): a label with an appearance; AutoSizeMode Vertical keeps
+// the width and grows the height to the wrapped text.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    public class LabelControl : Label
+    {
+        LabelAutoSizeMode _AutoSizeMode = LabelAutoSizeMode.Default;
+
+        public LabelControl()
+        {
+            Appearance.Changed += (s, e) => { if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor; };
+        }
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public bool AllowHtmlString { get; set; }
+
+        public new BorderStyles BorderStyle { get; set; }
+
+        public LabelLineOrientation LineOrientation { get; set; }
+
+        public LabelAutoSizeMode AutoSizeMode
+        {
+            get { return _AutoSizeMode; }
+            set
+            {
+                _AutoSizeMode = value;
+                AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
+                pFitHeight();
+            }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            pFitHeight();
+        }
+
+        void pFitHeight()
+        {
+            if (_AutoSizeMode == LabelAutoSizeMode.Vertical)
+                Height = GetPreferredSize(new Size(Width, 0)).Height;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for DevExpress (not served by any registry): a button with image options, an appearance for its text
+// alignment and a tool tip shown through its ToolTipController.
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Drawing;
+
+namespace DevExpress.XtraEditors
+{
+    public class SimpleButton : Button
+    {
+        string _ToolTip;
+
+        public SimpleButton()
+        {
+            ImageOptions = new SimpleButtonImageOptions(this);
+        }
+
+        public SimpleButtonImageOptions ImageOptions { get; }
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public ToolTipController ToolTipController { get; set; }
+
+        public string ToolTip
+        {
+            get { return _ToolTip; }
+            set
+            {
+                _ToolTip = value;
+                ToolTipController?.SetToolTip(this, value);
+            }
+        }
+
+        protected virtual BaseControlPainter CreatePainter()
+        {
+            return new BaseButtonPainter();
+        }
+
+        /// <summary> Takes over the text alignment of Appearance.TextOptions. </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            pApplyAppearance();
+            base.OnPaint(e);
+        }
+
+        void pApplyAppearance()
+        {
+            switch (Appearance.TextOptions.HAlignment)
+            {
+                case HorzAlignment.Near: TextAlign = ContentAlignment.MiddleLeft; break;
+                case HorzAlignment.Far: TextAlign = ContentAlignment.MiddleRight; break;
+                default: TextAlign = ContentAlignment.MiddleCenter; break;
+            }
+        }
+    }
+
+    public class SimpleButtonImageOptions
+    {
+        readonly SimpleButton _Button;
+        ImageLocation _Location;
+
+        internal SimpleButtonImageOptions(SimpleButton button)
+        {
+            _Button = button;
+        }
+
+        public Image Image
+        {
+            get { return _Button.Image; }
+            set { _Button.Image = value; }
+        }
+
+        public ImageLocation Location
+        {
+            get { return _Location; }
+            set
+            {
+                _Location = value;
+                string name = value.ToString();
+                _Button.TextImageRelation = name.StartsWith("Top") ? TextImageRelation.ImageAboveText
+                    : name.StartsWith("Bottom") ? TextImageRelation.TextAboveImage
+                    : name.EndsWith("Right") ? TextImageRelation.TextBeforeImage
+                    : value == ImageLocation.MiddleCenter ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText;
+            }
+        }
+    }
+}
