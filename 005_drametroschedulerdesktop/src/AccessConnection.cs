@@ -1,4 +1,6 @@
+using System.Configuration;
 using System.Data;
+using System.Data.Common;
 using System.Data.OleDb;
 
 namespace drametro.scheduler.desktop
@@ -52,13 +54,29 @@ namespace drametro.scheduler.desktop
             {
                 lock (_LockObject)
                 {
-                    if (System.Threading.Thread.VolatileRead(ref _DBConnection) == null) // 2nd check
+                    if (System.Threading.Volatile.Read(ref _DBConnection) == null) // 2nd check
                     {
-                        System.Threading.Thread.VolatileWrite(ref _DBConnection, new OleDbConnection(pGetConnectionString()));
+                        System.Threading.Volatile.Write(ref _DBConnection, pCreateConnection(pGetConnectionString()));
                     }
                 }
             }
             return (IDbConnection)_DBConnection;
+        }
+
+        /// <summary>
+        /// The setting "AccessProvider" (appSettings) names the ADO.NET provider, registered under
+        /// system.data/DbProviderFactories; without it the connection is OleDb with Jet.
+        /// </summary>
+        private static IDbConnection pCreateConnection(string connectionString)
+        {
+            var providerName = ConfigurationManager.AppSettings["AccessProvider"];
+            if (string.IsNullOrEmpty(providerName))
+            {
+                return new OleDbConnection(connectionString);
+            }
+            var connection = DbProviderFactories.GetFactory(providerName).CreateConnection();
+            connection.ConnectionString = connectionString;
+            return connection;
         }
 
         private static string pGetConnectionString()

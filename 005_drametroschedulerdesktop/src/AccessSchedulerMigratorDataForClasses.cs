@@ -187,7 +187,7 @@ namespace drametro.scheduler.desktop
                 {
                     // AccessDB:1-7 = Mo-So
                     // drametro19: 0-6 = Sun-Sat
-                    return (System.DayOfWeek)(((int)_Values[2] + 1) % 7);
+                    return (System.DayOfWeek)((int)_Values[2] % 7);
                 }
             }
 

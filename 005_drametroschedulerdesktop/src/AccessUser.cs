@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using drametro.helper;
-using System.Data.OleDb;
 
 namespace drametro.scheduler.desktop
 {
@@ -196,14 +195,13 @@ namespace drametro.scheduler.desktop
             {
                 // Truncated once so the stored row and DRAMETROUserCreated hold the same time.
                 var now = DateTimeHelper.Truncate(System.DateTime.Now);
-                // OleDb binds "?" placeholders by position, not by name; the "@pN" names only mark
-                // the order.
+                // The "?" placeholders are bound by position.
                 updateCmd.CommandText = string.Format("INSERT INTO {0} (ThpNr, drametro_user_name, drametro_user_password, migrationState, created) VALUES (?, ?, ?, ?, ?)", AccessDBMinister.TABLE_DRAMETRO_USER);
-                updateCmd.Parameters.Add(new OleDbParameter("@p1", MainTherapistNr));
-                updateCmd.Parameters.Add(new OleDbParameter("@p2", drametroUserName));
-                updateCmd.Parameters.Add(new OleDbParameter("@p3", drametroUserPwd));
-                updateCmd.Parameters.Add(new OleDbParameter("@p4", IsMainSecretary ? -2 : 0)); // Setze migrationState bei Sekretärin auf -2 (nicht zu migrieren)
-                updateCmd.Parameters.Add(new OleDbParameter("@p5", now));
+                updateCmd.Parameters.Add(pParameter(updateCmd, MainTherapistNr));
+                updateCmd.Parameters.Add(pParameter(updateCmd, drametroUserName));
+                updateCmd.Parameters.Add(pParameter(updateCmd, drametroUserPwd));
+                updateCmd.Parameters.Add(pParameter(updateCmd, IsMainSecretary ? -2 : 0)); // Setze migrationState bei Sekretärin auf -2 (nicht zu migrieren)
+                updateCmd.Parameters.Add(pParameter(updateCmd, now));
                 var pCount = updateCmd.ExecuteNonQuery();
                 // The in-memory fields change only when a row was actually written.
                 if (pCount > 0)
@@ -227,7 +225,7 @@ namespace drametro.scheduler.desktop
                     DateTime now = DateTimeHelper.Truncate(System.DateTime.Now);
                     // Soft delete: the row stays, and only its deleted column is set.
                     updateCmd.CommandText = string.Format("UPDATE {0} SET deleted = ? WHERE ThpNr = {1}", AccessDBMinister.TABLE_DRAMETRO_USER, this.MainTherapistNr);
-                    updateCmd.Parameters.Add(new OleDbParameter("@p1", now));
+                    updateCmd.Parameters.Add(pParameter(updateCmd, now));
                     var pCount = updateCmd.ExecuteNonQuery();
                     if (pCount > 0)
                     {
@@ -235,6 +233,16 @@ namespace drametro.scheduler.desktop
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Parameter of the connection's provider; the value's type decides how it is stored.
+        /// </summary>
+        private static IDbDataParameter pParameter(IDbCommand cmd, object value)
+        {
+            var parameter = cmd.CreateParameter();
+            parameter.Value = value;
+            return parameter;
         }
 
         protected internal override IEnumerable<CalendarDRAMETROUser> OnGetCalendarUsers()

@@ -1,4 +1,3 @@
-using drametro.helper.Enums ;
 using drametro.scheduler ;
 
 using System ;
@@ -32,21 +31,24 @@ namespace drametro.scheduler.desktop {
       // The main database must be open before user and calendar data can be loaded from it.
       if ( !pEstablishMainDBConnection ( _DbPath , _DbJetPwd ) ) return false ;
 
-      MainDBUserData.LoadUserAndCalendars ( _TherapistNr ) ;
+      // Without a calendar the initializer runs the setup or throws with the reason.
+      AccessUser mainDBUserData = new AccessCalendarInitializer ( _TherapistNr ).LoggedInMainDBUser ;
+      if ( mainDBUserData == null ) return false ;
+      CalendarDRAMETROUsers mainDBCalendars = mainDBUserData.CalendarUsers ;
 
-      Guid calendarsGuid = MainDBUserData.LastUsedCalendar ;
+      Guid calendarsGuid = mainDBCalendars.LastUsedCalendar ;
       // With no last used calendar, only a single calendar is picked on its own; with none or
       // several, startup fails.
       if ( calendarsGuid == Guid.Empty ) {
-        if ( MainDBUserData.MainDBCalendars.Count == 1 )
-          calendarsGuid = MainDBUserData.MainDBCalendars [ 0 ].DBGuid ;
+        if ( mainDBCalendars.Count == 1 )
+          calendarsGuid = mainDBCalendars [ 0 ].DBGuid ;
         else return false ;
       }
 
       // The local cache is opened for the chosen calendar's Guid.
       if ( !pEstablishLocalCacheConnection ( calendarsGuid ) ) return false ;
 
-      LCSession.CurrentSession = new LCSession ( MainDBUserData.MainDBCalendars [ 0 ] ) ;
+      LCSession.CurrentSession = new LCSession ( mainDBCalendars.Find ( c => c.DBGuid == calendarsGuid ) ) ;
 
       return true ;
     }
@@ -66,9 +68,9 @@ namespace drametro.scheduler.desktop {
     }
 
     private Boolean pEstablishMainDBConnection ( String mdbPath , String mdbPwd ) {
-      MainDBConnection.OpenDataBase ( mdbPath , mdbPwd ) ;
+      AccessConnection.ConnectAndOpenDataBase ( mdbPath , mdbPwd ) ;
 
-      return MainDBConnection.IsConnected ;
+      return AccessConnection.IsConnectedAndOpen ;
     }
 
     private Boolean pEstablishLocalCacheConnection ( Guid calendarGuid ) {

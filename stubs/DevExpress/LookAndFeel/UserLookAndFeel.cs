@@ -7,7 +7,21 @@ namespace DevExpress.LookAndFeel
 
         public bool UseDefaultLookAndFeel { get; set; } = true;
 
-        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
+        LookAndFeelStyle _Style = LookAndFeelStyle.Skin;
+
+        public LookAndFeelStyle Style
+        {
+            get { return _Style; }
+            set
+            {
+                if (_Style == value) return;
+                _Style = value;
+                StyleChanged?.Invoke(this, System.EventArgs.Empty);
+            }
+        }
+
+        /// <summary> Raised when Style changes. </summary>
+        public event System.EventHandler StyleChanged;
 
         /// <summary> The application default while this one is set to follow it. </summary>
         public UserLookAndFeel ActiveLookAndFeel

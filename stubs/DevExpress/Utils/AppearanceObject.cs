@@ -10,13 +10,29 @@ namespace DevExpress.Utils
         public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
 
         public Font Font { get; set; } = SystemFonts.DefaultFont;
-        public Color ForeColor { get; set; } = Color.Black;
+        Color _ForeColor = Color.Black;
+
+        public Color ForeColor { get { return _ForeColor; } set { _ForeColor = value; Options.UseForeColor = true; } }
 
         Color _BackColor = Color.Empty, _BackColor2 = Color.Empty;
 
         public Color BackColor { get { return _BackColor; } set { _BackColor = value; Options.UseBackColor = true; Changed?.Invoke(this, System.EventArgs.Empty); } }
         public Color BackColor2 { get { return _BackColor2; } set { _BackColor2 = value; Changed?.Invoke(this, System.EventArgs.Empty); } }
         public AppearanceOptions Options { get; } = new AppearanceOptions();
+
+        /// <summary> An ImageCollection (or ImageList) and the index of the image drawn with the text; -1: none. </summary>
+        public object ImageList { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public ContentAlignment ImageAlign { get; set; } = ContentAlignment.MiddleCenter;
+
+        /// <summary> The image ImageList holds at ImageIndex; null if none. </summary>
+        public Image GetImage()
+        {
+            var collection = ImageList as ImageCollection;
+            if (collection != null) return ImageIndex >= 0 && ImageIndex < collection.Images.Count ? collection.Images[ImageIndex] : null;
+            var list = ImageList as System.Windows.Forms.ImageList;
+            return list != null && ImageIndex >= 0 && ImageIndex < list.Images.Count ? list.Images[ImageIndex] : null;
+        }
         public TextOptions TextOptions { get; } = new TextOptions(HorzAlignment.Default, VertAlignment.Default, WordWrap.Default, Trimming.Default);
 
         /// <summary> Raised when a colour of this appearance is set. </summary>

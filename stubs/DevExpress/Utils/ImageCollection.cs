@@ -17,6 +17,19 @@ namespace DevExpress.Utils
 
         public Images Images { get; } = new Images();
 
+        public Size ImageSize { get; set; } = new Size(16, 16);
+
+        /// <summary> Setting it replaces the images by the stream's (unnamed until SetKeyName). </summary>
+        public ImageCollectionStreamer ImageStream
+        {
+            get { return null; }
+            set
+            {
+                Images.Clear();
+                if (value != null) foreach (Image image in value.Images) Images.Add(image, "");
+            }
+        }
+
         public void AddImage(Image image, string key)
         {
             Images.Add(image, key);

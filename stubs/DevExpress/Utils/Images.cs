@@ -23,6 +23,23 @@ namespace DevExpress.Utils
             }
         }
 
+        /// <summary> The index of the image with that name; -1 if none. </summary>
+        public int IndexOf(string key)
+        {
+            return Keys.IndexOf(key);
+        }
+
+        public void SetKeyName(int index, string key)
+        {
+            Keys[index] = key;
+        }
+
+        public void Clear()
+        {
+            _List.Clear();
+            Keys.Clear();
+        }
+
         public void Add(Image image, string key)
         {
             _List.Add(image);

@@ -59,6 +59,10 @@ namespace DevExpress.Xpo
         internal bool IsObjectsLoading { get { return _Loading > 0; } }
         internal IEnumerable<XPBaseObject> PendingObjects { get { return _Pending; } }
 
+        /// <summary>The objects the next commit writes (new and changed), and those it deletes.</summary>
+        public System.Collections.ICollection GetObjectsToSave() { return _Pending.Where(o => !o.IsDeleted).ToList(); }
+        public System.Collections.ICollection GetObjectsToDelete() { return _Pending.Where(o => o.IsDeleted).ToList(); }
+
         public event SessionOperationFailEventHandler FailedCommitTransaction;
 
         public XPClassInfo GetClassInfo(Type classType) { return Dictionary.GetClassInfo(classType); }

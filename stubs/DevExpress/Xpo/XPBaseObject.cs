@@ -56,6 +56,13 @@ namespace DevExpress.Xpo
         public event PropertyChangedEventHandler PropertyChanged;
 
         #region values
+        /// <summary>The value of a member by name (also members added at run time).</summary>
+        public object this[string memberName]
+        {
+            get { return GetMemberValue(memberName); }
+            set { SetMemberValue(memberName, value); }
+        }
+
         public object GetMemberValue(string propertyName)
         {
             return _ClassInfo.GetMember(propertyName).GetValue(this);
@@ -94,6 +101,8 @@ namespace DevExpress.Xpo
             pChanged(propertyName, oldValue, newValue);
             return true;
         }
+
+        protected bool SetPropertyValue<T>(string propertyName, T newValue) { return SetPropertyValue(propertyName, (object)newValue); }
 
         protected bool SetPropertyValue<T>(string propertyName, ref T propertyValueHolder, T newValue)
         {
@@ -218,6 +227,6 @@ namespace DevExpress.Xpo
         protected XPObject() { }
         protected XPObject(Session session) : base(session) { }
 
-        public int Oid { get; internal set; } = -1;
+        public int Oid { get; set; } = -1;
     }
 }

@@ -348,6 +348,8 @@ namespace DevExpress.Xpo
             : base(null, ReflectionDictionary.Default.GetClassInfo(objType), theCriteria, sortProperties) { }
         public XPCollection(Session session, XPClassInfo objInfo) : base(session, objInfo, null, null) { }
         public XPCollection(Session session, object theOwner, XPMemberInfo refProperty) : base(session, (XPBaseObject)theOwner, refProperty) { }
+        /// <summary>The objects of the original collection that fit the filter.</summary>
+        public XPCollection(XPBaseCollection originalCollection, CriteriaOperator copyFilter) : base(originalCollection.ObjectClassInfo, originalCollection, copyFilter) { }
 
         public object this[int index] { get { return Objects[index]; } }
         public int Add(object newObject) { return BaseAdd(newObject); }

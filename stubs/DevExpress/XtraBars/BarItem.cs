@@ -25,6 +25,13 @@ namespace DevExpress.XtraBars
 
         public int Id { get; set; }
 
+        internal BarManager pManager { get; set; }
+
+        int _ImageIndex = -1;
+
+        /// <summary> The image of the manager's Images shown when ImageOptions holds none; -1: none. </summary>
+        public int ImageIndex { get { return _ImageIndex; } set { _ImageIndex = value; pUpdateShown(); } }
+
         public BarItemImageOptions ImageOptions { get; }
 
         public string Caption { get { return _Caption; } set { _Caption = value; pUpdateShown(); } }
@@ -66,6 +73,8 @@ namespace DevExpress.XtraBars
             item.ToolTipText = string.IsNullOrEmpty(_Hint) ? _SuperTip?.ToString() : _Hint;
             Size size = ImageOptions.SvgImageSize.IsEmpty ? new Size(16, 16) : ImageOptions.SvgImageSize;
             item.Image = ImageOptions.SvgImage != null ? ImageOptions.SvgImage.Render(size, null) : ImageOptions.Image;
+            var images = pManager?.Images as ImageCollection;
+            if (item.Image == null && images != null && _ImageIndex >= 0 && _ImageIndex < images.Images.Count) item.Image = images.Images[_ImageIndex];
             item.DisplayStyle = item.Image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.Text;
         }
     }

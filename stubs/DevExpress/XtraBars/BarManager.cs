@@ -31,6 +31,8 @@ namespace DevExpress.XtraBars
         public BarManagerItemCollection Items { get; }
         public int MaxItemId { get; set; }
         public ToolTipController ToolTipController { get; set; }
+        /// <summary> The ImageCollection the items' ImageIndex points into. </summary>
+        public object Images { get; set; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
 
         public void BeginInit()
@@ -67,6 +69,7 @@ namespace DevExpress.XtraBars
         protected override void InsertItem(int index, BarItem item)
         {
             base.InsertItem(index, item);
+            item.pManager = _Manager;
             if (_Manager != null && item.Id >= _Manager.MaxItemId) _Manager.MaxItemId = item.Id + 1;
         }
     }

@@ -36,6 +36,21 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        public ImageAlignToText ImageAlignToText { get; set; }
+
+        /// <summary> Draws with the appearance's text colour and image; with ImageAlignToText the image stands beside
+        /// the text. </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (Appearance.Options.UseForeColor && ForeColor != Appearance.ForeColor) ForeColor = Appearance.ForeColor;
+            Image image = Appearance.GetImage();
+            if (Image != image) Image = image;
+            if (ImageAlign != Appearance.ImageAlign) ImageAlign = Appearance.ImageAlign;
+            if (ImageAlignToText.ToString().StartsWith("Left") && Image != null && Padding.Left < Image.Width + 4)
+                Padding = new Padding(Image.Width + 4, Padding.Top, Padding.Right, Padding.Bottom);
+            base.OnPaint(e);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);

@@ -10,6 +10,9 @@ namespace DevExpress.XtraEditors
 
         public bool IsPopupOpen { get; private set; }
 
+        /// <summary> The open popup window; null while closed. </summary>
+        internal Control pPopupWindow { get { return _DropDown; } }
+
         /// <summary> The control the popup shows; null: no popup. </summary>
         protected virtual Control GetPopupContent()
         {

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class TextEdit : TextBox
+    public class TextEdit : BaseEdit
     {
         RepositoryItem _Properties;
         object _EditValue;
@@ -25,6 +25,7 @@ namespace DevExpress.XtraEditors
                 {
                     _Properties = EditorRegistrationInfo.Default.CreateRepositoryItem(EditorTypeName, pDefaultPropertiesType);
                     _Properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
+                    _Properties.pSetOwnerEdit(this);
                 }
                 return _Properties;
             }
@@ -38,7 +39,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary> Setting it shows its text; typing sets it to the text. Each change raises EditValueChanged. </summary>
-        public virtual object EditValue
+        public override object EditValue
         {
             get { return _EditValue; }
             set

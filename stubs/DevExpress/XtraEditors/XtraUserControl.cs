@@ -7,5 +7,7 @@ namespace DevExpress.XtraEditors
     public class XtraUserControl : UserControl
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress (not served by any registry): the settings (properties) of an editor.
 using System;
 using System.ComponentModel;
+using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 
@@ -9,6 +10,34 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItem : Component, ISupportInitialize
     {
         public virtual string EditorTypeName { get { return ""; } }
+
+        public string Name { get; set; }
+
+        /// <summary> The editor these settings belong to; null for settings a grid column uses. </summary>
+        public BaseEdit OwnerEdit { get; private set; }
+
+        internal void pSetOwnerEdit(BaseEdit edit)
+        {
+            OwnerEdit = edit;
+            OnOwnerEditChanged();
+        }
+
+        /// <summary> Called once the owning editor is known. </summary>
+        protected virtual void OnOwnerEditChanged()
+        {
+        }
+
+        /// <summary> Raised by in-place editors of a grid that use these settings (sender: the editor); the grid here
+        /// opens none. </summary>
+        public event EventHandler EditValueChanged;
+        public event MouseEventHandler MouseDown;
+        public event KeyEventHandler KeyDown;
+
+        /// <summary> The view info a grid cell with these settings is laid out in. </summary>
+        protected internal virtual ViewInfo.BaseEditViewInfo CreateViewInfo()
+        {
+            return new ViewInfo.BaseEditViewInfo(this);
+        }
 
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 

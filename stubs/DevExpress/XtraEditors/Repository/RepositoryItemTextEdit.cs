@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors.Repository
 
         public string NullValuePrompt { get; set; }
 
+        public bool NullValuePromptShowForEmptyValue { get; set; }
+
+        public bool HideSelection { get; set; } = true;
+
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
     }
 }

@@ -1,5 +1,8 @@
-// Stand-in for DevExpress (not served by any registry): a grid column bound to a field; the grid's columns.
+// Stand-in for DevExpress (not served by any registry): a grid column bound to a field; the grid's columns. A new
+// column is hidden until Visible or a VisibleIndex of 0 or more is set (AddField makes it visible).
 using System.Collections.ObjectModel;
+using System.Linq;
+using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid.Columns
@@ -9,7 +12,23 @@ namespace DevExpress.XtraGrid.Columns
         public string FieldName { get; set; }
         public string Caption { get; set; }
         public string Name { get; set; }
-        public bool Visible { get; set; } = true;
+        public bool Visible { get; set; }
+        public int MinWidth { get; set; } = 20;
+
+        /// <summary> Set: 0 or more shows the column, -1 hides it. </summary>
+        public int VisibleIndex
+        {
+            get { return Visible ? _VisibleIndex : -1; }
+            set { _VisibleIndex = value; Visible = value >= 0; }
+        }
+
+        int _VisibleIndex;
+
+        /// <summary> The editor settings the column's cells use: ColumnEdit, else plain text. </summary>
+        public RepositoryItem RealColumnEdit { get { return ColumnEdit ?? _DefaultEdit; } }
+
+        readonly RepositoryItem _DefaultEdit = new RepositoryItemTextEdit();
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public int Width { get; set; } = 75;
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
@@ -18,15 +37,25 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
+        public DefaultBoolean AllowGroup { get; set; }
+        public DefaultBoolean AllowSort { get; set; }
+        public bool AllowShowHide { get; set; } = true;
     }
 
     public class GridColumnCollection : Collection<GridColumn>
     {
         public GridColumn AddField(string fieldName)
         {
-            var column = new GridColumn { FieldName = fieldName, Caption = fieldName };
+            var column = new GridColumn { FieldName = fieldName, Caption = fieldName, Visible = true };
             Add(column);
             return column;
+        }
+
+        public GridColumn this[string name] { get { return this.FirstOrDefault(c => c.Name == name); } }
+
+        public void AddRange(GridColumn[] columns)
+        {
+            foreach (GridColumn column in columns) Add(column);
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for DevExpress (not served by any registry): what a grid column header is drawn with.
+using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraGrid.Columns;
 
@@ -14,5 +15,10 @@ namespace DevExpress.XtraGrid.Drawing
         public GridColumn Column { get; }
 
         public bool AllowColoring { get; set; } = true;
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        /// <summary> Sort glyph, filter button and the like inside the header. </summary>
+        public DrawElementInfoCollection InnerElements { get; } = new DrawElementInfoCollection();
     }
 }

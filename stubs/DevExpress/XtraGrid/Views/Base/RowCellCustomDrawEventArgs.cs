@@ -32,6 +32,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public object Cell { get; }
+        public string DisplayText { get { return (Cell as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo)?.ViewInfo.DisplayText; } }
         public bool Handled { get; set; }
         internal bool pDefaultDrawn { get; private set; }
 

@@ -1,9 +1,16 @@
 // Stand-in for DevExpress (not served by any registry): the table view of a grid: column captions, one row per
-// record; each cell is offered to CustomDrawCell before the default drawing (background and text).
+// record; each cell is offered to CustomDrawCell before the default drawing (background and text), each header to
+// CustomDrawColumnHeader. A click focuses the cell under it; a new data source focuses the first visible cell. No
+// in-place editors are opened and SortInfo is kept, not applied.
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
+using DevExpress.Data;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Drawing;
 using DevExpress.XtraGrid.Views.Base;
@@ -12,7 +19,7 @@ using TextRenderer = System.Windows.Forms.TextRenderer;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public class GridView : Component
+    public class GridView : BaseView
     {
         int _FocusedRowHandle;
         GridColumn _FocusedColumn;
@@ -26,7 +33,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             gridControl.MainView = this;
         }
 
-        public GridControl GridControl { get; internal set; }
+        public GridControl GridControl { get; set; }
 
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
 
@@ -37,16 +44,141 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int FocusedRowHandle
         {
             get { return RowCount == 0 ? GridControl.InvalidRowHandle : _FocusedRowHandle; }
-            set { _FocusedRowHandle = value; GridControl?.Invalidate(); }
+            set
+            {
+                bool changed = _FocusedRowHandle != value;
+                _FocusedRowHandle = value;
+                GridControl?.Invalidate();
+                if (changed) FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(value, GetRow(value)));
+            }
         }
 
         public GridColumn FocusedColumn
         {
             get { return _FocusedColumn; }
-            set { _FocusedColumn = value; GridControl?.Invalidate(); }
+            set
+            {
+                GridColumn previous = _FocusedColumn;
+                _FocusedColumn = value;
+                GridControl?.Invalidate();
+                if (previous != value) FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
+            }
         }
 
         public event RowCellCustomDrawEventHandler CustomDrawCell;
+
+        readonly HeaderObjectPainter _HeaderPainter = new HeaderObjectPainter();
+        int _LastRowCount;
+
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+        public event FocusedRowObjectChangedEventHandler FocusedRowObjectChanged;
+        public event FocusedColumnChangedEventHandler FocusedColumnChanged;
+        /// <summary> Raised when a click lands on a cell; no in-place editor follows here. </summary>
+        public event CancelEventHandler ShowingEditor;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
+        public event EventHandler RowCountChanged;
+        /// <summary> Raised after sorting; the rows are not sorted here, so never. </summary>
+        public event EventHandler EndSorting;
+
+        public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
+        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+        public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
+        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+        public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+        public GridOptionsView OptionsView { get; } = new GridOptionsView();
+        public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
+        public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public ScrollVisibility VertScrollVisibility { get; set; }
+
+        /// <summary> The shown columns, by VisibleIndex. </summary>
+        public List<GridColumn> VisibleColumns { get { return Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); } }
+
+        public object GetRow(int rowHandle)
+        {
+            return rowHandle >= 0 && rowHandle < RowCount ? GridControl.pList[rowHandle] : null;
+        }
+
+        public object FocusedValue
+        {
+            get { return FocusedColumn == null || GetRow(FocusedRowHandle) == null ? null : GetRowCellValue(FocusedRowHandle, FocusedColumn); }
+        }
+
+        /// <summary> Writes the value into the row's field (converted to the field's type) and redraws. </summary>
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            object row = GetRow(rowHandle);
+            PropertyDescriptor property = row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName ?? ""];
+            if (property == null || property.IsReadOnly) return;
+            if (value != null && !property.PropertyType.IsInstanceOfType(value)) value = property.Converter.ConvertFrom(value);
+            property.SetValue(row, value);
+            GridControl.Invalidate();
+        }
+
+        /// <summary> Nothing to post: no in-place editor is open here. </summary>
+        public bool PostEditor()
+        {
+            return true;
+        }
+
+        /// <summary> Reads the rows again. </summary>
+        public void RefreshData()
+        {
+            pCheckRowCount();
+            GridControl?.Invalidate();
+        }
+
+        public void Invalidate()
+        {
+            GridControl?.Invalidate();
+        }
+
+        public void InvalidateColumnHeader(GridColumn column)
+        {
+            GridColumnInfoArgs header = GetViewInfo().ColumnsInfo[column];
+            if (header != null) GridControl?.Invalidate(header.Bounds);
+        }
+
+        public GridHitInfo CalcHitInfo(Point pt)
+        {
+            GridViewInfo info = GetViewInfo();
+            foreach (GridColumn column in Columns)
+            {
+                GridColumnInfoArgs header = info.ColumnsInfo[column];
+                if (header != null && header.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.Column, GridControl.InvalidRowHandle, column);
+                for (int row = 0; row < RowCount; row++)
+                {
+                    GridCellInfo cell = info.GetGridCellInfo(row, column);
+                    if (cell != null && cell.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.RowCell, row, column);
+                }
+            }
+            return new GridHitInfo(pt.Y >= RowHeight * (RowCount + 1) ? GridHitTest.EmptyRow : GridHitTest.None, GridControl.InvalidRowHandle, null);
+        }
+
+        /// <summary> The column's editor settings, as CustomRowCellEdit leaves them for the cell. </summary>
+        internal RepositoryItem pCellEdit(int rowHandle, GridColumn column)
+        {
+            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.RealColumnEdit);
+            CustomRowCellEdit?.Invoke(this, e);
+            return e.RepositoryItem ?? column.RealColumnEdit;
+        }
+
+        /// <summary> A new data source: the first visible cell gets the focus. </summary>
+        internal void pDataSourceChanged()
+        {
+            _FocusedRowHandle = -1;
+            pCheckRowCount();
+            if (RowCount == 0) return;
+            if (FocusedColumn == null) FocusedColumn = VisibleColumns.FirstOrDefault();
+            FocusedRowHandle = 0;
+        }
+
+        void pCheckRowCount()
+        {
+            if (RowCount == _LastRowCount) return;
+            _LastRowCount = RowCount;
+            RowCountChanged?.Invoke(this, EventArgs.Empty);
+        }
 
         public object GetRowCellValue(int rowHandle, GridColumn column)
         {
@@ -69,8 +201,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                     GridCellInfo cell = info.GetGridCellInfo(row, column);
                     if (cell != null && cell.Bounds.Contains(p))
                     {
-                        _FocusedRowHandle = row;
+                        FocusedRowHandle = row;
                         FocusedColumn = column;
+                        ShowingEditor?.Invoke(this, new CancelEventArgs());
                         return;
                     }
                 }
@@ -80,16 +213,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var cache = new GraphicsCache(g);
             GridViewInfo info = GetViewInfo();
-            int x = 0;
             foreach (GridColumn column in Columns)
             {
                 if (!column.Visible) continue;
-                var header = new GridColumnInfoArgs(column) { Bounds = new Rectangle(x, 0, column.Width, RowHeight), Cache = cache };
-                Rectangle r = header.Bounds;
-                if (header.AllowColoring) g.FillRectangle(SystemBrushes.Control, r);
-                g.DrawRectangle(SystemPens.ControlDark, r.X, r.Y, r.Width - 1, r.Height - 1);
-                TextRenderer.DrawText(g, column.Caption, GridControl.Font, r, SystemColors.ControlText);
-                x += column.Width;
+                GridColumnInfoArgs header = info.ColumnsInfo[column];
+                header.Cache = cache;
+                var e = new ColumnHeaderCustomDrawEventArgs(cache, header, _HeaderPainter);
+                CustomDrawColumnHeader?.Invoke(this, e);
+                if (!e.Handled) _HeaderPainter.DrawObject(header);
             }
             for (int row = 0; row < RowCount; row++)
                 foreach (GridColumn column in Columns)

@@ -29,10 +29,23 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
                 if (c.Visible) x += c.Width;
             }
             var bounds = new Rectangle(x, _View.RowHeight * (rowHandle + 1), column.Width, _View.RowHeight);
-            RepositoryItem editor = column.ColumnEdit ?? new RepositoryItemTextEdit();
+            RepositoryItem editor = _View.pCellEdit(rowHandle, column);
             object value = _View.GetRowCellValue(rowHandle, column);
-            var viewInfo = new BaseEditViewInfo(editor) { Bounds = bounds, EditValue = value, DisplayText = value?.ToString() ?? "" };
+            // laid out at the origin; drawing offsets it to the cell's value area
+            BaseEditViewInfo viewInfo = editor.CreateViewInfo();
+            viewInfo.Bounds = new Rectangle(Point.Empty, Rectangle.Inflate(bounds, -2, -2).Size);
+            viewInfo.EditValue = value;
+            viewInfo.DisplayText = value?.ToString() ?? "";
             return new GridCellInfo(rowHandle, column, bounds, editor, viewInfo);
+        }
+
+        /// <summary> The headers of the visible columns, side by side in the first row. </summary>
+        public GridColumnsInfo ColumnsInfo { get { return new GridColumnsInfo(_View); } }
+
+        /// <summary> The height the view needs for its header and all rows (at most the given bounds' height). </summary>
+        public int CalcRealViewHeight(Rectangle viewRect)
+        {
+            return System.Math.Min(viewRect.Height, _View.RowHeight * (_View.RowCount + 1));
         }
     }
 }

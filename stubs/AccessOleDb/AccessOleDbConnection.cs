@@ -1,0 +1,76 @@
+// Stand-in for a Jet OLE DB connection to an MS Access database (not available here): takes the OLE DB
+// connection string and opens the SQLite file at its "Data Source" with the Jet functions the SQL uses.
+// Commands, parameters (positional "?"), readers and transactions are System.Data.SQLite's; GUIDs are
+// stored as text, columns declared INT/SMALLINT/BIT/DATETIME/GUID read back as Jet gives them.
+// The database password is not checked: the SQLite here has no encryption.
+using System;
+using System.Data;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.IO;
+
+namespace AccessOleDb
+{
+    public sealed class AccessOleDbConnection : DbConnection
+    {
+        readonly SQLiteConnection _Connection = new SQLiteConnection();
+        string _ConnectionString = "";
+        string _File = "";
+
+        public override string ConnectionString
+        {
+            get { return _ConnectionString; }
+            set
+            {
+                _ConnectionString = value ?? "";
+                DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = _ConnectionString };
+                builder.TryGetValue("Data Source", out object source);
+                _File = Convert.ToString(source) ?? "";
+                if (Path.DirectorySeparatorChar == '/') _File = _File.Replace('\\', '/');
+                _Connection.ConnectionString = new SQLiteConnectionStringBuilder { DataSource = _File, FailIfMissing = true, BinaryGUID = false }.ConnectionString;
+            }
+        }
+
+        public override string Database => Path.GetFileNameWithoutExtension(_File);
+
+        public override string DataSource => _File;
+
+        public override string ServerVersion => _Connection.ServerVersion;
+
+        public override ConnectionState State => _Connection.State;
+
+        public override void Open()
+        {
+            // Jet's answer to a missing database file
+            if (!File.Exists(_File)) throw new FileNotFoundException("Could not find file '" + _File + "'.", _File);
+            _Connection.Open();
+            JetFunctions.BindTo(_Connection);
+        }
+
+        public override void Close()
+        {
+            _Connection.Close();
+        }
+
+        public override void ChangeDatabase(string databaseName)
+        {
+            throw new NotSupportedException("An Access database is one file.");
+        }
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+        {
+            return _Connection.BeginTransaction();
+        }
+
+        protected override DbCommand CreateDbCommand()
+        {
+            return _Connection.CreateCommand();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _Connection.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}
