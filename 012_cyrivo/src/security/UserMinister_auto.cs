@@ -39,6 +39,8 @@ namespace cyrivo.security
         internal static void pTerminateSession()
         {
             Factory.XPO.TerminateGlobalSession();
+            // The listed identities hold users of the ended session.
+            _UserIdentities.Clear();
         }
         #endregion
 

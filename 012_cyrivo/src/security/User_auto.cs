@@ -462,7 +462,7 @@ namespace cyrivo.security
 
         internal void SetSettingValues(string configSection, string configSetting, string[] values)
         {
-            if (Numeric.Equality<string>(GetSettingValues(configSection, configSetting, values), values)) { return; }
+            if (Numeric.Equality<string>(GetSettingValues(configSection, configSetting, null), values)) { return; }
             string setval = (values == null || values.Length == 0 || pIsNullOrEmptyValue(values)) ? null : string.Join("|", values);
             _Configuration.SetSetting(configSection, configSetting, setval);
 

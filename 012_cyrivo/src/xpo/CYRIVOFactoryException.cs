@@ -1,6 +1,6 @@
 using System;
 using cyrivo.app;
-using cyrivo.app.CYRIVOExceptions;
+using static cyrivo.app.CYRIVOExceptions;
 
 namespace cyrivo.xpo
 {

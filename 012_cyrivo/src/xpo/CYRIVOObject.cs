@@ -950,9 +950,10 @@ namespace cyrivo.xpo
 			if (oldObjectValue == null && newValue == null)
 				return false;
 
-			// Two parents with the same Oid count as unchanged even if they are different
-			// instances, so no undo entry or ParentChanged event is produced.
-			if (oldObjectValue != null && newValue != null && oldObjectValue.Oid == newValue.Oid)
+			// Two stored parents with the same Oid count as unchanged even if they are different
+			// instances, so no undo entry or ParentChanged event is produced. New parents all have
+			// the Oid -1 and are different objects.
+			if (oldObjectValue != null && newValue != null && oldObjectValue.Oid == newValue.Oid && !newValue.IsNew)
 				return false;
 
 			if (CancelPropertyChanging(propertyName, newValue))

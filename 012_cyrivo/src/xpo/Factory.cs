@@ -7,7 +7,7 @@ using DevExpress.Data.Filtering;
 using cyrivo.fso;
 using cyrivo.xpo.validation;
 using cyrivo.helper;
-using cyrivo.app.CYRIVOExceptions;
+using static cyrivo.app.CYRIVOExceptions;
 
 namespace cyrivo.xpo
 {

@@ -39,6 +39,7 @@ namespace drametro.helper.list
         public int EditLevel => _StripStack.EditLevel;
 
         public bool IsDirty => _StripStack.EditLevel > 0;
+        public void Clear() => _StripStack.Purge();
 
         #region Originalwerte, nur bevor der erste Wert geändert wird
         public void PushOriginalObject(string key, Object value) => _StripStack.PushOriginalObject(key, value);

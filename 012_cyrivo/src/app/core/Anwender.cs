@@ -250,7 +250,8 @@ namespace cyrivo.app.core
         protected override bool OnValidating(CYRIVOValidationList validationList)
         {
             // Without a user, validation fails before the person and praxis checks are even added.
-            if (Coll_User.Count == 0)
+            // A new Anwender gets its user right after its first save (PrimeMinister, UserMinister).
+            if (!IsNew && Coll_User.Count == 0)
                 return false;
             validationList.AddCYRIVOValidation(new CYRIVOValidationParentIsNotNull(this, "Person"));
             validationList.AddCYRIVOValidation(new CYRIVOValidationParentIsNotNull(this, "Praxis"));
@@ -265,7 +266,7 @@ namespace cyrivo.app.core
             // Deleting skips the user check, so an Anwender without users can still be removed.
             if (IsDeleted)
                 return;
-            if (Coll_User.Count == 0)
+            if (!IsNew && Coll_User.Count == 0)
                 throw new PrimeMinisterException("Dem Anwender muss ein User zugeordnet sein");
             if (IsNew)
             {

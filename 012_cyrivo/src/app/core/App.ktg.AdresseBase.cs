@@ -2,6 +2,7 @@ using System;
 using cyrivo.xpo;
 using cyrivo.helper;
 using cyrivo.repository;
+using String = System.String;
 
 namespace cyrivo.app.core
 {

@@ -1,6 +1,7 @@
 using System.Reflection;
 using thp.t2t.xpo;
 using cyrivo.app.ds;
+using cyrivo.app.list;
 using cyrivo.fso;
 using cyrivo.security;
 using cyrivo.xpo;
@@ -29,6 +30,7 @@ namespace cyrivo.app.core
             static Nested()
             {
                 _Instance = new AppConfiguration();
+                _Instance.pSetBaseLibraryFolders();
             }
             public Nested()
             {
@@ -47,7 +49,8 @@ namespace cyrivo.app.core
         /// </summary>
         public Folder EXEFolder
         {
-            get {return new File(Assembly.GetEntryAssembly().Location).Folder;}
+            // A host without an entry assembly (a COM client, a test runner) has this library's folder.
+            get {return new File((Assembly.GetEntryAssembly() ?? typeof(AppConfiguration).Assembly).Location).Folder;}
         }
 
         public bool IsConfigured
@@ -103,6 +106,15 @@ namespace cyrivo.app.core
         public File ErrorFile
         {
             get{return ErrorFolder.File(ErrorFileName);}
+        }
+
+        /// <summary>
+        /// The base library (015) reads the extern lists and writes the error log in these folders.
+        /// </summary>
+        private void pSetBaseLibraryFolders()
+        {
+            ExternListData.Loader.Folder = ExternListFolder;
+            CYRIVOExceptions.Logger.ErrorFile = ErrorFile;
         }
 
     }

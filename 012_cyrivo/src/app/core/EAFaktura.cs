@@ -5,6 +5,7 @@ using DevExpress.Xpo;
 using cyrivo.helper;
 using cyrivo.helper.list;
 using cyrivo.xpo;
+using String = System.String;
 
 namespace cyrivo.app.core
 {

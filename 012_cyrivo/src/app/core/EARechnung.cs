@@ -599,7 +599,7 @@ namespace cyrivo.app.core {
         EAFaktura pGetEAFakturaByEAFaktura(EAFaktura faktura) {
             for( Int32 i = 0; i < Coll_EAFaktura.Count; i++ ) {
                 EAFaktura eafak1 = (EAFaktura)Coll_EAFaktura[i];
-                if( Numeric.UnorderedEqual(eafak1.Leistungen, faktura.Leistungen) )return eafak1;
+                if( Numeric.UnorderedEqual<Leistung>(eafak1.Leistungen, faktura.Leistungen) )return eafak1;
             }
             return null;
         }

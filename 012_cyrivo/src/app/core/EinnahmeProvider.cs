@@ -6,6 +6,7 @@ using DevExpress.Xpo.Metadata;
 using cyrivo.helper;
 using cyrivo.helper.list;
 using cyrivo.xpo;
+using String = cyrivo.helper.String;
 
 namespace cyrivo.app.core
 {

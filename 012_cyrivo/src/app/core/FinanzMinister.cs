@@ -7,6 +7,7 @@ using cyrivo.fso;
 using cyrivo.helper;
 using cyrivo.helper.list;
 using cyrivo.repository;
+using drametro.helper.rob;
 using cyrivo.xpo;
 
 namespace cyrivo.app.core
@@ -398,12 +399,12 @@ namespace cyrivo.app.core
         {
             try
             {
-                // Only booked income counts, that is rows where GebuchtAm is set. Any exception,
-                // including a failed cast of the result, returns 0.
+                // Only booked income counts, that is rows where GebuchtAm is set. Any exception
+                // returns 0.
                 string sqlStr = string.Format("SELECT Sum(Betrag) AS EinnahmeSumme FROM EAEinnahme WHERE ((Not GebuchtAm Is Null) AND (FK_Anwender={0}))",
                    anwender.Oid);
                 object o = anwender.Session.ExecuteScalar(sqlStr);
-                return (decimal)o;
+                return Convert.ToDecimal(o);
             }
             catch (Exception)
             {

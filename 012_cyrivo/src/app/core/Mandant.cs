@@ -23,6 +23,8 @@ namespace  cyrivo.app.core
 
         internal Mandant(Person person) : this(person.Session)
         {
+            // Made without the Factory, so the undo stack that takes the values is set up here.
+            AfterFactoryConstruction();
             Person = person;
         }
 

@@ -16,7 +16,7 @@ namespace cyrivo.app.core
         {
         }
 
-        protected internal ScheinEditValue(fso.Schein schein)
+        protected internal ScheinEditValue(Schein schein)
         {
             this.Schein = schein;
         }
@@ -24,12 +24,12 @@ namespace cyrivo.app.core
         /// <summary>
         /// Wraps the owning Schein, so a Leistung without a Schein yields an empty value.
         /// </summary>
-        internal ScheinEditValue(fso.Leistung l)
+        internal ScheinEditValue(Leistung l)
             : this(l.Schein)
         {
         }
 
-        internal ScheinEditValue(fso.Verordnung vo)
+        internal ScheinEditValue(Verordnung vo)
             : this(vo.Schein)
         {
         }
@@ -68,7 +68,7 @@ namespace cyrivo.app.core
         /// <summary>
         /// Gets the schein.
         /// </summary>
-        public fso.Schein Schein { get; private set; }
+        public Schein Schein { get; private set; }
 
         /// <summary>
         /// Gets the empty.
@@ -83,7 +83,7 @@ namespace cyrivo.app.core
         /// <summary>
         /// A new VOList is built on every read, also for an empty value, where it receives null.
         /// </summary>
-        public fso.VOList Verordnungen => new fso.VOList(this.Schein);
+        public VOList Verordnungen => new VOList(this.Schein);
 
         public int CompareTo(object obj)
         {

@@ -112,7 +112,7 @@ namespace  cyrivo.app.core
                 // Vouchers are sorted by prescription date ascending unless a sort order was
                 // already set.
                 if (gkvScheine.Sorting.Count == 0)
-                    gkvScheine.Sorting = new SortingCollection(new SortProperty(typeof (cyrivo.app.local.VerordnungDatum).Name, DevExpress.Xpo.DB.SortingDirection.Ascending));
+                    gkvScheine.Sorting = new SortingCollection(new SortProperty(typeof (VerordnungDatum).Name, DevExpress.Xpo.DB.SortingDirection.Ascending));
 
                 return gkvScheine;
             }

@@ -8,7 +8,7 @@ namespace cyrivo.app.core
         {
             // The validator is chosen by the contract's carrier SVTA. Every carrier other than
             // VGKK uses DefaultVPFaktura.
-            if (contract.SVTA.Equals(fso.common.SVT.VGKK))
+            if (contract.SVTA.Equals(SVT.VGKK))
             {
                 return null;
             }

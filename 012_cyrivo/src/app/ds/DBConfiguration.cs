@@ -132,7 +132,7 @@ namespace cyrivo.app.ds
 		{
 			get
 			{
-                Folder exeFolder = new File(Assembly.GetEntryAssembly().Location).Folder;
+                Folder exeFolder = app.core.AppConfiguration.App.EXEFolder;
                 return exeFolder.SubFolders("AlfaTest").FullPath + FileFolderObject.DirectorySeparatorChar() + "Therapie.mdb" ;
 							}
 		}

@@ -52,7 +52,7 @@ namespace cyrivo.app.ds
         {
             get
             {
-                return new File(Assembly.GetEntryAssembly().Location).Folder.SubFolders("AlfaTest");
+                return app.core.AppConfiguration.App.EXEFolder.SubFolders("AlfaTest");
             }
         }
         /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using cyrivo.app.CYRIVOExceptions;
+using static cyrivo.app.CYRIVOExceptions;
 
 namespace cyrivo.xpo.validation
 {

@@ -1,0 +1,9 @@
+namespace cyrivo.app.core
+{
+	public enum BehandlungChanged
+	{
+		Added,
+		Deleted,
+		DatumChanged
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using DevExpress.Xpo;
+using cyrivo.xpo;
+
+namespace cyrivo.app.core
+{
+	/// <summary>
+	/// Honorarnote ohne Serie (sonstiges Honorar); sie wird beim Buchen ihrer Einnahme verrechnet.
+	/// </summary>
+	[MapInheritance(MapInheritanceType.ParentTable)]
+	public class EASonstHonorar : EARechnung
+	{
+		protected EASonstHonorar(Session session) : base(session) { }
+
+		internal void SetFaktura(Anwender anwender)
+		{
+			if (!IsNew)
+				return;
+			SetAnwender(anwender);
+			Datum = DateTime.Today;
+			Bezeichnung = "Sonstiges Honorar";
+		}
+
+		/// <summary>
+		/// Verrechnet ist sie, sobald sie gespeichert ist.
+		/// </summary>
+		public bool Commited
+		{
+			get { return !IsNew; }
+		}
+
+		protected override string OnGetFormatedRechnNr()
+		{
+			return string.Format("SH-{0}00{1}{2}", Anwender.Oid, RechnungNr, RechnungJahr);
+		}
+	}
+}

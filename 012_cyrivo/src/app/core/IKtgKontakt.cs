@@ -1,0 +1,6 @@
+namespace cyrivo.app.core
+{
+	public interface IKtgKontakt : IKtg
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace cyrivo.app.core
+{
+	public interface ITaskLink
+	{
+		string LinkCaption { get; }
+	}
+}

@@ -1,0 +1,4 @@
+namespace cyrivo.app.core
+{
+	public delegate void TaskAlertEventHandler(TaskAlertEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace cyrivo.app.core
+{
+	public enum TaskState
+	{
+		Open,
+		Done
+	}
+}

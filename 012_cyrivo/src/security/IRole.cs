@@ -1,0 +1,7 @@
+namespace cyrivo.security
+{
+	public interface IRole
+	{
+		string Name { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace cyrivo.xpo
+{
+	public abstract class PropertyBaseStringNotEmpty : PropertyBaseString
+	{
+		protected PropertyBaseStringNotEmpty() : base()
+		{
+			this.AddValidation("ValidationStringNotEmpty");
+		}
+	}
+}
