@@ -1,8 +1,8 @@
 namespace drametro.ctrl
 {
     /// <summary>
-    /// Welche Seite einer Zelle umrandet wird. Zwilling von devx.ctrl.CellPosition (008 Rtf.cs), das noch nicht im
-    /// Build von 008 steht; First/Last sind die Namen, unter denen 005 liest.
+    /// Welche Seite einer Zelle umrandet wird. Zwilling von devx.ctrl.CellPosition (008 Rtf.cs); bleibt hier, weil 005
+    /// und die Tests es unter drametro.ctrl lesen, mit den Namen First/Last.
     /// </summary>
     public enum CellPosition
     {

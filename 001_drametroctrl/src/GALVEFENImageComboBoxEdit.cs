@@ -11,7 +11,7 @@ namespace drametro.ctrl
     [UserRepositoryItem("Register")]
     public class GALVEFENRepositoryItemImageComboBox : RepositoryItemImageComboBox
     {
-        internal const string EditorName = "CYRIVOImageComboBoxEdit";
+        internal const string EditorName = "GALVEFENImageComboBoxEdit";
 
         static GALVEFENRepositoryItemImageComboBox()
         {

@@ -20,6 +20,8 @@ namespace devx.ctrl {
                 _UpDownListBoxControl.Width = this.Width - 35;
             };
             _TextEdit.Visible = false;
+            // Der Benutzer darf die Haken setzen.
+            _UpDownListBoxControl.allowChangeCheck = true;
             // Every change to the items refreshes all four button states.
             _UpDownListBoxControl.Items.ListChanged += new ListChangedEventHandler( pItemsListChanged );
             // Each row is as tall as the text editor, so the overlaid editor fits the row exactly.
@@ -66,7 +68,7 @@ namespace devx.ctrl {
             get {
                 IUpDownListBoxItem[] items = new IUpDownListBoxItem[_UpDownListBoxControl.Items.Count];
                 for ( int i = 0; i < _UpDownListBoxControl.Items.Count; i++ ) {
-                    items[i] = _UpDownListBoxControl.Items[i] as IUpDownListBoxItem;
+                    items[i] = _UpDownListBoxControl.Items[i].Value as IUpDownListBoxItem;
                 }
 
                 return items;
@@ -92,7 +94,7 @@ namespace devx.ctrl {
         public IUpDownListBoxItem SelectedItem => _UpDownListBoxControl.SelectedItem as IUpDownListBoxItem;
         /// <summary>Die Maxiamle anzahl der EIntraege in UpDownCheckedListBox</summary>
         public int MaxItemsCount { get; set; }
-        private bool _EnableButtonAdd;
+        private bool _EnableButtonAdd = true;
         [DefaultValue( true )]
         public bool EnableButtonAdd {
             get { return _EnableButtonAdd; }

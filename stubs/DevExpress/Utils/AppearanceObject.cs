@@ -20,6 +20,11 @@ namespace DevExpress.Utils
         public Color BackColor2 { get { return _BackColor2; } set { _BackColor2 = value; Changed?.Invoke(this, System.EventArgs.Empty); } }
         public AppearanceOptions Options { get; } = new AppearanceOptions();
 
+        /// <summary> Size and style added to the owner's font (skins are not drawn here: kept as set). </summary>
+        public int FontSizeDelta { get; set; }
+        public FontStyle FontStyleDelta { get; set; }
+        public Color BorderColor { get; set; } = Color.Empty;
+
         /// <summary> An ImageCollection (or ImageList) and the index of the image drawn with the text; -1: none. </summary>
         public object ImageList { get; set; }
         public int ImageIndex { get; set; } = -1;

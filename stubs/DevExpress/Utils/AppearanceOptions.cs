@@ -7,5 +7,7 @@ namespace DevExpress.Utils
         public bool UseForeColor { get; set; }
         public bool UseFont { get; set; }
         public bool UseTextOptions { get; set; }
+        public bool UseImage { get; set; }
+        public bool UseBorderColor { get; set; }
     }
 }

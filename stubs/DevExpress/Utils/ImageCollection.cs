@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public class ImageCollection : Component
+    public class ImageCollection : Component, ISupportInitialize
     {
         public ImageCollection()
         {
@@ -28,6 +28,14 @@ namespace DevExpress.Utils
                 Images.Clear();
                 if (value != null) foreach (Image image in value.Images) Images.Add(image, "");
             }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         public void AddImage(Image image, string key)

@@ -2,6 +2,7 @@
 // the width and grows the height to the wrapped text.
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -38,12 +39,27 @@ namespace DevExpress.XtraEditors
 
         public ImageAlignToText ImageAlignToText { get; set; }
 
+        public LabelControlImageOptions ImageOptions { get; } = new LabelControlImageOptions();
+
+        public int IndentBetweenImageAndText { get; set; }
+
+        /// <summary> Raised by a click on a label whose HTML text holds a link (&lt;href=..&gt;text&lt;/href&gt;). </summary>
+        public event HyperlinkClickEventHandler HyperlinkClick;
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            Match link = Regex.Match(Text ?? "", "<href=([^>]*)>([^<]*)");
+            if (AllowHtmlString && link.Success)
+                HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = link.Groups[1].Value, Text = link.Groups[2].Value });
+        }
+
         /// <summary> Draws with the appearance's text colour and image; with ImageAlignToText the image stands beside
         /// the text. </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             if (Appearance.Options.UseForeColor && ForeColor != Appearance.ForeColor) ForeColor = Appearance.ForeColor;
-            Image image = Appearance.GetImage();
+            Image image = Appearance.GetImage() ?? ImageOptions.Image;
             if (Image != image) Image = image;
             if (ImageAlign != Appearance.ImageAlign) ImageAlign = Appearance.ImageAlign;
             if (ImageAlignToText.ToString().StartsWith("Left") && Image != null && Padding.Left < Image.Width + 4)
@@ -61,6 +77,25 @@ namespace DevExpress.XtraEditors
         {
             if (_AutoSizeMode == LabelAutoSizeMode.Vertical)
                 Height = GetPreferredSize(new Size(Width, 0)).Height;
+        }
+    }
+
+    /// <summary> The label's image: an SVG drawn at SvgImageSize (its own size when empty). </summary>
+    public class LabelControlImageOptions
+    {
+        DevExpress.Utils.Svg.SvgImage _SvgImage;
+        Size _SvgImageSize;
+
+        public ContentAlignment Alignment { get; set; }
+        public DevExpress.Utils.Svg.SvgImage SvgImage { get { return _SvgImage; } set { _SvgImage = value; Image = null; } }
+        public Size SvgImageSize { get { return _SvgImageSize; } set { _SvgImageSize = value; Image = null; } }
+
+        Image _Image;
+
+        public Image Image
+        {
+            get { return _Image ?? (_Image = _SvgImage?.Render(_SvgImageSize.IsEmpty ? (Size?)null : _SvgImageSize, null)); }
+            set { _Image = value; }
         }
     }
 }

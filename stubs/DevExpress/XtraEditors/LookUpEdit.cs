@@ -20,6 +20,8 @@ namespace DevExpress.XtraEditors
         {
             ReadOnly = true;
             BackColor = System.Drawing.SystemColors.Window;
+            // the settings come with the editor, so they know it from the start
+            _ = pProperties;
         }
 
         public override string EditorTypeName { get { return "LookUpEdit"; } }

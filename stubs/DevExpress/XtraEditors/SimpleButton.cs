@@ -22,6 +22,17 @@ namespace DevExpress.XtraEditors
 
         public ToolTipController ToolTipController { get; set; }
 
+        /// <summary> False: the button takes no focus when clicked. </summary>
+        public bool AllowFocus
+        {
+            get { return GetStyle(ControlStyles.Selectable); }
+            set { SetStyle(ControlStyles.Selectable, value); }
+        }
+
+        public DefaultBoolean ShowFocusRectangle { get; set; }
+
+        public DefaultBoolean AllowHtmlDraw { get; set; }
+
         public string ToolTip
         {
             get { return _ToolTip; }
@@ -69,6 +80,18 @@ namespace DevExpress.XtraEditors
         {
             get { return _Button.Image; }
             set { _Button.Image = value; }
+        }
+
+        DevExpress.Utils.Svg.SvgImage _SvgImage;
+        Size _SvgImageSize;
+
+        /// <summary> Drawn at SvgImageSize (its own size when empty) as the button's image. </summary>
+        public DevExpress.Utils.Svg.SvgImage SvgImage { get { return _SvgImage; } set { _SvgImage = value; pRenderSvg(); } }
+        public Size SvgImageSize { get { return _SvgImageSize; } set { _SvgImageSize = value; pRenderSvg(); } }
+
+        void pRenderSvg()
+        {
+            if (_SvgImage != null) _Button.Image = _SvgImage.Render(_SvgImageSize.IsEmpty ? (Size?)null : _SvgImageSize, null);
         }
 
         public ImageLocation Location

@@ -36,6 +36,7 @@ namespace DevExpress.XtraEditors
         protected virtual void OnPropertiesChanged()
         {
             MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
+            PasswordChar = Properties.PasswordChar;
         }
 
         /// <summary> Setting it shows its text; typing sets it to the text. Each change raises EditValueChanged. </summary>

@@ -4,5 +4,12 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         public override string EditorTypeName { get { return "CheckEdit"; } }
+
+        /// <summary> The text beside the box (HTML tags when AllowHtmlDraw). </summary>
+        public string Caption { get; set; }
+
+        public bool AutoWidth { get; set; }
+
+        public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
     }
 }

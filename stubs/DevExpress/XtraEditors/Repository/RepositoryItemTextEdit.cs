@@ -18,6 +18,19 @@ namespace DevExpress.XtraEditors.Repository
 
         public string NullValuePrompt { get; set; }
 
+        char _PasswordChar;
+
+        /// <summary> Shown for every character typed; (char)0: the text itself. </summary>
+        public char PasswordChar
+        {
+            get { return _PasswordChar; }
+            set { _PasswordChar = value; OnPropertiesChanged(); }
+        }
+
+        public BorderStyles BorderStyle { get; set; }
+
+        public DevExpress.Utils.AppearanceObject AppearanceFocused { get; } = new DevExpress.Utils.AppearanceObject();
+
         public bool NullValuePromptShowForEmptyValue { get; set; }
 
         public bool HideSelection { get; set; } = true;

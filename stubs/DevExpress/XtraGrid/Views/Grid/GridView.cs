@@ -169,8 +169,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             _FocusedRowHandle = -1;
             pCheckRowCount();
             if (RowCount == 0) return;
-            if (FocusedColumn == null) FocusedColumn = VisibleColumns.FirstOrDefault();
             FocusedRowHandle = 0;
+            if (FocusedColumn == null) FocusedColumn = VisibleColumns.FirstOrDefault();
         }
 
         void pCheckRowCount()
