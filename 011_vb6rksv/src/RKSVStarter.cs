@@ -3,6 +3,7 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using thp.rksv;
+using cyrivo.app.core;
 using cyrivo.fso;
 using cyrivo.helper;
 using cyrivo.xpo;
@@ -147,6 +148,8 @@ namespace vb6.rksv
         {
             try
             {
+                // Without a logged-in user (no data store or no office row for the number) the message says so.
+                if (Anwender == null) { throw new InvalidOperationException("Nicht angemeldet"); }
                 using (thp.rksv.VB6.FRMVB6BB bb = new thp.rksv.VB6.FRMVB6BB(Anwender))
                 {
                     bb.ShowDialog();
@@ -253,7 +256,7 @@ namespace vb6.rksv
             if (myRKSVAnwender == null)
             {
                 // The first login for a register number creates and saves a user from the
-                // office/member views. If that query returns no row, Rows[0] throws.
+                // office/member views. If that query returns no row, there is no user (null).
                 myRKSVAnwender = pCreateRKSVAnwender(thpNr);
             }
             // The shared data folder is set on every login, after the user exists, so later code
@@ -269,6 +272,7 @@ namespace vb6.rksv
 
             // thpNr is an int, so concatenating it into the SQL cannot inject text.
             DevExpress.Xpo.DB.SelectedData myResult = Session.ExecuteQuery("SELECT vw_member.member, vw_member.title, vw_member.firstname, vw_member.lastname, vw_member.email, vw_office.instance FROM vw_office INNER JOIN vw_member ON vw_office.member = vw_member.member WHERE vw_office.ThpNr = " + thpNr);
+            if (myResult.ResultSet[0].Rows.Length == 0) { return null; }
             myRKSVAnwender.MitglNr = int.Parse(myResult.ResultSet[0].Rows[0].Values[0].ToString());
             // Values are truncated to 20/30/60/100 characters, which keeps them within those
             // lengths. Dots and commas are removed from the first name before truncation.
@@ -305,9 +309,10 @@ namespace vb6.rksv
                     {
                         var result = myDBPfadFile.ReadFile();
                         // The file is decoded as UTF-7. Only the first line is used, with quotes
-                        // removed, forward slashes turned into backslashes and whitespace trimmed.
+                        // removed, alternative separators turned into the system's (on Windows
+                        // forward slashes into backslashes) and whitespace trimmed.
                         _DatenFolderPath= Encoding.UTF7.GetString(result);
-                        _DatenFolderPath = cyrivo.helper.String.SubstringTo(_DatenFolderPath, '\r').Replace("\"", "").Replace("/", "\\").Trim();
+                        _DatenFolderPath = cyrivo.helper.String.SubstringTo(_DatenFolderPath, '\r').Replace("\"", "").Replace(System.IO.Path.AltDirectorySeparatorChar, System.IO.Path.DirectorySeparatorChar).Trim();
                     }
                 }
                 return new Folder(_DatenFolderPath);
@@ -578,7 +583,7 @@ namespace vb6.rksv
         }
     }
 
-    internal class VB6Beleg : IFakturaInfo
+    internal class VB6Beleg : IFakturaInfo, IRKSVBeleg
     {
         public VB6Beleg(RKSVAnwender anwender, decimal betrag, string hnNr, string facturaInfo)
         {
@@ -601,6 +606,10 @@ namespace vb6.rksv
         {
             get { return false; }
         }
+
+        // The invoice text and date of the invoice summary: a receipt of the VB6 host has neither.
+        string IFakturaInfo.Bezeichnung { get { return null; } }
+        DateTime? IFakturaInfo.Datum { get { return null; } }
     }
 
 

@@ -7,6 +7,9 @@ namespace DevExpress.LookAndFeel
 
         public bool UseDefaultLookAndFeel { get; set; } = true;
 
+        /// <summary> The skin's name (skins are not drawn here). </summary>
+        public string SkinName { get; set; }
+
         LookAndFeelStyle _Style = LookAndFeelStyle.Skin;
 
         public LookAndFeelStyle Style
@@ -22,6 +25,14 @@ namespace DevExpress.LookAndFeel
 
         /// <summary> Raised when Style changes. </summary>
         public event System.EventHandler StyleChanged;
+
+        public bool UseWindowsXPTheme { get; set; }
+
+        /// <summary> Raises StyleChanged as if the style had changed. </summary>
+        internal void pRaiseStyleChanged()
+        {
+            StyleChanged?.Invoke(this, System.EventArgs.Empty);
+        }
 
         /// <summary> The application default while this one is set to follow it. </summary>
         public UserLookAndFeel ActiveLookAndFeel

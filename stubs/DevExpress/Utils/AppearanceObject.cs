@@ -49,6 +49,12 @@ namespace DevExpress.Utils
                 cache.Graphics.FillRectangle(brush, bounds);
         }
 
+        /// <summary> A brush of ForeColor. </summary>
+        public Brush GetForeBrush(GraphicsCache cache)
+        {
+            return new SolidBrush(ForeColor);
+        }
+
         public void DrawString(GraphicsCache cache, string text, Rectangle bounds, StringFormat format)
         {
             using (var brush = new SolidBrush(ForeColor))

@@ -18,6 +18,18 @@ namespace DevExpress.Utils
         public WordWrap WordWrap { get; set; }
         public Trimming Trimming { get; set; }
 
+        /// <summary> Centred in both directions, one line, cut with an ellipsis. </summary>
+        public static TextOptions DefaultOptionsCenteredWithEllipsis => new TextOptions(HorzAlignment.Center, VertAlignment.Center, WordWrap.NoWrap, Trimming.EllipsisCharacter);
+
+        /// <summary> The format of these options; what they leave at Default comes from the given ones. </summary>
+        public StringFormat GetStringFormat(TextOptions defaultOptions)
+        {
+            return new TextOptions(HAlignment == HorzAlignment.Default ? defaultOptions.HAlignment : HAlignment,
+                                   VAlignment == VertAlignment.Default ? defaultOptions.VAlignment : VAlignment,
+                                   WordWrap == WordWrap.Default ? defaultOptions.WordWrap : WordWrap,
+                                   Trimming == Trimming.Default ? defaultOptions.Trimming : Trimming).GetStringFormat();
+        }
+
         public StringFormat GetStringFormat()
         {
             var format = new StringFormat();

@@ -27,6 +27,9 @@ namespace DevExpress.Utils
             return _ToolTip.GetToolTip(control);
         }
 
+        /// <summary> Asks which tool tip to show for an object of a control (the tab pages' headers ask here). </summary>
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
         protected override void Dispose(bool disposing)
         {
             if (disposing) _ToolTip.Dispose();

@@ -269,6 +269,13 @@ namespace DevExpress.Xpo
             if (_PendingSet.Add(obj)) _Pending.Add(obj);
         }
 
+        /// <summary>The object leaves the objects the next commit writes (until it changes again).</summary>
+        public void RemoveFromSaveList(object theObject)
+        {
+            XPBaseObject obj = (XPBaseObject)theObject;
+            if (_PendingSet.Remove(obj)) _Pending.Remove(obj);
+        }
+
         public virtual void Save(object theObject)
         {
             pEnlist((XPBaseObject)theObject);
@@ -286,6 +293,9 @@ namespace DevExpress.Xpo
         {
             if (obj.IsDeleted) return;
             obj.RaiseDeleting();
+            // The loaded lists of its owners lose it as by Remove: BeforeRemove (a handler may veto by throwing), AfterRemove once deleted.
+            List<XPBaseCollection> owners = XPBaseCollection.LoadedOwnerLists(obj);
+            foreach (XPBaseCollection list in owners) list.RaiseRemoving(obj, true);
             obj.IsDeleted = true;
             pEnlist(obj);
             foreach (XPMemberInfo m in obj.ClassInfo.Members.ToList())
@@ -307,6 +317,7 @@ namespace DevExpress.Xpo
                     else XPBaseCollection.SyncReference(obj, m, parent, null);
                 }
             }
+            foreach (XPBaseCollection list in owners) list.RaiseRemoving(obj, false);
         }
 
         internal void AddLinkChange(XPMemberInfo member, XPBaseObject owner, XPBaseObject item, bool add)

@@ -28,7 +28,7 @@ namespace DevExpress.Xpo
         readonly Session _Session;
         bool _IsLoading;
 
-        public static bool AutoSaveOnEndEdit { get; set; }
+        public static bool AutoSaveOnEndEdit { get; set; } = true;
 
         protected XPBaseObject() : this(null, null) { }
         protected XPBaseObject(Session session) : this(session, null) { }

@@ -53,7 +53,7 @@ namespace DevExpress.Xpo
     /// end (adding and removing then sets the reference or the many-to-many pair). Filter and Sorting
     /// apply in memory; deleted objects drop out.
     /// </summary>
-    public abstract class XPBaseCollection : IList, ITypedList, IDisposable
+    public abstract class XPBaseCollection : IBindingList, ITypedList, IDisposable
     {
         readonly List<XPBaseObject> _Objects = new List<XPBaseObject>();
         readonly XPBaseObject _Owner;
@@ -258,6 +258,27 @@ namespace DevExpress.Xpo
             newOwner?.FindLoadedCollection(list.Name)?.pRawChange(child, true);
         }
 
+        /// <summary>The loaded lists of the owners (non-aggregated references) that hold the object.</summary>
+        internal static List<XPBaseCollection> LoadedOwnerLists(XPBaseObject obj)
+        {
+            List<XPBaseCollection> lists = new List<XPBaseCollection>();
+            foreach (XPMemberInfo m in obj.ClassInfo.Members.Where(m => m.IsAssociation && !m.IsAssociationList && !m.IsAggregated))
+            {
+                XPMemberInfo list = m.GetAssociatedMember();
+                XPBaseCollection loaded = list != null && list.IsAssociationList ? (m.GetValue(obj) as XPBaseObject)?.FindLoadedCollection(list.Name) : null;
+                if (loaded != null && loaded._Objects.Contains(obj)) lists.Add(loaded);
+            }
+            return lists;
+        }
+
+        /// <summary>The events of a Remove for an object being deleted: BeforeRemove before, AfterRemove after.</summary>
+        internal void RaiseRemoving(XPBaseObject obj, bool before)
+        {
+            int index = Math.Max(0, _Objects.IndexOf(obj));
+            pRaiseChanged(before ? XPCollectionChangedType.BeforeRemove : XPCollectionChangedType.AfterRemove, obj, index);
+            if (!before) InvokeListChanged(ListChangedType.ItemDeleted, index);
+        }
+
         void pRaiseChanged(XPCollectionChangedType type, XPBaseObject obj, int index)
         {
             CollectionChanged?.Invoke(this, new XPCollectionChangedEventArgs(type, obj, index));
@@ -277,6 +298,30 @@ namespace DevExpress.Xpo
         }
 
         protected virtual void Dispose(bool disposing) { }
+
+        #region IBindingList
+        /// <summary>A new object of the class in the collection's session, added to the collection (as a bound list adds rows).</summary>
+        object IBindingList.AddNew()
+        {
+            object obj = Activator.CreateInstance(ObjectClassInfo.ClassType, Session);
+            BaseAdd(obj);
+            return obj;
+        }
+        bool IBindingList.AllowNew { get { return true; } }
+        bool IBindingList.AllowEdit { get { return true; } }
+        bool IBindingList.AllowRemove { get { return true; } }
+        bool IBindingList.SupportsChangeNotification { get { return true; } }
+        bool IBindingList.SupportsSearching { get { return false; } }
+        bool IBindingList.SupportsSorting { get { return false; } }
+        bool IBindingList.IsSorted { get { return false; } }
+        PropertyDescriptor IBindingList.SortProperty { get { return null; } }
+        ListSortDirection IBindingList.SortDirection { get { return ListSortDirection.Ascending; } }
+        void IBindingList.AddIndex(PropertyDescriptor property) { }
+        void IBindingList.ApplySort(PropertyDescriptor property, ListSortDirection direction) { throw new NotSupportedException(); }
+        int IBindingList.Find(PropertyDescriptor property, object key) { throw new NotSupportedException(); }
+        void IBindingList.RemoveIndex(PropertyDescriptor property) { }
+        void IBindingList.RemoveSort() { throw new NotSupportedException(); }
+        #endregion
 
         #region IList, ITypedList
         object IList.this[int index] { get { return Objects[index]; } set { throw new NotSupportedException(); } }

@@ -8,6 +8,11 @@ namespace DevExpress.XtraBars
     {
         StandaloneBarDockControl _StandaloneBarDockControl;
 
+        /// <summary> The control the bar shows in; made by its manager's ForceInitialize. </summary>
+        internal Controls.CustomBarControl barControl;
+
+        public BarManager Manager { get; set; }
+
         public int BarItemVertIndent { get; set; }
         public string BarName { get; set; }
         public int DockCol { get; set; }

@@ -35,6 +35,16 @@ namespace DevExpress.XtraBars
         public object Images { get; set; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
 
+        /// <summary> Makes the control of every bar (the bars then belong to this manager). </summary>
+        public void ForceInitialize()
+        {
+            foreach (Bar bar in Bars)
+            {
+                bar.Manager = this;
+                if (bar.barControl == null) bar.barControl = new Controls.CustomBarControl(bar);
+            }
+        }
+
         public void BeginInit()
         {
         }

@@ -6,5 +6,16 @@ namespace DevExpress.XtraEditors
     public abstract class BaseEdit : TextBox
     {
         public abstract object EditValue { get; set; }
+
+        /// <summary> The editor's settings. </summary>
+        public Repository.RepositoryItemTextEdit Properties { get { return (Repository.RepositoryItemTextEdit)pGetProperties(); } }
+
+        internal virtual Repository.RepositoryItem pGetProperties()
+        {
+            return null;
+        }
+
+        /// <summary> The ribbon or bar manager the editor's context menu comes from. </summary>
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
     }
 }

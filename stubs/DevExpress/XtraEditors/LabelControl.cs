@@ -22,9 +22,27 @@ namespace DevExpress.XtraEditors
 
         public bool AllowHtmlString { get; set; }
 
+        /// <summary> The ImageCollection the &lt;image=name&gt; tags of the HTML text name (kept; the text is not rendered as HTML). </summary>
+        public object HtmlImages { get; set; }
+
         public new BorderStyles BorderStyle { get; set; }
 
         public LabelLineOrientation LineOrientation { get; set; }
+
+        /// <summary> A line drawn across the label at LineLocation (top, bottom, else the middle). </summary>
+        public bool LineVisible { get; set; }
+
+        public LineLocation LineLocation { get; set; }
+
+        public bool ShowLineShadow { get; set; } = true;
+
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            if (!LineVisible) return;
+            int y = LineLocation == LineLocation.Top ? 0 : LineLocation == LineLocation.Bottom ? Height - 1 : Height / 2;
+            e.Graphics.DrawLine(SystemPens.ControlDark, 0, y, Width, y);
+        }
 
         public LabelAutoSizeMode AutoSizeMode
         {

@@ -22,16 +22,23 @@ namespace DevExpress.XtraEditors
 
         public ToolTipController ToolTipController { get; set; }
 
-        /// <summary> False: the button takes no focus when clicked. </summary>
-        public bool AllowFocus
-        {
-            get { return GetStyle(ControlStyles.Selectable); }
-            set { SetStyle(ControlStyles.Selectable, value); }
-        }
+        /// <summary> False: the button should take no focus when clicked (kept as set). </summary>
+        public bool AllowFocus { get; set; } = true;
 
         public DefaultBoolean ShowFocusRectangle { get; set; }
 
         public DefaultBoolean AllowHtmlDraw { get; set; }
+
+        public DevExpress.XtraEditors.Controls.BorderStyles ButtonStyle { get; set; }
+
+        SuperToolTip _SuperTip;
+
+        /// <summary> Shown as the tool tip through ToolTipController. </summary>
+        public SuperToolTip SuperTip
+        {
+            get { return _SuperTip; }
+            set { _SuperTip = value; ToolTipController?.SetToolTip(this, value?.ToString()); }
+        }
 
         public string ToolTip
         {

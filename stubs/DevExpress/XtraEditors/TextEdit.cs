@@ -33,6 +33,11 @@ namespace DevExpress.XtraEditors
 
         internal virtual Type pDefaultPropertiesType { get { return typeof(RepositoryItemTextEdit); } }
 
+        internal override RepositoryItem pGetProperties()
+        {
+            return pProperties;
+        }
+
         protected virtual void OnPropertiesChanged()
         {
             MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;

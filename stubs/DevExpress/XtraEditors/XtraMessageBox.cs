@@ -9,5 +9,15 @@ namespace DevExpress.XtraEditors
         {
             return MessageBox.Show(text, caption, buttons, icon);
         }
+
+        public static DialogResult Show(string text, string caption)
+        {
+            return MessageBox.Show(text, caption);
+        }
+
+        public static DialogResult Show(string text)
+        {
+            return MessageBox.Show(text);
+        }
     }
 }

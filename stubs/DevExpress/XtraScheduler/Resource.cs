@@ -4,5 +4,15 @@ namespace DevExpress.XtraScheduler
     public interface Resource
     {
         object Id { get; }
+
+        string Caption { get; }
+
+        /// <summary>Hidden resources get no column.</summary>
+        bool Visible { get; set; }
+
+        /// <summary>
+        /// The data object the resource was loaded from.
+        /// </summary>
+        object GetSourceObject(ISchedulerStorageBase storage);
     }
 }

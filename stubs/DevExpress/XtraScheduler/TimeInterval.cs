@@ -22,6 +22,8 @@ namespace DevExpress.XtraScheduler
 
         public static TimeInterval Empty => new TimeInterval();
 
+        public TimeInterval Clone() => new TimeInterval(_Start, _Duration) { _AllDay = _AllDay };
+
         /// <summary>
         /// Moving the start keeps the duration.
         /// </summary>

@@ -5,5 +5,9 @@ namespace DevExpress.XtraScheduler
 {
     public class TimeOfDayIntervalCollection : Collection<TimeOfDayInterval>
     {
+        public void AddRange(System.Collections.Generic.IEnumerable<TimeOfDayInterval> intervals)
+        {
+            foreach (TimeOfDayInterval interval in intervals) Add(interval);
+        }
     }
 }

@@ -1,12 +1,15 @@
 // Stand-in for DevExpress (not served by any registry): a ribbon shown as tabs: one tab per visible page, its
-// groups' items as tool strip buttons.
+// groups' items as tool strip buttons. With a backstage view as its application menu, a first tab "Datei" opens
+// and closes it.
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.Utils.Menu;
 
 namespace DevExpress.XtraBars.Ribbon
 {
-    public class RibbonControl : TabControl
+    public class RibbonControl : TabControl, ISupportInitialize, IDXMenuManager
     {
         public RibbonControl()
         {
@@ -37,10 +40,77 @@ namespace DevExpress.XtraBars.Ribbon
 
         public DefaultBoolean DrawGroupCaptions { get; set; }
 
+        TabPage _ApplicationTab;
+        object _ApplicationButtonDropDownControl;
+        TabPage _TabBeforeBackstage;
+
+        public BarButtonItem ExpandCollapseItem { get; } = new BarButtonItem();
+
+        public DefaultBoolean ShowDisplayOptionsMenuButton { get; set; }
+
+        public DefaultBoolean ShowExpandCollapseButton { get; set; }
+
+        public bool ShowToolbarCustomizeItem { get; set; } = true;
+
+        public RibbonStatusBar StatusBar { get; set; }
+
+        public ToolTipController ToolTipController { get; set; }
+
+        public bool TransparentEditors { get; set; }
+
+        /// <summary> A BackstageViewControl set here gets the first tab ("Datei"), which opens and closes it. </summary>
+        public object ApplicationButtonDropDownControl
+        {
+            get { return _ApplicationButtonDropDownControl; }
+            set
+            {
+                _ApplicationButtonDropDownControl = value;
+                if (value is BackstageViewControl && _ApplicationTab == null)
+                {
+                    _ApplicationTab = new TabPage("Datei") { Name = "ApplicationTab" };
+                    TabPages.Insert(0, _ApplicationTab);
+                }
+            }
+        }
+
+        /// <summary> Opens the backstage view, or closes it when open. </summary>
+        public void ShowApplicationButtonContentControl()
+        {
+            var backstage = _ApplicationButtonDropDownControl as BackstageViewControl;
+            if (backstage == null) return;
+            if (!backstage.Visible)
+            {
+                _TabBeforeBackstage = SelectedTab;
+                backstage.Visible = true;
+                backstage.Focus();
+            }
+            else
+            {
+                backstage.Visible = false;
+                if (_TabBeforeBackstage != null && _TabBeforeBackstage != _ApplicationTab && TabPages.Contains(_TabBeforeBackstage)) SelectedTab = _TabBeforeBackstage;
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (_ApplicationTab != null && TabPages.Contains(_ApplicationTab) && GetTabRect(TabPages.IndexOf(_ApplicationTab)).Contains(e.Location))
+                ShowApplicationButtonContentControl();
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
         /// <summary> Shows the visible pages as tabs, in page order. </summary>
         internal void pShowPages()
         {
-            int tab = 0;
+            // after the application tab
+            int tab = _ApplicationTab != null ? 1 : 0;
             foreach (RibbonPage page in Pages)
             {
                 if (page.Visible)

@@ -13,6 +13,11 @@ namespace DevExpress.XtraBars.Ribbon
             ItemLinks = new RibbonPageGroupItemLinkCollection(this);
         }
 
+        public RibbonPageGroup(string text) : this()
+        {
+            Text = text;
+        }
+
         public string Name { get { return pStrip.Name; } set { pStrip.Name = value; } }
 
         public string Text { get { return pStrip.Text; } set { pStrip.Text = value; } }

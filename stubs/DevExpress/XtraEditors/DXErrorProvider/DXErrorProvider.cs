@@ -1,13 +1,72 @@
-// Stand-in for DevExpress (not served by any registry): error provider whose icons the application may swap.
+// Stand-in for DevExpress (not served by any registry): error provider whose icons the application may swap;
+// the errors show as the WinForms error provider's icon and tool tip beside the control.
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public class DXErrorProvider : Component
+    public class DXErrorProvider : Component, ISupportInitialize
     {
+        readonly ErrorProvider _Provider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+        readonly Dictionary<Control, ErrorType> _Types = new Dictionary<Control, ErrorType>();
+
+        public DXErrorProvider()
+        {
+        }
+
+        public DXErrorProvider(IContainer container)
+        {
+            container?.Add(this);
+        }
+
         /// <summary> Asked for the icon of an error type; a handler may set its own. </summary>
         public static event GetErrorIconEventHandler GetErrorIcon;
+
+        public ContainerControl ContainerControl
+        {
+            get { return _Provider.ContainerControl; }
+            set { _Provider.ContainerControl = value; }
+        }
+
+        public void SetError(Control control, string errorText)
+        {
+            SetError(control, errorText, ErrorType.Default);
+        }
+
+        /// <summary> An empty or null text clears the control's error. </summary>
+        public void SetError(Control control, string errorText, ErrorType errorType)
+        {
+            _Provider.SetError(control, errorText ?? "");
+            if (string.IsNullOrEmpty(errorText)) _Types.Remove(control);
+            else _Types[control] = errorType;
+        }
+
+        public string GetError(Control control)
+        {
+            return _Provider.GetError(control);
+        }
+
+        public ErrorType GetErrorType(Control control)
+        {
+            ErrorType type;
+            return _Types.TryGetValue(control, out type) ? type : ErrorType.None;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _Provider.Dispose();
+            base.Dispose(disposing);
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
     }
 
     public delegate void GetErrorIconEventHandler(GetErrorIconEventArgs e);

@@ -18,6 +18,9 @@ namespace DevExpress.XtraEditors.Repository
 
         public string NullValuePrompt { get; set; }
 
+        /// <summary> The text meant for an empty edit value (kept; the editor shows its value's text). </summary>
+        public string NullText { get; set; } = "";
+
         char _PasswordChar;
 
         /// <summary> Shown for every character typed; (char)0: the text itself. </summary>

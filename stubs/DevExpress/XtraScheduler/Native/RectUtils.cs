@@ -14,5 +14,13 @@ namespace DevExpress.XtraScheduler.Native
         {
             return new Rectangle(rect.X + value, rect.Y, rect.Width - value, rect.Height);
         }
+
+        /// <summary>The union of both; an empty rectangle adds nothing.</summary>
+        public static Rectangle UnionNonEmpty(Rectangle a, Rectangle b)
+        {
+            if (a.IsEmpty) return b;
+            if (b.IsEmpty) return a;
+            return Rectangle.Union(a, b);
+        }
     }
 }

@@ -1,0 +1,8 @@
+namespace thp.rksv
+{
+    public enum RKSVBelegTyp
+    {
+        BarBeleg,
+        StornoBeleg,
+    }
+}

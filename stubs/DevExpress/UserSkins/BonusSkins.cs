@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served by any registry): registration of the bonus skins (skins are not drawn here;
+// their names stand in the bar localizer's skin gallery).
+namespace DevExpress.UserSkins
+{
+    public static class BonusSkins
+    {
+        public static bool Registered { get; private set; }
+
+        public static void Register()
+        {
+            Registered = true;
+        }
+    }
+}

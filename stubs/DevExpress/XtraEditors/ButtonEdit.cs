@@ -1,0 +1,43 @@
+// Stand-in for DevExpress (not served by any registry): a text editor with buttons at its right edge; a click on one
+// raises ButtonClick.
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class ButtonEdit : TextEdit
+    {
+        public override string EditorTypeName { get { return "ButtonEdit"; } }
+
+        public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)pProperties; } }
+
+        internal override Type pDefaultPropertiesType { get { return typeof(RepositoryItemButtonEdit); } }
+
+        public event ButtonPressedEventHandler ButtonClick;
+
+        /// <summary>The editor or one of its buttons has the focus.</summary>
+        public bool EditorContainsFocus => ContainsFocus;
+
+        /// <summary>Raises ButtonClick as a click on the button does.</summary>
+        public void PerformClick(EditorButton button)
+        {
+            ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (EditorButton button in Properties.Buttons.Where(b => b.Visible).Reverse())
+            {
+                var shown = new Button { Dock = DockStyle.Right, Width = Height, Text = button.Caption, Cursor = Cursors.Default, TabStop = false,
+                                         Image = button.ImageOptions.SvgImage?.Render(button.ImageOptions.SvgImageSize.IsEmpty ? new Size(16, 16) : button.ImageOptions.SvgImageSize, null) };
+                shown.Click += (s, a) => PerformClick(button);
+                Controls.Add(shown);
+            }
+        }
+    }
+}
