@@ -217,7 +217,8 @@ namespace cyrivo.app
             _SideBarBase = new System.Collections.Generic.Dictionary<string, Type>();
             _IAppInterfaceBase = new System.Collections.Generic.Dictionary<string, Type>();
             
-            var myDirectoryFile = new cyrivo.fso.File(Assembly.GetEntryAssembly().Location);
+            // A host without an entry assembly (a test runner) has this library's folder.
+            var myDirectoryFile = new cyrivo.fso.File((Assembly.GetEntryAssembly() ?? typeof(Factory).Assembly).Location);
             foreach (cyrivo.fso.FileFolderInfo myFileToScan in cyrivo.fso.FileSearchList.FindFiles(myDirectoryFile.Path, new string[] { "*.dll", "*.exe" }, true))
             {
                 // Only files whose names start with these prefixes are loaded. StartsWith is
@@ -345,7 +346,7 @@ namespace cyrivo.app
             PropertyInfo myProperty = xoType.GetProperty("XOInfo", BindingFlags.Static | BindingFlags.Public);
             if (myProperty == null) { throw new AppFactoryException("XOInfo nicht verfügbar: " + xoType.Name); }
             var myReturn = myProperty.GetValue(null, null) as IXOInfo;
-            if (myProperty == null) { throw new AppFactoryException("XOInfo nicht definiert: " + xoType.Name); }
+            if (myReturn == null) { throw new AppFactoryException("XOInfo nicht definiert: " + xoType.Name); }
             _XOInfoBase.Add(xoType, myReturn);
             return myReturn;
         }

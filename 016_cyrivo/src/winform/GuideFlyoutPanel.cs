@@ -11,6 +11,7 @@ using DevExpress.XtraEditors;
 
 using cyrivo.winform;
 using cyrivo.xo;
+using drametro.repository;
 
 namespace cyrivo.winform
 {

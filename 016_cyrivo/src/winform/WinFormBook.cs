@@ -15,7 +15,7 @@ namespace cyrivo.winform
    /// Base for a tabbed container of extensions. Each tab is keyed by its WinFormBookArgs, and all
    /// extensions share one session that is created lazily.
    /// </summary>
-   public abstract class WinFormBook : XtraUserControl, IWinFormBook
+   public abstract class WinFormBook : XtraUserControl, IWinFormBook, IAppMsgListener
    {
       private CtorBook _CtorBook;
 
@@ -251,7 +251,7 @@ namespace cyrivo.winform
             throw new WinFormBookException(
                "Extension bereits vorhanden: " + args);
 
-         IExtension xo = Factory.App.NewXO(args.XOTypeName, args.CtorXPO, _CtorBook);
+         IExtension xo = app.Factory.App.NewXO(args.XOTypeName, args.CtorXPO, _CtorBook);
 
          // The key is registered before the page is inserted. Page insertion mutes selection
          // events, so the new page is not activated here.

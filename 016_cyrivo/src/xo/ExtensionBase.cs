@@ -32,8 +32,7 @@ using cyrivo.xpo.validation;
 
 namespace cyrivo.xo
 {
-    public delegate void ExtensionChangedEventHandler(object sender, ExtensionChangedEventArgs e);
-    public class ExtensionBase : XtraUserControl, IExtension
+    public class ExtensionBase : XtraUserControl, IExtension, IAppMsgListener
     {
         #region Privatefelder
         private CtorXPO _CtorXPO;

@@ -4,11 +4,8 @@ namespace DevExpress.UserSkins
 {
     public static class BonusSkins
     {
-        public static bool Registered { get; private set; }
-
         public static void Register()
         {
-            Registered = true;
         }
     }
 }

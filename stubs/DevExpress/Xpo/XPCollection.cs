@@ -199,8 +199,18 @@ namespace DevExpress.Xpo
             XPBaseObject obj = (XPBaseObject)newObject;
             int index = BaseIndexOf(obj);
             if (index >= 0) return index;
-            pRaiseChanged(XPCollectionChangedType.BeforeAdd, obj, Count);
-            _Objects.Add(obj);
+            // The reference of an association end is set first, so BeforeAdd handlers see the object as it will
+            // be (not yet in the list); a veto puts the old reference back.
+            XPMemberInfo other = _Member?.GetAssociatedMember();
+            object old = other != null && !other.IsAssociationList ? other.GetValue(obj) : _Owner;
+            if (old != _Owner) pSetReference(obj, other, _Owner);
+            try { pRaiseChanged(XPCollectionChangedType.BeforeAdd, obj, Count); }
+            catch
+            {
+                if (old != _Owner) pSetReference(obj, other, old);
+                throw;
+            }
+            if (!_Objects.Contains(obj)) _Objects.Add(obj);
             pReset();
             pLink(obj, true);
             index = BaseIndexOf(obj);
@@ -241,8 +251,19 @@ namespace DevExpress.Xpo
             obj.Session?.MarkChanged(obj);
         }
 
+        XPBaseObject _Adding;
+
+        void pSetReference(XPBaseObject obj, XPMemberInfo reference, object owner)
+        {
+            _Adding = obj;
+            try { reference.SetValue(obj, owner); }
+            finally { _Adding = null; }
+            obj.Session?.MarkChanged(obj);
+        }
+
         void pRawChange(XPBaseObject obj, bool add)
         {
+            if (add && obj == _Adding) return;
             if (add == _Objects.Contains(obj)) return;
             if (add) _Objects.Add(obj); else _Objects.Remove(obj);
             pReset();

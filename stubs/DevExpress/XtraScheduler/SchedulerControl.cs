@@ -27,6 +27,7 @@ namespace DevExpress.XtraScheduler
         int _Update;
         TimeInterval _LastVisible;
         SchedulerViewInfoBase _ViewInfo;
+        System.Drawing.Font _ViewInfoFont;
         readonly VScrollBar _ScrollBar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
 
         public SchedulerControl()
@@ -216,8 +217,10 @@ namespace DevExpress.XtraScheduler
         internal SchedulerViewInfoBase pGetViewInfo(SchedulerViewBase view)
         {
             if (view != ActiveView) return new SchedulerViewInfoBase(this, view, pViewBounds);
-            if (_ViewInfo == null)
+            // the header height follows the header font, which handlers may change at any time
+            if (_ViewInfo == null || _ViewInfoFont != Appearance.HeaderCaption.Font)
             {
+                _ViewInfoFont = Appearance.HeaderCaption.Font;
                 _ViewInfo = new SchedulerViewInfoBase(this, view, pViewBounds);
                 bool scroll = _ViewInfo.HiddenRows > 0;
                 if (scroll != _ScrollBar.Visible || scroll && _ScrollBar.Maximum != _ViewInfo.HiddenRows)

@@ -1,6 +1,5 @@
 // Stand-in for DevExpress (not served by any registry): error provider whose icons the application may swap;
 // the errors show as the WinForms error provider's icon and tool tip beside the control.
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,7 +9,6 @@ namespace DevExpress.XtraEditors.DXErrorProvider
     public class DXErrorProvider : Component, ISupportInitialize
     {
         readonly ErrorProvider _Provider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
-        readonly Dictionary<Control, ErrorType> _Types = new Dictionary<Control, ErrorType>();
 
         public DXErrorProvider()
         {
@@ -39,19 +37,6 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void SetError(Control control, string errorText, ErrorType errorType)
         {
             _Provider.SetError(control, errorText ?? "");
-            if (string.IsNullOrEmpty(errorText)) _Types.Remove(control);
-            else _Types[control] = errorType;
-        }
-
-        public string GetError(Control control)
-        {
-            return _Provider.GetError(control);
-        }
-
-        public ErrorType GetErrorType(Control control)
-        {
-            ErrorType type;
-            return _Types.TryGetValue(control, out type) ? type : ErrorType.None;
         }
 
         protected override void Dispose(bool disposing)

@@ -17,6 +17,7 @@ namespace DevExpress.XtraScheduler.Internal.Implementations
         readonly AppointmentResourceIdCollection _ResourceIds;
         string _ResourceXml;
         int _Batch;
+        object _CopiedFrom;
 
         public AppointmentInstance(AppointmentType type)
         {
@@ -83,7 +84,8 @@ namespace DevExpress.XtraScheduler.Internal.Implementations
 
         public CustomFieldCollection CustomFields { get; }
 
-        public object GetSourceObject(ISchedulerStorageBase storage) => Source;
+        /// <summary>The data object; for an unbound copy, that of the appointment it was copied from.</summary>
+        public object GetSourceObject(ISchedulerStorageBase storage) => Source ?? _CopiedFrom;
 
         /// <summary>Removes the appointment from its storage (the deleting event may refuse it).</summary>
         public void Delete()
@@ -94,7 +96,7 @@ namespace DevExpress.XtraScheduler.Internal.Implementations
         /// <summary>An unbound appointment with the same values, resources and custom fields.</summary>
         public Appointment Copy()
         {
-            var copy = new AppointmentInstance(Type);
+            var copy = new AppointmentInstance(Type) { _CopiedFrom = Source ?? _CopiedFrom };
             foreach (string role in _Roles) copy._Local[role] = pGet(role);
             copy._ResourceIds.Load(ResourceIds);
             foreach (string name in pFieldNames()) copy._LocalFields[name] = CustomFields[name];

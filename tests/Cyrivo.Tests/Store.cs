@@ -1,0 +1,159 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using cyrivo.app.core;
+using cyrivo.app.ds;
+using cyrivo.fso;
+using cyrivo.security;
+using cyrivo.xpo;
+using Xunit;
+
+// The data store, the user, the message director and WinForms are process-wide: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Cyrivo.Tests
+{
+    /// <summary>
+    /// A fresh data store (the data folder AlfaTest beside the libraries) for each test; helpers to drive the real
+    /// forms through their message loop.
+    /// </summary>
+    public abstract class Store : IDisposable
+    {
+        public const string Benutzer = "berger", Passwort = "Geheim1";
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        protected Store()
+        {
+            DataPortal.DisConnectDS();
+            pDeleteDataFolder();
+            // the user settings singleton keeps the first user's folder and settings: a new store, a new user
+            foreach (string field in new[] { "_UserFolder", "_OwnerFolder", "_XMLConfigurationUser" })
+                typeof(UserConfiguration).GetField(field, Any).SetValue(UserConfiguration.User, null);
+            DSConfiguration.DSFolder.Create();
+            DSConfiguration.DSFolder.File(DSConfiguration.DSConfigFileName).WriteText("");
+        }
+
+        readonly System.Collections.Generic.List<Timer> _Timers = new System.Collections.Generic.List<Timer>();
+
+        public virtual void Dispose()
+        {
+            _Timers.ForEach(t => t.Dispose());
+            // closed, so the main window leaves the message director and drops its librarian
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                form.Close();
+                form.Dispose();
+            }
+            DataPortal.DisConnectDS();
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            pDeleteDataFolder();
+        }
+
+        static void pDeleteDataFolder()
+        {
+            if (System.IO.Directory.Exists(DSConfiguration.DSFolder.FullPath)) System.IO.Directory.Delete(DSConfiguration.DSFolder.FullPath, true);
+        }
+
+        /// <summary> The first practice with its administrator (profession without a trade: the program's own), logged in. </summary>
+        protected static void FirstSetupAndLogin()
+        {
+            DataPortal.ConnectToDS();
+            PrimeMinister.CreateAdminMandant(new StartUp());
+            UserMinister.Login(Benutzer, Passwort);
+        }
+
+        class StartUp : IStartUpArg
+        {
+            public bool IsValid => true;
+            public string UserName => Benutzer;
+            public string PassWord => Passwort;
+            public string Profession => ProfessionBase.NonProfessionName;
+            public CYRIVOObject Person { get; } = NewPerson(null, "Berger", "Anna");
+            public CYRIVOObject Praxis { get; } = pPraxis();
+            public CYRIVOObject PraxisAdresse { get; } = pAdresse();
+
+            static CYRIVOObject pPraxis()
+            {
+                Praxis p = Factory.XPO.NewEO<Praxis>();
+                p.OrganisationName = "Praxis Berger";
+                p.OrganisationSitz = "Wien";
+                return p;
+            }
+
+            static CYRIVOObject pAdresse()
+            {
+                Adresse a = Factory.XPO.NewEO<Adresse>();
+                a.Strasse = "Hauptstraße 1";
+                Post post = Factory.XPO.NewEO<Post>();
+                post.ISOA3 = "AUT";
+                post.PLZ = "1010";
+                post.PostOrtName = "Wien";
+                a.Post = post;
+                return a;
+            }
+        }
+
+        /// <summary> A person; saved when a session is given. </summary>
+        protected static Person NewPerson(CYRIVOSession session, string nachname, string vorname)
+        {
+            Person p = session == null ? Factory.XPO.NewEO<Person>() : Factory.XPO.NewEO<Person>(session);
+            p.Nachname = nachname;
+            p.Vorname = vorname;
+            p.Geschlecht = (int)Sex.Weiblich;
+            if (session != null) p.Save();
+            return p;
+        }
+
+        protected static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        protected static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null) return (T)f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary> Calls a protected method of the control, as its input would. </summary>
+        protected static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, Any).Invoke(control, new object[] { e });
+        }
+
+        /// <summary> Runs the message loop for ms milliseconds, or until the condition holds. </summary>
+        protected static bool Pump(int ms, Func<bool> until = null)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                if (until != null && until()) return true;
+                System.Threading.Thread.Sleep(10);
+            }
+            return until == null || until();
+        }
+
+        /// <summary> Once a visible T (that matches) is open, a modal dialog too, runs the step on it from the message loop. </summary>
+        protected Timer When<T>(Action<T> step, Func<T, bool> match = null) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            _Timers.Add(timer);
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (match == null || match(f)));
+                if (form == null) return;
+                timer.Dispose();
+                step(form);
+            };
+            timer.Start();
+            return timer;
+        }
+    }
+}
