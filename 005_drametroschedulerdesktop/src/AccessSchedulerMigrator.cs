@@ -218,8 +218,7 @@ namespace drametro.scheduler.desktop
             }
             catch (Exception)
             {
-                // Failures are swallowed after a rollback, so the caller cannot tell a failed
-                // migration from a successful one.
+                // After the rollback the failure goes on to the caller.
                 try
                 {
                     Session.CurrentSession.RollbackTransaction();
@@ -227,6 +226,7 @@ namespace drametro.scheduler.desktop
                 catch (Exception)
                 {
                 }
+                throw;
             }
             finally
             {
@@ -553,7 +553,7 @@ namespace drametro.scheduler.desktop
                 cmd.Transaction = _AccessTransaction;
                 // The three selects are merged by UNION, which also removes duplicate patient
                 // rows.
-                cmd.CommandText = "TABLE (" + sqlPatients.Join(") UNION TABLE (") + ") ORDER BY EDVNr;";
+                cmd.CommandText = sqlPatients.Join(" UNION ") + " ORDER BY EDVNr;";
 
                 using (var reader = cmd.ExecuteReader())
                 {

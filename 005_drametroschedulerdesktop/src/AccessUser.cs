@@ -308,7 +308,7 @@ namespace drametro.scheduler.desktop
                         else
                         {
                             // An existing calendar gets a new password, name and created time. The
-                            // GUID added last fills the WHERE placeholder.
+                            // GUID added last (update only) fills the WHERE placeholder.
                             insertCmd.CommandText = "UPDATE " + AccessDBMinister.TABLE_ONLINE_CALENDAR + " SET db_password = ?, display_name = ?, created = ? WHERE db_guid = ?";
                         }
                         pTemp = insertCmd.CreateParameter();
@@ -320,9 +320,12 @@ namespace drametro.scheduler.desktop
                         pTemp = insertCmd.CreateParameter();
                         pTemp.Value = DateTimeHelper.Truncate(System.DateTime.Now);
                         insertCmd.Parameters.Add(pTemp);
-                        pTemp = insertCmd.CreateParameter();
-                        pTemp.Value = ccR.CalendarData.dbGuid;
-                        insertCmd.Parameters.Add(pTemp);
+                        if (cnt != 0)
+                        {
+                            pTemp = insertCmd.CreateParameter();
+                            pTemp.Value = ccR.CalendarData.dbGuid;
+                            insertCmd.Parameters.Add(pTemp);
+                        }
                         insertCmd.ExecuteNonQuery();
                     }
                     using (var insertCmd = AccessConnection.DbConnection.CreateCommand())

@@ -8,6 +8,7 @@ using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 
 namespace drametro.scheduler.desktop {
+	using Appointment = DevExpress.XtraScheduler.Appointment;
 
 	internal class AppointmentInfoFlag {
 

@@ -21,7 +21,7 @@ namespace drametro.scheduler.desktop
         /// <summary>
         /// Only valid once the module sits on a MainForm; before that OwnerForm is null.
         /// </summary>
-        protected RibbonControl MainRibbon => OwnerForm.Ribbon;
+        protected drametro.ctrl.MainRibbon MainRibbon => OwnerForm.Ribbon;
 
         internal virtual void InitializeModule()
         {

@@ -6,8 +6,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Design;
 using DevExpress.Schedule;
 using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Localization;
-using DevExpress.Utils.About;
 using DevExpress.XtraScheduler.Internal;
 using DevExpress.XtraScheduler.Drawing;
 using drametro.helper;

@@ -430,7 +430,7 @@ namespace drametro.scheduler.desktop {
             }
 
             _LabelErrorInfoNewCalendar.Text = calendarErrors.Join(Environment.NewLine);
-            _PageNewCalendar.AllowNext = true;
+            _PageNewCalendar.AllowNext = calendarErrors.Count == 0;
             _LabelErrorInfoNewCalendar.Visible = !_PageNewCalendar.AllowNext;
         }
 

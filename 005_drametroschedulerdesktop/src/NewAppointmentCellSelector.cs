@@ -7,6 +7,7 @@ using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     /// <summary>
     /// Turns a left-button drag over time cells of the Day or Timeline view into a new appointment,
     /// checks it against the appointment type, paints the selection and raises NewTermin on
@@ -359,12 +360,12 @@ namespace drametro.scheduler.desktop
             LCResource res = this.LCResource;
             // -1 means "not constrained"; a resource may be therapist, room, both or neither.
             int tOid = -1, rOid = -1;
-            if (res.IsTherapist == true) tOid = res.Oid;
-            if (res.IsRoom == true) rOid = res.Oid;
+            if (res.IsTherapist == true) tOid = res.LCTherapistOid;
+            if (res.IsRoom == true) rOid = res.LCRoomOid;
 
             // The check runs against appointments in the storage around the new appointment, as
             // type New with status Geplant.
-            return AppointmentCheckPoint.TK.CheckThis((IAppointmentCheckList)pGetTerminListToProofAgainst()
+            return AppointmentCheckPoint.TK.CheckThis(pGetTerminListToProofAgainst()
                               , this.AppointmentType
                               , AppointmentCheckType.New
                               , tOid, rOid, null, -1, AppointmentStatus.Geplant);

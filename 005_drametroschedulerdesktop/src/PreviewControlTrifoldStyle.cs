@@ -109,7 +109,7 @@ namespace drametro.scheduler.desktop
                 // Starts the preview at the whole calendar week that holds the module's selected
                 // start.
                 CalendarWeek cw = DateTimeHelper.CalendarWeekEU(ReportModule.GetSelectedInterval().Start);
-                _PrintInterval = new TimeInterval(cw.StartDate, cw.EndDate);
+                _PrintInterval = new TimeInterval(cw.StartDate, cw.EndDate.AddDays(1));
                 _MenuMinister.StartDate = _PrintInterval.Start;
                 _MenuMinister.EndDate = _PrintInterval.End;
                 // The report's current column count is both shown in the ribbon and kept as the

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using DevExpress.Utils.Extensions;
 using DevExpress.Xpo;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;

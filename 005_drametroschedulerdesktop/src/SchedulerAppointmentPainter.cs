@@ -8,6 +8,7 @@ using System;
 using System.Drawing;
 
 namespace drametro.scheduler.desktop {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
 
     // ************************************************************************
 

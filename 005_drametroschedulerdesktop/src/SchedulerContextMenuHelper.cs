@@ -5,6 +5,7 @@ using System.Drawing;
 using DevExpress.XtraScheduler;
 
 namespace drametro.scheduler.desktop {
+  using Appointment = DevExpress.XtraScheduler.Appointment;
   internal class SchedulerContextMenuHelper:IDisposable {
     private SchedulerControl _Scheduler;
     /// <summary>

@@ -1,5 +1,4 @@
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Printing;
@@ -14,7 +13,6 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars;
 using drametro.ctrl;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraLayout;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace drametro.scheduler.desktop

@@ -20,6 +20,8 @@ using DevExpress.XtraScheduler.Drawing;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
+    using AppointmentLabel = DevExpress.XtraScheduler.AppointmentLabel;
     /// <summary>
     /// Owns the single SchedulerStorage shared by the calendar, maps stored appointments onto it
     /// and broadcasts changed appointments once they carry a database Oid.

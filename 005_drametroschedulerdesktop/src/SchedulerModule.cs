@@ -14,8 +14,6 @@ using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Alerter;
-using DevExpress.XtraLayout;
 using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraScheduler.UI;
 using DevExpress.XtraScheduler.Reporting;
@@ -23,6 +21,7 @@ using drametro.repository;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
     public partial class SchedulerModule : BaseModule
     {
         public SchedulerModule()
@@ -302,11 +301,12 @@ namespace drametro.scheduler.desktop
             tis.Add(new TimeInterval(mySetting.StartTime, mySetting.EndTime));
             _Scheduler.ActiveView.SetVisibleIntervals(tis);
             // A stored range shorter than seven days sets the Day view day count; for example, a
-            // stored range of 3 days sets DayCount to 3. Longer ranges keep the current count.
+            // stored range of 3 days sets DayCount to 3, and an empty range (fresh settings) 1.
+            // Longer ranges keep the current count.
             if (_Scheduler.ActiveView.Type == SchedulerViewType.Day
                 && tis.Duration.Days < 7)
             {
-                _Scheduler.DayView.DayCount = tis.Duration.Days;
+                _Scheduler.DayView.DayCount = Math.Max(1, tis.Duration.Days);
             }
         }
 

@@ -33,6 +33,8 @@ namespace drametro.scheduler.desktop
         Copy,
         Move,
         Resize,
+        Drag = Move,
+        CopyDrag = Copy,
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for a Jet OLE DB connection to an MS Access database (not available here): takes the OLE DB
 // connection string and opens the SQLite file at its "Data Source" with the Jet functions the SQL uses.
-// Commands, parameters (positional "?"), readers and transactions are System.Data.SQLite's; GUIDs are
+// Parameters (positional "?"), readers and transactions are System.Data.SQLite's; GUIDs are
 // stored as text, columns declared INT/SMALLINT/BIT/DATETIME/GUID read back as Jet gives them.
 // The database password is not checked: the SQLite here has no encryption.
 using System;
@@ -64,7 +64,7 @@ namespace AccessOleDb
 
         protected override DbCommand CreateDbCommand()
         {
-            return _Connection.CreateCommand();
+            return new AccessOleDbCommand(this, _Connection.CreateCommand());
         }
 
         protected override void Dispose(bool disposing)
