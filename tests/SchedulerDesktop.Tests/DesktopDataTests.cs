@@ -12,6 +12,8 @@ using drametro.scheduler.desktop;
 using Xunit;
 using Session = DevExpress.Xpo.Session;
 using Appointment = DevExpress.XtraScheduler.Appointment;
+using AppointmentType = drametro.scheduler.AppointmentType;
+using AppointmentStatus = drametro.scheduler.AppointmentStatus;
 
 // The local cache connection and the calendar session are process-wide, so the tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
