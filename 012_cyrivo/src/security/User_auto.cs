@@ -108,7 +108,7 @@ namespace cyrivo.security
         {
             get
             {
-                return Person.Coll_Anwender.Lookup((object)Person.Oid) as Anwender;
+                return Person.Coll_Anwender.Lookup((object)Anwender.Oid) as Anwender;
             }
         }
         /// <summary>

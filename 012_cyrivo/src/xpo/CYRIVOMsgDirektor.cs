@@ -30,7 +30,7 @@ namespace cyrivo.xpo
 		{
 			Abonnement wanted = new Abonnement(msg.Signation, msg.Name, null);
 			Abonnement[] abonnements;
-			lock (_Listeners) abonnements = _Listeners.Values.SelectMany(a => a).Where(a => a.Equals(wanted)).ToArray();
+			lock (_Listeners) abonnements = _Listeners.Where(l => AppMsgDirektor.IsAliveListener(l.Key)).SelectMany(l => l.Value).Where(a => a.Equals(wanted)).ToArray();
 			foreach (Abonnement abonnement in abonnements)
 				abonnement.InvokeDelegate(msg);
 		}

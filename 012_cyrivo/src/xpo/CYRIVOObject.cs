@@ -1203,23 +1203,23 @@ namespace cyrivo.xpo
 			{
 				return ((PropertyBaseString)p).OriginalValue;
 			}
-			if (dataTyp.Equals(typeof(long?)))
+			if (dataTyp.Equals(typeof(long)))
 			{
 				return ((PropertyBaseLong)p).OriginalValue;
 			}
-			if (dataTyp.Equals(typeof(int?)))
+			if (dataTyp.Equals(typeof(int)))
 			{
 				return ((PropertyBaseInt)p).OriginalValue;
 			}
-			if (dataTyp.Equals(typeof(DateTime?)))
+			if (dataTyp.Equals(typeof(DateTime)))
 			{
 				return ((PropertyBaseDateTime)p).OriginalValue;
 			}
-			if (dataTyp.Equals(typeof(decimal?)))
+			if (dataTyp.Equals(typeof(decimal)))
 			{
 				return ((PropertyBaseDecimal)p).OriginalValue;
 			}
-			if (dataTyp.Equals(typeof(double?)))
+			if (dataTyp.Equals(typeof(double)))
 			{
 				return ((PropertyBaseDouble)p).OriginalValue;
 			}
@@ -1227,9 +1227,6 @@ namespace cyrivo.xpo
 			{
 				return ((PropertyBaseBool)p).OriginalValue;
 			}
-			// GetOriginalValue matches nullable types such as long? and int?, but GetValue and
-			// SetValue match plain long and int, so a PO reporting a plain numeric ValueType other
-			// than bool falls through to this throw.
 			throw new CYRIVOObjectException("Es werden nur nullfähige Datentypen unterstützt: " + dataTyp.Name);
 		}
 		//---------------------------------------------------------------------------

@@ -20,9 +20,29 @@ namespace cyrivo.xpo
 
 		public void Save()
 		{
+			pRemoveNotPersistable();
 			Saving?.Invoke(this, new SessionSavingEventArgs(GetObjectsToSave(), GetObjectsToDelete()));
 			CommitChanges();
 			Saved?.Invoke(this, EventArgs.Empty);
+		}
+
+		public override void CommitChanges()
+		{
+			pRemoveNotPersistable();
+			base.CommitChanges();
+		}
+
+		/// <summary>
+		/// Neue Objekte, die nicht speicherbar sind (Prototypen, verworfene Entwürfe), schreibt die Session nie.
+		/// </summary>
+		private void pRemoveNotPersistable()
+		{
+			foreach (object o in GetObjectsToSave())
+			{
+				CYRIVOObject eo = o as CYRIVOObject;
+				if (eo != null && eo.IsNew && !eo.Persistable)
+					RemoveFromSaveList(eo);
+			}
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using cyrivo.xpo;
 
 namespace cyrivo.app.core
 {
@@ -29,9 +30,19 @@ namespace cyrivo.app.core
 		{
 			Abonnement wanted = new Abonnement(msg.Signation, msg.Name, null);
 			Abonnement[] abonnements;
-			lock (_Listeners) abonnements = _Listeners.Values.SelectMany(a => a).Where(a => a.Equals(wanted)).ToArray();
+			lock (_Listeners) abonnements = _Listeners.Where(l => IsAliveListener(l.Key)).SelectMany(l => l.Value).Where(a => a.Equals(wanted)).ToArray();
 			foreach (Abonnement abonnement in abonnements)
 				abonnement.InvokeDelegate(msg);
+		}
+
+		/// <summary>
+		/// Ein Abonnent, dessen Geschäftsobjekt nicht mehr lebt (seine Session ist geschlossen), bekommt nichts mehr.
+		/// </summary>
+		internal static bool IsAliveListener(object listener)
+		{
+			CYRIVOCollection collection = listener as CYRIVOCollection;
+			CYRIVOObject eo = collection != null ? collection.Parent : listener as CYRIVOObject;
+			return eo == null || !eo.Disposed;
 		}
 	}
 }

@@ -1,11 +1,11 @@
 namespace cyrivo.app.core
 {
 	/// <summary>
-	/// Abrechnungszeitraum eines Vertrags mit dem Versicherungsträger.
+	/// Abrechnungszeitraum eines Vertrags mit dem Versicherungsträger (VPContract.ABZR: 0 Quartal, 1 Monat).
 	/// </summary>
 	public enum DVPABRZeitraum
 	{
-		Monat = 1,
-		Quartal = 3
+		Quartal = 0,
+		Monat = 1
 	}
 }

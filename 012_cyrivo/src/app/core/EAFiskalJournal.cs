@@ -6,11 +6,27 @@ namespace cyrivo.app.core
 {
 	/// <summary>
 	/// Eine Zeile des Fiskaljournals eines Anwenders, fortlaufend nummeriert (JournalNr); geschrieben nur
-	/// vom FiskalJournalWriter.
+	/// vom FiskalJournalWriter. Sie hält fest, was war: ihre Werte sind einfache Felder ohne Prüfung (auch die,
+	/// deren Namen Eigenschaften der Rechnungen mit Prüfungen tragen).
 	/// </summary>
 	[Indices("Anwender", "JournalNr")]
 	public class EAFiskalJournal : CYRIVOObject
 	{
+		[Persistent("ShortName"), Size(2)]
+		private string _ShortName;
+		[Persistent("Datum")]
+		private DateTime? _Datum;
+		[Persistent("FormatedRechnNr")]
+		private string _FormatedRechnNr;
+		[Persistent("Belegerteilung")]
+		private int? _Belegerteilung;
+		[Persistent("Buchungskreis")]
+		private int? _Buchungskreis;
+		[Persistent("BuchungNr")]
+		private int? _BuchungNr;
+		[Persistent("GesamtBetrag")]
+		private decimal? _GesamtBetrag;
+
 		private string _Vorgang;
 		private string _Beleg;
 		private int? _PatientNr;
@@ -25,17 +41,18 @@ namespace cyrivo.app.core
 			internal set { SetParent<Anwender>(value == null || IsLoading ? value : Factory.XPO.GetEOByKey<Anwender>(Session, value.Oid)); }
 		}
 
-		[Size(2)]
+		[PersistentAlias("_ShortName")]
 		public string ShortName
 		{
-			get { return GetValue<string, ShortName>(); }
-			internal set { SetValue<ShortName>(value); }
+			get { return _ShortName; }
+			internal set { SetPropertyValue("_ShortName", ref _ShortName, value); }
 		}
 
+		[PersistentAlias("_Datum")]
 		public DateTime? Datum
 		{
-			get { return GetValue<DateTime?, Datum>(); }
-			internal set { SetValue<Datum>(value); }
+			get { return _Datum; }
+			internal set { SetPropertyValue("_Datum", ref _Datum, value); }
 		}
 
 		[Persistent, Size(100)]
@@ -59,34 +76,39 @@ namespace cyrivo.app.core
 			internal set { SetPropertyValue("PatientNr", ref _PatientNr, value); }
 		}
 
+		[PersistentAlias("_FormatedRechnNr")]
 		public string FormatedRechnNr
 		{
-			get { return GetValue<string, FormatedRechnNr>(); }
-			internal set { SetValue<FormatedRechnNr>(value); }
+			get { return _FormatedRechnNr; }
+			internal set { SetPropertyValue("_FormatedRechnNr", ref _FormatedRechnNr, value); }
 		}
 
+		[PersistentAlias("_Belegerteilung")]
 		public int? Belegerteilung
 		{
-			get { return GetValue<int?, Belegerteilung>(); }
-			internal set { SetValue<Belegerteilung>(value); }
+			get { return _Belegerteilung; }
+			internal set { SetPropertyValue("_Belegerteilung", ref _Belegerteilung, value); }
 		}
 
+		[PersistentAlias("_Buchungskreis")]
 		public int? Buchungskreis
 		{
-			get { return GetValue<int?, Buchungskreis>(); }
-			internal set { SetValue<Buchungskreis>(value); }
+			get { return _Buchungskreis; }
+			internal set { SetPropertyValue("_Buchungskreis", ref _Buchungskreis, value); }
 		}
 
+		[PersistentAlias("_BuchungNr")]
 		public int? BuchungNr
 		{
-			get { return GetValue<int?, BuchungNr>(); }
-			internal set { SetValue<BuchungNr>(value); }
+			get { return _BuchungNr; }
+			internal set { SetPropertyValue("_BuchungNr", ref _BuchungNr, value); }
 		}
 
+		[PersistentAlias("_GesamtBetrag")]
 		public decimal? GesamtBetrag
 		{
-			get { return GetValue<decimal?, GesamtBetrag>(); }
-			internal set { SetValue<GesamtBetrag>(value); }
+			get { return _GesamtBetrag; }
+			internal set { SetPropertyValue("_GesamtBetrag", ref _GesamtBetrag, value); }
 		}
 
 		[Persistent]

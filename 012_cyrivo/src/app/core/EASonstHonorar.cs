@@ -22,6 +22,21 @@ namespace cyrivo.app.core
 		}
 
 		/// <summary>
+		/// Der Betrag wird eingegeben (es gibt keine Leistungen); der Gesamtbetrag ist derselbe.
+		/// </summary>
+		public new decimal? Betrag
+		{
+			get { return base.Betrag; }
+			set
+			{
+				if (!IsNew)
+					return;
+				SetValue<GesamtBetrag>(value);
+				base.Betrag = value;
+			}
+		}
+
+		/// <summary>
 		/// Verrechnet ist sie, sobald sie gespeichert ist.
 		/// </summary>
 		public bool Commited

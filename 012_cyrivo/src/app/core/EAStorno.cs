@@ -27,6 +27,8 @@ namespace cyrivo.app.core
 			SetAnwender(original.Anwender);
 			EARechnung = original;
 			RechnungNr = original.Einnahme.StornoNr;
+			// Die Nummer steht schon fest; die stornierte Rechnung wird vor der Gutschrift gespeichert und prüft sie mit.
+			FormatedRechnNr = OnGetFormatedRechnNr();
 			Datum = DateTime.Today;
 			Buchungskreis = original.Buchungskreis;
 			Bezeichnung = "Storno: " + original.Bezeichnung;

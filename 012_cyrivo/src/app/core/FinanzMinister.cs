@@ -340,7 +340,9 @@ namespace cyrivo.app.core
             BinaryOperator startCrit = new BinaryOperator("Datum", startDatum, BinaryOperatorType.GreaterOrEqual);
             BinaryOperator endCrit = new BinaryOperator("Datum", endDatum, BinaryOperatorType.LessOrEqual);
 
-            XPCollection<EARechnung> eCol = new XPCollection<EARechnung>(
+            // In the Anwender's session: a plain session cannot hold business objects (their
+            // providers need a CYRIVOSession).
+            XPCollection<EARechnung> eCol = new XPCollection<EARechnung>(anwender.Session,
                 new GroupOperator(GroupOperatorType.And, anwenderCrit, startCrit, endCrit));
             eCol.Sorting = new SortingCollection(new SortProperty("Datum", DevExpress.Xpo.DB.SortingDirection.Ascending));
             JoinList<string> result = new JoinList<string>();

@@ -1,6 +1,6 @@
 namespace cyrivo.app.core
 {
-	public interface IKtg
+	public interface IKtg : cyrivo.xpo.IWWWInterface
 	{
 		string Name { get; }
 		bool Default { get; }

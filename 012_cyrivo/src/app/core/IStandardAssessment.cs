@@ -1,6 +1,6 @@
 namespace cyrivo.app.core
 {
-	public interface IStandardAssessment
+	public interface IStandardAssessment : cyrivo.xpo.IWWWInterface
 	{
 	}
 }

@@ -13,6 +13,14 @@ namespace cyrivo.app.core
 				_KAT = KATList.GetKAT(schein.KATID.Value);
 		}
 
+		/// <summary>
+		/// Die Kategorie, die ein Schein bekommen soll.
+		/// </summary>
+		public KATEditValue(KAT kat)
+		{
+			_KAT = kat;
+		}
+
 		public bool IsEmpty => _KAT == null;
 		public int ID => IsEmpty ? 0 : _KAT.ID;
 		public string KtgKAT => IsEmpty ? null : _KAT.KtgKAT;

@@ -7,7 +7,7 @@ namespace cyrivo.app.core
 	/// </summary>
 	public class LPosEditValue
 	{
-		internal LPosEditValue(PLPos plPos)
+		public LPosEditValue(PLPos plPos)
 		{
 			PLPos = plPos;
 		}

@@ -47,9 +47,12 @@ namespace cyrivo.app.core
 			private set { SetParent<EARechnung>(value); }
 		}
 
+		/// <summary>
+		/// The count PO stores 0 as null; a service without a count counts 0 (its Schein adds the counts up).
+		/// </summary>
 		public int? Anzahl
 		{
-			get { return GetValue<int?, Anzahl>(); }
+			get { return GetValue<int?, Anzahl>() ?? 0; }
 			set { SetValue<Anzahl>(value); }
 		}
 

@@ -191,9 +191,6 @@ namespace cyrivo.app.core
 						l.Anzahl= 1;
 					}
 					l.Preis= v.PLPos.TarifChain.GetTarif( Behandlung.Datum.Value);
-					// This overwrites the tariff price set just above, so the item's own price is
-					// what stays.
-					l.Preis= v.PLPos.Preis;
 
 					Add( l);
 				}

@@ -815,7 +815,7 @@ namespace cyrivo.app.core
 
 
         // An existing position is updated and saved. anzahl 0 keeps its count. A new prescription
-        // gets its count from pGetDefaultAnzahl and is saved immediately.
+        // gets the count given, with 0 from pGetDefaultAnzahl, and is saved immediately.
         public Verordnung AddOrActualizeVerordnung(LPosEditValue lPos, int anzahl = 0, bool bewilligt = false)
         {
             foreach (Verordnung vo in Coll_Verordnung)
@@ -842,7 +842,7 @@ namespace cyrivo.app.core
 
             Verordnung voNew= Factory.XPO.NewEO<Verordnung>(Coll_Verordnung.Session);
             voNew.PLPos = Factory.XPO.GetEOByKey<PLPos>(Session, lPos.PLPos.Oid);
-            voNew.Anzahl = this.pGetDefaultAnzahl(lPos);
+            voNew.Anzahl = anzahl > 0 ? anzahl : this.pGetDefaultAnzahl(lPos);
             voNew.Bewilligt = bewilligt;
             Coll_Verordnung.Add(voNew);
             Coll_Verordnung.Save();

@@ -13,6 +13,19 @@ namespace cyrivo.app.core
 	{
 		protected ScheinProvider(Session session, CYRIVOObject theOwner, XPMemberInfo refProperty) : base(session, theOwner, refProperty) { }
 
+		/// <summary>
+		/// Ein neuer Schein der Serie (und damit ihres Patienten) mit seinem Verordnungsdatum, gespeichert.
+		/// </summary>
+		internal Schein AddNewSchein(DateTime verordnungDatum)
+		{
+			Schein schein = Factory.XPO.NewEO<Schein>(Session);
+			schein.Serie = (Serie)Parent;
+			schein.VerordnungDatum = verordnungDatum;
+			Add(schein);
+			schein.Save();
+			return schein;
+		}
+
 		public Schein Nachfolgeschein(Schein schein)
 		{
 			Schein result = null;

@@ -208,6 +208,11 @@ namespace  cyrivo.app.core
             get { return (ScheinProvider)(object)Coll_Schein; }
         }
 
+        public Schein AddNewSchein(DateTime verordnungDatum)
+        {
+            return ScheinProvider.AddNewSchein(verordnungDatum);
+        }
+
         public IList Scheine
         {
             get { return Coll_Schein.CYRIVOObjects; }

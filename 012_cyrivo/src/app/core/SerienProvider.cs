@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
+using cyrivo.security;
 using cyrivo.xpo;
 
 namespace cyrivo.app.core
@@ -11,6 +12,18 @@ namespace cyrivo.app.core
 	public abstract class SerienProvider : CYRIVOCollection
 	{
 		protected SerienProvider(Session session, CYRIVOObject theOwner, XPMemberInfo refProperty) : base(session, theOwner, refProperty) { }
+
+		/// <summary>
+		/// Eine neue Serie des Patienten für den angemeldeten Anwender, gespeichert.
+		/// </summary>
+		public Serie AddNewSerie()
+		{
+			Serie serie = Factory.XPO.NewEO<Serie>(Session);
+			serie.Anwender = UserMinister.CurrentAnwender;
+			Add(serie);
+			serie.Save();
+			return serie;
+		}
 
 		public SerienOrderInfo GetSerienInfo(Serie serie)
 		{

@@ -14,10 +14,11 @@ namespace cyrivo.app.core
         private List<VPLeistungEditValue> _Leistungen;
 
         /// <summary>
-        /// Filter: VPContract equals the contract's Oid and EARechnung is null.
+        /// Filter: VPContract equals the contract's Oid and EARechnung is null. Loaded in the
+        /// contract's session (a plain session cannot hold business objects).
         /// </summary>
         internal NotInvoicedLeistung(VPContract contract)
-          : base(DevExpress.Data.Filtering.GroupOperator.Combine(DevExpress.Data.Filtering.GroupOperatorType.And,
+          : base(contract.Session, DevExpress.Data.Filtering.GroupOperator.Combine(DevExpress.Data.Filtering.GroupOperatorType.And,
                                                                 new DevExpress.Data.Filtering.BinaryOperator("VPContract", contract.Oid, DevExpress.Data.Filtering.BinaryOperatorType.Equal),
                                                                 DevExpress.Data.Filtering.CriteriaOperator.Parse("IsNull(EARechnung)")))
         {

@@ -31,7 +31,7 @@ namespace cyrivo.app.core
                 // scan repeats on every call.
                 if (_Leistungen.Count == 0 && _LeistungenHasFaktura.Count == 0)
                 {
-                    foreach( Leistung l in Schein)
+                    foreach( Leistung l in Schein.Coll_Leistung)
                     {
                         // Only services of the slip's own contract count. Other services on the
                         // same slip are ignored.

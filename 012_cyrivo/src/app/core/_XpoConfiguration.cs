@@ -126,15 +126,15 @@ namespace cyrivo.app.core
         public Guid Owner {get; private set;}
         
         /// <summary>
-        /// Matches by Oid and by the pin's class name, so equal Oids of different types do not
-        /// collide.
+        /// Matches the link by Oid and by the pin's class name, so equal Oids of different types do
+        /// not collide.
         /// </summary>
         public Task GetTask(XPObject pin)       //pin should be of Class <> Task
         {
             string pinName = pin.GetType().Name;
             foreach (var task in this)
             {
-                if (task.Oid == pin.Oid && task.TypeName == pinName)
+                if (task.FK_Link == pin.Oid && task.TypeName == pinName)
                 {
                     return task;
                 }
