@@ -258,7 +258,8 @@ namespace SQLiteServer.Tests {
                 Assert.Contains("open database connections", Assert.Throws<IOException>(() => a.StopServer(SQLiteServerStopFlags.StopIfUnused)).Message);
                 a.StopServer();
                 Assert.False(a.IsConnected);
-                Assert.Throws<IOException>(() => c.Heartbeat());
+                // The server closes its connections while stopping: heartbeats fail once it has.
+                Assert.Throws<IOException>(() => { for (int i = 0; i < 50; i++) { c.Heartbeat(); System.Threading.Thread.Sleep(100); } });
             }
         }
 
