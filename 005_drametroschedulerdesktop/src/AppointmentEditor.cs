@@ -14,6 +14,8 @@ using drametro.repository;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
+
     /// <summary>
     /// Editor für Appointments: Bereitstellung für die rechte Spalte im Frame
     /// </summary>

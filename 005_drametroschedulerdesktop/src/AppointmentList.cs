@@ -22,11 +22,12 @@ namespace drametro.scheduler.desktop {
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+    using AppointmentType = drametro.scheduler.AppointmentType;
 
     /// <summary>
     /// Terminliste.
     /// </summary>
-    internal class AppointmentList : drametro.ctrl.BaseModule {
+    internal class AppointmentList : BaseModule {
 
         /// <summary>
         /// Der Standardtext in der Info-Leiste.

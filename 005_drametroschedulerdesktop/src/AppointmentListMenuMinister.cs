@@ -557,7 +557,8 @@ namespace drametro.scheduler.desktop
             // VisibleInterval while Distribute runs, and the message is read right afterwards.
             var oMsg = new MsgMainSchedulerVisibleInterval();
             MsgDirector.Msg.Distribute(oMsg);
-            return oMsg.VisibleInterval;
+            // Without the calendar module nobody answers: then today, the day the calendar starts with.
+            return oMsg.VisibleInterval ?? new DevExpress.XtraScheduler.TimeInterval(DateTime.Today, DateTime.Today.AddDays(1));
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace drametro.scheduler.desktop
             {
                 if (tmp.Oid != therapist.Oid)
                 {
-                    this.Add(new LCPermissionMatrixItem(therapist, tmp.UserGuid, "Mustermann"));
+                    this.Add(new LCPermissionMatrixItem(therapist, tmp.UserGuid, tmp.LastName));
                 }
             }
         }

@@ -69,10 +69,9 @@ namespace drametro.scheduler.desktop
 			get { return _Aktiv; }
 			set
 			{
-				// Outside loading, only an active room accepts a change. Therapists and inactive
-				// rooms keep their value, so a room once set inactive cannot be set active again
-				// here.
-				if (!IsLoading && ((IsTherapist || !_Aktiv))) return; // Therapeuten können nicht de-aktiviert werden
+				// Outside loading, a therapist cannot be set inactive; rooms can be set inactive and
+				// active again.
+				if (!IsLoading && ((IsTherapist && !value))) return; // Therapeuten können nicht de-aktiviert werden
 				SetPropertyValue("Aktiv", ref _Aktiv, value);
 			}
 		}

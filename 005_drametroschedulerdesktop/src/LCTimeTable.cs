@@ -230,10 +230,12 @@ namespace drametro.scheduler.desktop
 				if (interval.Start > toi.Start && interval.Start < toi.End) sortedList.Add(interval.Start);
 				if (interval.End < toi.End && interval.End > toi.Start) sortedList.Add(interval.End);
 			}
+			// Even positions are starts, odd ones ends: an end on the removed start and a start on the
+			// removed end stay, so removing exactly the gap 12–14 from 8–12 and 14–18 keeps both.
 			for (int i = 0; i < preSortedList.Count; i++)
-				if (preSortedList[i] < interval.Start)
+				if (preSortedList[i] < interval.Start || (i % 2 == 1 && preSortedList[i] == interval.Start))
 					sortedList.Add(preSortedList[i]);
-				else if (preSortedList[i] > interval.End)
+				else if (preSortedList[i] > interval.End || (i % 2 == 0 && preSortedList[i] == interval.End))
 					sortedList.Add(preSortedList[i]);
 			toiList.Clear();
 			for (int i = 0; i < sortedList.Count; i += 2)

@@ -20,7 +20,7 @@ namespace drametro.scheduler.desktop
         /// Die Module der Navigation, in dieser Reihenfolge. SchedulerModule muss das erste sein,
         /// weil AppointmentList und ReportModule es über Nachrichten fragen.
         /// </summary>
-        private static readonly (string Caption, Type ModuleType)[] _Modules = { ("Kalender", typeof(SchedulerModule)) };
+        private static readonly (string Caption, Type ModuleType)[] _Modules = { ("Kalender", typeof(SchedulerModule)), ("Terminliste", typeof(AppointmentList)), ("Drucken", typeof(ReportModule)) };
 
         private MainRibbon _Ribbon;
         private ToolTipController _ToolTipController;

@@ -479,7 +479,7 @@ namespace drametro.scheduler.desktop
 
             // The comparison ignores order: selecting {5, 7} after {7, 5} raises nothing.
             // _SelectedRows is updated only together with Selection.
-            if (Numeric.UnorderedEqual(oid, Selection)) return;
+            if (Numeric.UnorderedEqual<int>(oid, Selection)) return;
             Selection = oid;
             _SelectedRows = rowhandle;
             SelectionChanged?.Invoke(this, EventArgs.Empty);
@@ -775,7 +775,8 @@ namespace drametro.scheduler.desktop
                     }
                 }
 
-                _PatientValidator.CreatePatient(false);
+                // A confirmed duplicate is created anyway (the question above asks exactly that).
+                _PatientValidator.CreatePatient(_PatientValidator.PatientExists);
             }
             catch (PatientValidatorException)
             {

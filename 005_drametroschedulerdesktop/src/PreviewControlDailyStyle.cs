@@ -705,7 +705,7 @@ namespace drametro.scheduler.desktop
                 // 22:00 to 02:00 becomes 22:00 to 26:00. Equal times give a full 24-hour span, not
                 // an empty one.
                 if  ( ( endTime - startTime ).Ticks <= 0 )
-                    endTime += DevExpress.XtraScheduler.Native.DateTimeHelper.DaySpan;
+                    endTime += _TimeSpan.FromDays(1);
 
                 VisibleTimeChanged(new TimeOfDayInterval(startTime, endTime));
                 }

@@ -139,6 +139,10 @@ namespace drametro.scheduler.desktop
                 MsgSharedMainScheduler mss = new MsgSharedMainScheduler();
                 MsgDirector.Msg.Distribute(mss);
 
+                // Without the calendar module nobody answers: then today is taken, uncached, so the
+                // scheduler is asked again next time.
+                if (mss.Scheduler == null)
+                    return new TimeInterval(DateTime.Today, DateTime.Today.AddDays(1));
                 _SelectedInterval = mss.Scheduler.SelectedInterval;
             }
             return _SelectedInterval;

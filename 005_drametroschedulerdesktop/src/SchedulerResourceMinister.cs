@@ -120,7 +120,7 @@ internal sealed class SchedulerResourceMinister : IDisposable {
 	}
 
 	void pQueryWorkTime(object sender, DevExpress.XtraScheduler.QueryWorkTimeEventArgs e) {
-		if (_Storage.Resources == null && _Storage.Resources.Items.IndexOf(e.Resource) < 0) return;
+		if (_Storage.Resources == null || _Storage.Resources.Items.IndexOf(e.Resource) < 0) return;
 		var res = e.Resource.GetSourceObject(_Storage) as LCResource;
 		if (res != null) {
 			List<TimeOfDayInterval> l = res.WorkTimes(e.Interval.Start);

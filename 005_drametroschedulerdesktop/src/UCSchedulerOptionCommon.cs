@@ -1,6 +1,4 @@
-using ADE;
 using drametro.ctrl;
-using drametro.data;
 using DevExpress.Utils.Design;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Layout;

@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using drametro.helper.CommonTool;
 using drametro.ctrl;
 using DevExpress.XtraLayout.Customization;
 using System;

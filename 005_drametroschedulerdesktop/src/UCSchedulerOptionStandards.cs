@@ -8,6 +8,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using drametro.scheduler;
 using drametro.ctrl;
+using devx.ctrl;
 using DevExpress.Utils;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.UI;
@@ -93,7 +94,7 @@ namespace drametro.scheduler.desktop {
 				if( isAdmin == false && rscSettingColl[ i ].Resource.IsRoom == false )
 					continue;
 				if(
-					LCSession.CurrentSession.CalendarUser.IsPermissionTypeGranted( rscSettingColl[ i ].Resource.Guid, PermissionType.ReadOnly ) == false
+					rscSettingColl[ i ].IsReadableByCurrentUser == false
 					)
 					continue;
 				colItems.Add( new ResourceSettingListBoxItem( rscSettingColl[ i ] ) );
@@ -105,7 +106,7 @@ namespace drametro.scheduler.desktop {
 				if( isAdmin == false && rscSettingColl[ i ].Resource.IsRoom == false )
 					continue;
 				if(
-					LCSession.CurrentSession.CalendarUser.IsPermissionTypeGranted( rscSettingColl[ i ].Resource.Guid, PermissionType.ReadOnly ) == false
+					rscSettingColl[ i ].IsReadableByCurrentUser == false
 					)
 					continue;
 				colItems.Add( new ResourceSettingListBoxItem( rscSettingColl[ i ] ) );
@@ -398,6 +399,11 @@ namespace drametro.scheduler.desktop {
 
 		private bool pDeleteRaumResourceAndSetting( LCResourceSetting resourceAndSettingToDelete ) {
 			if( resourceAndSettingToDelete.Resource.IsDeletable == false ) return false;
+			// wie beim Hinzufügen (CreateNewLCRoomResource) verlässt der Raum beide Listen der Ressourcen
+			LCResource resource = resourceAndSettingToDelete.Resource;
+			LCDBMinister.LCResources.LCRoomResources.Remove( resource );
+			LCDBMinister.LCResources.Remove( resource );
+			resource.Delete();
 			resourceAndSettingToDelete.Delete();
 
 			return resourceAndSettingToDelete.IsDeleted;
@@ -582,6 +588,7 @@ namespace drametro.scheduler.desktop {
 			_ComboBoxTerminDauer.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
 			_ComboBoxTerminDauer.Size = new Size( 161, 22 );
 			_ComboBoxTerminDauer.TabIndex = 79;
+			_ComboBoxTerminDauer.EditValueChanged += pComboBoxTerminDauerChanged;
 			// 
 			// _AppointmentLabelEdit
 			// 
@@ -595,6 +602,7 @@ namespace drametro.scheduler.desktop {
 			_AppointmentLabelEdit.Properties.CycleOnDblClick = false;
 			_AppointmentLabelEdit.Size = new Size( 161, 22 );
 			_AppointmentLabelEdit.TabIndex = 78;
+			_AppointmentLabelEdit.EditValueChanged += pAppointmentLabelEditChanged;
 			// 
 			// _LabelTerminDauer
 			// 
@@ -693,6 +701,7 @@ namespace drametro.scheduler.desktop {
 			_ResourceComboBox.Properties.CycleOnDblClick = false;
 			_ResourceComboBox.Size = new Size( 161, 22 );
 			_ResourceComboBox.TabIndex = 71;
+			_ResourceComboBox.EditValueChanged += pResourceComboBoxChanged;
 			// 
 			// _ColorResource
 			// 
@@ -777,7 +786,7 @@ namespace drametro.scheduler.desktop {
 			_UpDownListBox.MaxItemsCount = 0;
 			_UpDownListBox.MaxTextLength = 20;
 			_UpDownListBox.Name = "_UpDownListBox";
-			_UpDownListBox.SelectionMode = System.Windows.Forms.SelectionMode.None;
+			_UpDownListBox.SelectionMode = System.Windows.Forms.SelectionMode.One;
 			_UpDownListBox.Size = new Size( 180, 298 );
 			_UpDownListBox.SuperTipButtonAdd = null;
 			_UpDownListBox.SuperTipButtonRemove = null;

@@ -1,7 +1,3 @@
-using drametro.scheduler.desktop.DataModel;
-using drametro.repository.DataModel;
-using drametro.scheduler.desktop.Meta;
-using drametro.repository.Factory;
 using DevExpress.Utils;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Localization;
@@ -11,6 +7,8 @@ using System.Collections.Generic;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
+
     internal class XOAddAppointmentController : AppointmentFormController
     {
         Appointment _Appointment;

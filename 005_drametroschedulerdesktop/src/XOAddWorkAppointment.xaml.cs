@@ -17,6 +17,8 @@ using DevExpress.XtraEditors.DXErrorProvider;
 
 namespace drametro.scheduler.desktop
 {
+    using Appointment = DevExpress.XtraScheduler.Appointment;
+
     public class XOAddWorkAppointment : BaseControl
     {
         private XOAddAppointmentController _Controller;
@@ -312,9 +314,9 @@ namespace drametro.scheduler.desktop
                        AppointmentCheckType.New,
                        therapistOid: ((LCResource)_Therapist.EditValue).LCTherapistOid,
                        roomOid: ((LCResource)_Room.EditValue).LCRoomOid,
-                       patientGuid: npGuid,
-                       ignoreAppointmentOid: -1,
-                       ignoreAppointmentStatus: AppointmentStatus.E_Termin_erfasst
+                       naturalPersonGuid: npGuid,
+                       ignoreOid: -1,
+                       status: AppointmentStatus.E_Termin_erfasst
                    );
 
                 AppointmentCheckInfo info =

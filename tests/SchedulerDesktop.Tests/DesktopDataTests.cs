@@ -358,6 +358,7 @@ namespace SchedulerDesktop.Tests {
         public object LabelKey { get; set; }
         public object StatusKey { get; set; }
         public bool IsDisposed => false;
+        public void Delete() { }
         public string Subject { get; set; }
         public string Description { get; set; }
         public DateTime Start { get; set; }

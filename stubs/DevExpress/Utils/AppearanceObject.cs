@@ -58,7 +58,7 @@ namespace DevExpress.Utils
         public void DrawString(GraphicsCache cache, string text, Rectangle bounds, StringFormat format)
         {
             using (var brush = new SolidBrush(ForeColor))
-                cache.Graphics.DrawString(text, Font, brush, bounds, format);
+                cache.DrawString(text, Font, brush, bounds, format);
         }
     }
 }

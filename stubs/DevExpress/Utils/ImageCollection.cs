@@ -38,6 +38,11 @@ namespace DevExpress.Utils
         {
         }
 
+        public void Clear()
+        {
+            Images.Clear();
+        }
+
         public void AddImage(Image image, string key)
         {
             Images.Add(image, key);

@@ -8,6 +8,9 @@ namespace DevExpress.Utils
     {
         public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
 
+        /// <summary> True: the items' texts may hold HTML tags (kept; shown as written). </summary>
+        public DefaultBoolean AllowHtmlText { get; set; } = DefaultBoolean.Default;
+
         /// <summary> The items' texts, one line each. </summary>
         public override string ToString()
         {

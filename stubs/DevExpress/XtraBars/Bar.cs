@@ -18,6 +18,8 @@ namespace DevExpress.XtraBars
         public int DockCol { get; set; }
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; }
+        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
         public Point FloatLocation { get; set; }
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public BarOptions OptionsBar { get; } = new BarOptions();
@@ -50,6 +52,14 @@ namespace DevExpress.XtraBars
             Item = item;
         }
 
+        /// <summary> beginGroup: a separator stands before the item. </summary>
+        public LinkPersistInfo(BarItem item, bool beginGroup) : this(item)
+        {
+            BeginGroup = beginGroup;
+        }
+
+        public bool BeginGroup { get; }
+
         public BarItem Item { get; }
     }
 
@@ -57,10 +67,14 @@ namespace DevExpress.XtraBars
     {
         public bool AllowQuickCustomization { get; set; } = true;
         public bool DisableCustomization { get; set; }
+        public bool DisableClose { get; set; }
         public bool DrawBorder { get; set; } = true;
         public bool DrawDragBorder { get; set; } = true;
         public bool UseWholeRow { get; set; }
     }
 
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+
+    [System.Flags]
+    public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
 }

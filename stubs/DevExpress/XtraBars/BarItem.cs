@@ -51,7 +51,7 @@ namespace DevExpress.XtraBars
             ItemClick?.Invoke(this, new ItemClickEventArgs(this, null));
         }
 
-        internal ToolStripItem pCreateToolStripItem()
+        internal virtual ToolStripItem pCreateToolStripItem()
         {
             var button = new ToolStripButton();
             button.Click += (s, e) => PerformClick();

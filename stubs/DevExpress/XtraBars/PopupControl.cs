@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (not served by any registry): a control shown as a popup (below a drop-down button);
-// CloseUp tells that it closed.
+// HidePopup closes it; CloseUp tells that it closed.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -9,6 +9,8 @@ namespace DevExpress.XtraBars
 {
     public class PopupControl : PanelControl
     {
+        ToolStripDropDown _DropDown;
+
         public event EventHandler CloseUp;
 
         /// <summary>Shows the control in a drop-down at the screen point.</summary>
@@ -16,15 +18,22 @@ namespace DevExpress.XtraBars
         {
             Visible = true;
             var host = new ToolStripControlHost(this) { AutoSize = false, Size = Size };
-            var dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+            var dropDown = _DropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(host);
             dropDown.Closed += (s, e) =>
             {
+                _DropDown = null;
                 dropDown.Items.Remove(host);
                 Visible = false;
                 CloseUp?.Invoke(this, EventArgs.Empty);
             };
             dropDown.Show(screenPoint);
+        }
+
+        /// <summary>Closes the shown drop-down (CloseUp follows).</summary>
+        public void HidePopup()
+        {
+            _DropDown?.Close();
         }
     }
 

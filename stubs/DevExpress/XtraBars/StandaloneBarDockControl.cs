@@ -13,6 +13,8 @@ namespace DevExpress.XtraBars
             Controls.Add(_Strip);
         }
 
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+
         public bool IsVertical
         {
             get { return _IsVertical; }
@@ -26,7 +28,11 @@ namespace DevExpress.XtraBars
         internal void pShow(Bar bar)
         {
             _Strip.Items.Clear();
-            foreach (LinkPersistInfo link in bar.LinksPersistInfo) _Strip.Items.Add(link.Item.pCreateToolStripItem());
+            foreach (LinkPersistInfo link in bar.LinksPersistInfo)
+            {
+                if (link.BeginGroup && _Strip.Items.Count > 0) _Strip.Items.Add(new ToolStripSeparator());
+                _Strip.Items.Add(link.Item.pCreateToolStripItem());
+            }
         }
     }
 }

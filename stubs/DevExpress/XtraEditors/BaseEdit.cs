@@ -17,5 +17,11 @@ namespace DevExpress.XtraEditors
 
         /// <summary> The ribbon or bar manager the editor's context menu comes from. </summary>
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
+
+        /// <summary> The tooltip shown over the editor (kept). </summary>
+        public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+
+        /// <summary> The control whose look the editor follows (kept). </summary>
+        public IStyleController StyleController { get; set; }
     }
 }

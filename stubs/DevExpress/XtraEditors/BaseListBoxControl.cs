@@ -29,6 +29,13 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
+        /// <summary> Taken as a DevExpress or a WinForms border style. </summary>
+        public new ListBoxBorderStyle BorderStyle
+        {
+            get { return base.BorderStyle; }
+            set { base.BorderStyle = value; }
+        }
+
         public bool ShowFocusRect { get; set; } = true;
 
         public bool ShowToolTips { get; set; } = true;

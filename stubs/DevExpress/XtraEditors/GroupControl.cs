@@ -8,5 +8,8 @@ namespace DevExpress.XtraEditors
         public bool ShowCaption { get; set; } = true;
 
         public Locations CaptionLocation { get; set; }
+
+        /// <summary> The look of the caption (kept; the caption is drawn plainly). </summary>
+        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
     }
 }

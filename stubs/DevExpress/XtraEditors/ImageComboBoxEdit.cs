@@ -23,6 +23,20 @@ namespace DevExpress.XtraEditors
 
         internal override Type pDefaultPropertiesType { get { return typeof(RepositoryItemImageComboBox); } }
 
+        /// <summary> The item whose value is the edit value; null if none is. </summary>
+        public object SelectedItem
+        {
+            get { return Properties.Items.FirstOrDefault(i => Equals(i.Value, EditValue)); }
+            set { EditValue = (value as ImageComboBoxItem)?.Value; }
+        }
+
+        /// <summary> The index of the selected item; setting it selects that item (-1: none). </summary>
+        public int SelectedIndex
+        {
+            get { return Properties.Items.IndexOf(SelectedItem as ImageComboBoxItem); }
+            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+        }
+
         protected override string GetDisplayText(object value)
         {
             ImageComboBoxItem item = Properties.Items.FirstOrDefault(i => Equals(i.Value, value));

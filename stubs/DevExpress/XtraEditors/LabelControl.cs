@@ -22,6 +22,9 @@ namespace DevExpress.XtraEditors
 
         public bool AllowHtmlString { get; set; }
 
+        /// <summary> The control whose look the label follows (kept). </summary>
+        public IStyleController StyleController { get; set; }
+
         /// <summary> The ImageCollection the &lt;image=name&gt; tags of the HTML text name (kept; the text is not rendered as HTML). </summary>
         public object HtmlImages { get; set; }
 

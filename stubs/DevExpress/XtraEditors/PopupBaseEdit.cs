@@ -27,14 +27,28 @@ namespace DevExpress.XtraEditors
 
         public virtual void ShowPopup()
         {
+            if (IsPopupOpen) return;
+            var query = new System.ComponentModel.CancelEventArgs();
+            QueryPopUp?.Invoke(this, query);
+            if (query.Cancel) return;
             Control content = GetPopupContent();
-            if (content == null || IsPopupOpen) return;
+            if (content == null) return;
             _DropDown = new ToolStripDropDown { AutoClose = true };
             _DropDown.Items.Add(new ToolStripControlHost(content) { AutoSize = false, Size = content.Size });
             _DropDown.Closed += (s, e) => ClosePopup();
             IsPopupOpen = true;
             _DropDown.Show(this, 0, Height);
+            Popup?.Invoke(this, System.EventArgs.Empty);
         }
+
+        /// <summary> Raised before the popup opens; Cancel keeps it closed. </summary>
+        public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
+        /// <summary> Raised once the popup shows. </summary>
+        public event System.EventHandler Popup;
+
+        /// <summary> Raised once the popup has closed and handed over its result. </summary>
+        public event System.EventHandler CloseUp;
 
         public void ClosePopup()
         {
@@ -47,6 +61,7 @@ namespace DevExpress.XtraEditors
             ((ToolStripControlHost)dropDown.Items[0]).Control.Parent = null;
             dropDown.Close();
             dropDown.Dispose();
+            CloseUp?.Invoke(this, System.EventArgs.Empty);
         }
     }
 }

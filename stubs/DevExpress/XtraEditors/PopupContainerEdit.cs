@@ -14,6 +14,13 @@ namespace DevExpress.XtraEditors
 
         internal override Type pDefaultPropertiesType { get { return typeof(RepositoryItemPopupContainerEdit); } }
 
+        /// <summary> A click on the editor (its button) opens the popup. </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            ShowPopup();
+        }
+
         protected override Control GetPopupContent()
         {
             if (Properties.PopupControl != null) Properties.PopupControl.OwnerEdit = this;

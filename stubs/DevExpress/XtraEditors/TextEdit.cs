@@ -33,6 +33,14 @@ namespace DevExpress.XtraEditors
 
         internal virtual Type pDefaultPropertiesType { get { return typeof(RepositoryItemTextEdit); } }
 
+        /// <summary> Shares the given settings (an in-place editor of a bar item). </summary>
+        internal void pUseProperties(RepositoryItem properties)
+        {
+            _Properties = properties;
+            properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
+            OnPropertiesChanged();
+        }
+
         internal override RepositoryItem pGetProperties()
         {
             return pProperties;

@@ -15,5 +15,8 @@ namespace DevExpress.XtraEditors
     public class FormIconOptions
     {
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+
+        /// <summary> False hides the window icon. </summary>
+        public bool ShowIcon { get; set; } = true;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (not served by any registry): prints or exports a component (a control) as it shows: the
-// document is one page with the control's picture.
+// document is one page with the control's picture; the preview shows it.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -25,7 +25,7 @@ namespace DevExpress.XtraPrinting
         /// <summary>Takes the picture of the component.</summary>
         public void CreateDocument()
         {
-            var control = (Control)Component;
+            var control = (System.Windows.Forms.Control)Component;
             _Page?.Dispose();
             _Page = new Bitmap(Math.Max(1, control.Width), Math.Max(1, control.Height));
             control.DrawToBitmap(_Page, new Rectangle(Point.Empty, _Page.Size));
@@ -59,6 +59,23 @@ namespace DevExpress.XtraPrinting
                 write("xref\n0 6\n0000000000 65535 f \n");
                 for (int i = 1; i < 6; i++) write($"{offsets[i]:D10} 00000 n \n");
                 write($"trailer\n<< /Size 6 /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+            }
+        }
+
+        /// <summary> A preview window of the page; its "Drucken" prints the page (as a PDF through the printing system) and closes. </summary>
+        public void ShowRibbonPreviewDialog(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel)
+        {
+            if (_Page == null) CreateDocument();
+            using (var preview = new Form { Text = "Druckvorschau", Width = 900, Height = 700, StartPosition = FormStartPosition.CenterParent })
+            {
+                preview.Controls.Add(new PictureBox { Image = _Page, Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom });
+                if (PrintingSystem.GetCommandVisibility(PrintingSystemCommand.Print) != CommandVisibility.None)
+                {
+                    var print = new Button { Text = "Drucken", Dock = DockStyle.Top, Height = 32 };
+                    print.Click += (s, e) => { ExportToPdf(PrintingSystem.Print("", ".pdf")); preview.Close(); };
+                    preview.Controls.Add(print);
+                }
+                preview.ShowDialog();
             }
         }
 

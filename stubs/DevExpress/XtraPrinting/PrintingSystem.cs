@@ -1,6 +1,6 @@
 // Stand-in for DevExpress (not served by any registry): the printing system of a document: which preview commands
-// show, and StartPrint when printing begins. Printing spools the document as a file into the temp folder's
-// PrintingSystemPrint (no printer here).
+// show, the document's pages, and StartPrint when printing begins. Printing spools the document as a file into the
+// temp folder's PrintingSystemPrint (no printer here).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +12,17 @@ namespace DevExpress.XtraPrinting
         readonly Dictionary<PrintingSystemCommand, CommandVisibility> _Visibility = new Dictionary<PrintingSystemCommand, CommandVisibility>();
 
         public event PrintDocumentEventHandler StartPrint;
+
+        /// <summary> The pages of the document (a report fills them when it creates its document). </summary>
+        public List<Page> Pages { get; } = new List<Page>();
+
+        /// <summary> Raised when the pages were made anew. </summary>
+        public event EventHandler DocumentChanged;
+
+        internal void pRaiseDocumentChanged()
+        {
+            DocumentChanged?.Invoke(this, EventArgs.Empty);
+        }
 
         public void SetCommandVisibility(PrintingSystemCommand command, CommandVisibility visibility)
         {

@@ -4,6 +4,7 @@ namespace DevExpress.XtraPrinting
     public enum PrintingSystemCommand
     {
         None, DocumentMap, NewDoc, Open, OpenFile, PageSetup, Watermark, File, Edit, Zoom, Parameters, Find, FillForms,
-        SignDocument, SignatureSign, SignatureVerify, Print, PrintDirect
+        SignDocument, SignatureSign, SignatureVerify, Print, PrintDirect, Save, SaveDirect, ShowMarginsWindow, ExecSendEMail,
+        ExecChangeScaleFactor
     }
 }

@@ -27,5 +27,10 @@ namespace DevExpress.XtraScheduler
         /// The data object the appointment was loaded from.
         /// </summary>
         object GetSourceObject(ISchedulerStorageBase storage);
+
+        /// <summary>
+        /// Removes the appointment from its storage.
+        /// </summary>
+        void Delete();
     }
 }

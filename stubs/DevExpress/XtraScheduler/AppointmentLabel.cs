@@ -5,18 +5,12 @@ using System.Linq;
 
 namespace DevExpress.XtraScheduler
 {
-    public class AppointmentLabel : IAppointmentLabel
+    public class AppointmentLabel : UserInterfaceObject, IAppointmentLabel
     {
-        public AppointmentLabel(object id, string displayName, string menuCaption)
+        public AppointmentLabel(object id, string displayName, string menuCaption) : base(id, displayName, menuCaption)
         {
-            Id = id;
-            DisplayName = displayName;
-            MenuCaption = menuCaption;
         }
 
-        public object Id { get; }
-        public string DisplayName { get; set; }
-        public string MenuCaption { get; set; }
         public Color Color { get; set; } = Color.White;
 
         public void SetColor(Color color)

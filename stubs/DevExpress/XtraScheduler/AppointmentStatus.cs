@@ -6,18 +6,12 @@ using System.Linq;
 
 namespace DevExpress.XtraScheduler
 {
-    public class AppointmentStatus : IAppointmentStatus
+    public class AppointmentStatus : UserInterfaceObject, IAppointmentStatus
     {
-        public AppointmentStatus(object id, string displayName, string menuCaption)
+        public AppointmentStatus(object id, string displayName, string menuCaption) : base(id, displayName, menuCaption)
         {
-            Id = id;
-            DisplayName = displayName;
-            MenuCaption = menuCaption;
         }
 
-        public object Id { get; }
-        public string DisplayName { get; set; }
-        public string MenuCaption { get; set; }
         public Brush Brush { get; set; } = Brushes.White;
 
         public void SetBrush(Brush brush)

@@ -96,8 +96,12 @@ namespace DevExpress.XtraScheduler
             pItems.Remove(a);
             a.Dispose();
             _Owner.pRaiseObjects(_Owner.pAppointmentsDeleted, a);
+            ObjectDeleted?.Invoke(this, new PersistentObjectEventArgs(a));
             return true;
         }
+
+        /// <summary>Raised after an appointment was deleted.</summary>
+        public event PersistentObjectEventHandler ObjectDeleted;
 
         internal void pChange(AppointmentInstance a, Action write)
         {

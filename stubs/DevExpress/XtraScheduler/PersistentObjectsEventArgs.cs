@@ -9,6 +9,19 @@ namespace DevExpress.XtraScheduler
 
     public delegate void PersistentObjectsEventHandler(object sender, PersistentObjectsEventArgs e);
 
+    public delegate void PersistentObjectEventHandler(object sender, PersistentObjectEventArgs e);
+
+    /// <summary>The appointment or resource that was inserted, changed or deleted.</summary>
+    public class PersistentObjectEventArgs : EventArgs
+    {
+        public PersistentObjectEventArgs(object obj)
+        {
+            Object = obj;
+        }
+
+        public object Object { get; }
+    }
+
     /// <summary>An appointment or resource about to be inserted, changed or deleted; Cancel stops it.</summary>
     public class PersistentObjectCancelEventArgs : CancelEventArgs
     {

@@ -61,7 +61,14 @@ namespace DevExpress.XtraScheduler
             }
         }
 
-        public ISchedulerStorageBase DataStorage => _Storage;
+        /// <summary> The storage as the base interface; setting it sets Storage. </summary>
+        public ISchedulerStorageBase DataStorage
+        {
+            get { return _Storage; }
+            set { Storage = value as SchedulerStorage; }
+        }
+
+        public SchedulerOptionsRangeControl OptionsRangeControl { get; } = new SchedulerOptionsRangeControl();
 
         public SchedulerViewRepository Views { get; }
         public DayView DayView => Views.DayView;
@@ -110,7 +117,14 @@ namespace DevExpress.XtraScheduler
 
         public WorkDaysCollection WorkDays { get; } = new WorkDaysCollection();
         public AppointmentBaseCollection SelectedAppointments { get; } = new AppointmentBaseCollection();
-        public TimeInterval SelectedInterval { get; private set; } = TimeInterval.Empty;
+        TimeInterval _SelectedInterval = TimeInterval.Empty;
+
+        /// <summary>The cells picked; until one is, the moment the shown days start at (an interval without cells).</summary>
+        public TimeInterval SelectedInterval
+        {
+            get { return _SelectedInterval.Equals(TimeInterval.Empty) ? new TimeInterval(Start, TimeSpan.Zero) : _SelectedInterval; }
+            private set { _SelectedInterval = value; }
+        }
         public Resource SelectedResource { get; private set; } = ResourceEmpty.Resource;
         public SchedulerOptionsBehavior OptionsBehavior { get; } = new SchedulerOptionsBehavior();
         public SchedulerOptionsCustomization OptionsCustomization { get; } = new SchedulerOptionsCustomization();

@@ -21,6 +21,21 @@ namespace DevExpress.XtraScheduler
     {
         public FirstDayOfWeek FirstDayOfWeek { get; set; } = FirstDayOfWeek.System;
         public SchedulerResourceHeaderOptions ResourceHeaders { get; } = new SchedulerResourceHeaderOptions();
+
+        /// <summary> The previous/next appointment buttons and the tooltips of appointments (kept; neither is shown). </summary>
+        public NavigationButtonOptions NavigationButtons { get; } = new NavigationButtonOptions();
+        public ToolTipVisibility ToolTipVisibility { get; set; }
+    }
+
+    public class NavigationButtonOptions
+    {
+        public NavigationButtonVisibility Visibility { get; set; }
+    }
+
+    /// <summary> Options of a range control bound to the scheduler (kept; there is none). </summary>
+    public class SchedulerOptionsRangeControl
+    {
+        public bool AllowChangeActiveView { get; set; } = true;
     }
 
     public class SchedulerResourceHeaderOptions

@@ -15,6 +15,12 @@ namespace DevExpress.XtraScheduler
 
     public enum ResourceNavigatorVisibility { Auto, Always, Never }
 
+    public enum ToolTipVisibility { Standard, Always, Never }
+
+    public enum CurrentTimeVisibility { Auto, Always, Never }
+
+    public enum TimeMarkerVisibility { TodayView, Always, Never }
+
     /// <summary>Which appointments a customization applies to.</summary>
     [System.Flags]
     public enum UsedAppointmentType { None = 0, NonRecurring = 1, Recurring = 2, ExceptionOccurrence = 4, Custom = 8, All = 15 }

@@ -29,8 +29,11 @@ namespace DevExpress.XtraScheduler
 
     public class TimeRuler
     {
-        public bool ShowCurrentTime { get; set; }
+        public CurrentTimeVisibility ShowCurrentTime { get; set; }
         public bool ShowMinutes { get; set; }
+
+        /// <summary> Whether the ruler marks the current time (kept; no marker is drawn). </summary>
+        public TimeMarkerVisibility TimeMarkerVisibility { get; set; }
     }
 
     public class TimeRulerCollection : Collection<TimeRuler>

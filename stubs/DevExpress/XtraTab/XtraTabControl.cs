@@ -1,8 +1,8 @@
 // Stand-in for DevExpress (not served by any registry): a tab control of XtraTabPages. It keeps its own selected
-// page: changing it raises Deselecting (which may cancel) and then Selected, whether code or a click changes it;
-// inserting and removing pages raise nothing (a removed selected page leaves no page selected). A mouse click on
-// the right end of a page header (close buttons in all headers) or beside the headers (a Close header button)
-// raises CloseButtonClick.
+// page: changing it raises Deselecting (which may cancel), SelectedPageChanging (which may cancel) and then Selected,
+// whether code or a click changes it; inserting and removing pages raise nothing (a removed selected page leaves no
+// page selected). A mouse click on the right end of a page header (close buttons in all headers) or beside the
+// headers (a Close header button) raises CloseButtonClick.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -38,6 +38,9 @@ namespace DevExpress.XtraTab
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 
         public BorderStyles BorderStylePage { get; set; }
+
+        /// <summary> The border around the pages (kept; a tab control draws its own). </summary>
+        public BorderStyles BorderStyle { get; set; }
 
         public ToolTipController ToolTipController { get; set; }
 
@@ -81,6 +84,9 @@ namespace DevExpress.XtraTab
 
         public event EventHandler CloseButtonClick;
 
+        /// <summary> Raised before another page becomes the selected one (after Deselecting); Cancel keeps the page. </summary>
+        public event TabPageChangingEventHandler SelectedPageChanging;
+
         public event CustomHeaderButtonEventHandler CustomHeaderButtonClick;
 
         public XtraTabPage SelectedTabPage
@@ -104,6 +110,7 @@ namespace DevExpress.XtraTab
                 Deselecting?.Invoke(this, e);
                 if (e.Cancel) return;
             }
+            if (!pChanging(page)) return;
             _Selected = page;
             if (page == null) return;
             pQuiet(() => base.SelectedTab = page);
@@ -146,6 +153,20 @@ namespace DevExpress.XtraTab
             var args = new TabPageCancelEventArgs(_Selected, false);
             Deselecting?.Invoke(this, args);
             e.Cancel = args.Cancel;
+        }
+
+        bool pChanging(XtraTabPage page)
+        {
+            var e = new TabPageChangingEventArgs(_Selected, page);
+            SelectedPageChanging?.Invoke(this, e);
+            return !e.Cancel;
+        }
+
+        protected override void OnSelecting(TabControlCancelEventArgs e)
+        {
+            base.OnSelecting(e);
+            if (_Quiet || e.Cancel || e.TabPage == _Selected) return;
+            e.Cancel = !pChanging(e.TabPage as XtraTabPage);
         }
 
         protected override void OnSelected(TabControlEventArgs e)
@@ -202,6 +223,20 @@ namespace DevExpress.XtraTab
     }
 
     public delegate void TabPageEventHandler(object sender, TabPageEventArgs e);
+
+    public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
+
+    public class TabPageChangingEventArgs : CancelEventArgs
+    {
+        public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page)
+        {
+            PrevPage = prevPage;
+            Page = page;
+        }
+
+        public XtraTabPage PrevPage { get; }
+        public XtraTabPage Page { get; }
+    }
 
     public class TabPageEventArgs : EventArgs
     {

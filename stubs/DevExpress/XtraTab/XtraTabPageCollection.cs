@@ -29,6 +29,11 @@ namespace DevExpress.XtraTab
             Insert(Count, page);
         }
 
+        public void AddRange(XtraTabPage[] pages)
+        {
+            foreach (XtraTabPage page in pages) Add(page);
+        }
+
         public void Insert(int index, XtraTabPage page)
         {
             _Control.pInsert(index, page);

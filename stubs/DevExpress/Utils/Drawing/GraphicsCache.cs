@@ -12,6 +12,14 @@ namespace DevExpress.Utils.Drawing
 
         public Graphics Graphics { get; }
 
+        public DevExpress.Utils.Paint.XPaint Paint { get; } = new DevExpress.Utils.Paint.XPaint();
+
+        /// <summary>A brush of the colour (the caller does not dispose it).</summary>
+        public Brush GetSolidBrush(Color color)
+        {
+            return new SolidBrush(color);
+        }
+
         public void FillRectangle(Brush brush, Rectangle rect)
         {
             Graphics.FillRectangle(brush, rect);
@@ -39,8 +47,12 @@ namespace DevExpress.Utils.Drawing
                 Graphics.DrawLine(pen, x1, y1, x2, y2);
         }
 
+        /// <summary>Where the texts drawn are recorded (a printed page's texts); null: not recorded.</summary>
+        internal System.Collections.Generic.List<string> pTexts { get; set; }
+
         public void DrawString(string text, Font font, Brush brush, Rectangle bounds, StringFormat format)
         {
+            pTexts?.Add(text);
             Graphics.DrawString(text, font, brush, bounds, format);
         }
 

@@ -12,6 +12,11 @@ namespace DevExpress.XtraEditors.Controls
             Kind = kind;
         }
 
+        public EditorButton(ButtonPredefines kind, string toolTip) : this(kind)
+        {
+            ToolTip = toolTip;
+        }
+
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
             EditorButtonImageOptions imageOptions, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered,
             AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip,
@@ -39,6 +44,10 @@ namespace DevExpress.XtraEditors.Controls
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
         public System.Drawing.Size SvgImageSize { get; set; }
         public System.Drawing.Image Image { get; set; }
+
+        /// <summary> Where the image stands beside the caption, and in the button (kept; the image is centred). </summary>
+        public ImageAlignToText ImageToTextAlignment { get; set; }
+        public ImageLocation Location { get; set; }
     }
 
     public class EditorButtonCollection : Collection<EditorButton>

@@ -1,8 +1,13 @@
 // Stand-in for DevExpress (not served by any registry): an item of an image combo box.
 namespace DevExpress.XtraEditors.Controls
 {
-    public class ImageComboBoxItem
+    public class ImageComboBoxItem : ComboBoxItem
     {
+        /// <summary> An item whose description is also its value. </summary>
+        public ImageComboBoxItem(string description) : this(description, description, -1)
+        {
+        }
+
         public ImageComboBoxItem(string description, object value, int imageIndex)
         {
             Description = description;
@@ -11,7 +16,6 @@ namespace DevExpress.XtraEditors.Controls
         }
 
         public string Description { get; set; }
-        public object Value { get; set; }
         public int ImageIndex { get; set; }
 
         public override string ToString()

@@ -33,6 +33,16 @@ namespace DevExpress.XtraEditors.Repository
         public event MouseEventHandler MouseDown;
         public event KeyEventHandler KeyDown;
 
+        internal void pRaiseEditValueChanged(object editor)
+        {
+            EditValueChanged?.Invoke(editor, EventArgs.Empty);
+        }
+
+        internal void pRaiseKeyDown(object editor, KeyEventArgs e)
+        {
+            KeyDown?.Invoke(editor, e);
+        }
+
         /// <summary> The view info a grid cell with these settings is laid out in. </summary>
         protected internal virtual ViewInfo.BaseEditViewInfo CreateViewInfo()
         {
@@ -46,6 +56,9 @@ namespace DevExpress.XtraEditors.Repository
         public bool AllowMouseWheel { get; set; } = true;
 
         public bool AutoSize { get; set; } = true;
+
+        /// <summary> False: the editor keeps the height it is given (kept; the height is the control's). </summary>
+        public bool AutoHeight { get; set; } = true;
 
         /// <summary> The editor listens here to take over changed settings. </summary>
         internal event EventHandler PropertiesChanged;

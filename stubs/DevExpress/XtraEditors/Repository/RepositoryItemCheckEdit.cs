@@ -10,6 +10,12 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool AutoWidth { get; set; }
 
+        /// <summary> False: a click does not focus the editor (kept). </summary>
+        public bool AllowFocused { get; set; } = true;
+
+        /// <summary> Where the box stands beside the caption (kept; the box is at the left). </summary>
+        public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
+
         public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
     }
 }

@@ -4,5 +4,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
         public override string EditorTypeName { get { return "MemoEdit"; } }
+
+        /// <summary> The space around the text (kept). </summary>
+        public System.Windows.Forms.Padding Padding { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemPopupBase : RepositoryItemTextEdit
+    public class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
         public event EventHandler Popup;
 

@@ -3,7 +3,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemPopupContainerEdit : RepositoryItemTextEdit
+    public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
     {
         public override string EditorTypeName { get { return "PopupContainerEdit"; } }
 

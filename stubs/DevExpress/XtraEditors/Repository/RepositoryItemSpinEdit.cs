@@ -8,6 +8,19 @@ namespace DevExpress.XtraEditors.Repository
     {
         public override string EditorTypeName { get { return "SpinEdit"; } }
 
+        /// <summary> False: whole numbers only. </summary>
+        public bool IsFloatValue { get; set; } = true;
+
+        public decimal MinValue { get; set; }
+
+        public decimal MaxValue { get; set; }
+
+        /// <summary> False: a click does not focus the editor (kept). </summary>
+        public bool AllowFocused { get; set; } = true;
+
+        /// <summary> The input mask (kept; typed numbers are taken as they parse). </summary>
+        public Mask.MaskProperties Mask { get; } = new Mask.MaskProperties();
+
         protected internal override BaseEditViewInfo CreateViewInfo()
         {
             return new BaseSpinEditViewInfo(this);

@@ -34,6 +34,11 @@ namespace DevExpress.XtraEditors.Repository
 
         public DevExpress.Utils.AppearanceObject AppearanceFocused { get; } = new DevExpress.Utils.AppearanceObject();
 
+        public DevExpress.Utils.AppearanceObject AppearanceDisabled { get; } = new DevExpress.Utils.AppearanceObject();
+
+        /// <summary> False: a click does not focus the editor (kept; the editor takes the focus as a text box does). </summary>
+        public bool AllowFocused { get; set; } = true;
+
         public bool NullValuePromptShowForEmptyValue { get; set; }
 
         public bool HideSelection { get; set; } = true;

@@ -32,6 +32,22 @@ namespace DevExpress.XtraGrid.Columns
         public int Width { get; set; } = 75;
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+
+        /// <summary> How the cells show their values. </summary>
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+
+        /// <summary> Kept; the rows are not sorted here. </summary>
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
+        /// <summary> The column's auto-filter value and criteria (set through the view). </summary>
+        public ColumnFilterInfo FilterInfo { get; internal set; } = ColumnFilterInfo.Empty;
+
+        /// <summary> The editor settings of the column's auto-filter cell. </summary>
+        internal RepositoryItem pFilterEdit { get; } = new RepositoryItemTextEdit();
     }
 
     public class OptionsColumn
@@ -40,10 +56,24 @@ namespace DevExpress.XtraGrid.Columns
         public DefaultBoolean AllowGroup { get; set; }
         public DefaultBoolean AllowSort { get; set; }
         public bool AllowShowHide { get; set; } = true;
+        public bool AllowMove { get; set; } = true;
+        public bool AllowSize { get; set; } = true;
+        public bool AllowFocus { get; set; } = true;
+        /// <summary> True: the cells can't be changed (a check box cell is not toggled). </summary>
+        public bool ReadOnly { get; set; }
+        public bool TabStop { get; set; } = true;
+        public bool FixedWidth { get; set; }
+        public bool ShowCaption { get; set; } = true;
     }
 
     public class GridColumnCollection : Collection<GridColumn>
     {
+        /// <summary> The column by name, else by field name. </summary>
+        public GridColumn ColumnByFieldName(string fieldName)
+        {
+            return this.FirstOrDefault(c => c.FieldName == fieldName);
+        }
+
         public GridColumn AddField(string fieldName)
         {
             var column = new GridColumn { FieldName = fieldName, Caption = fieldName, Visible = true };
@@ -51,7 +81,7 @@ namespace DevExpress.XtraGrid.Columns
             return column;
         }
 
-        public GridColumn this[string name] { get { return this.FirstOrDefault(c => c.Name == name); } }
+        public GridColumn this[string name] { get { return this.FirstOrDefault(c => c.Name == name) ?? ColumnByFieldName(name); } }
 
         public void AddRange(GridColumn[] columns)
         {

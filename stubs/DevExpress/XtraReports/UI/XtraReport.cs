@@ -1,4 +1,5 @@
 // Stand-in for DevExpress (not served by any registry): a printed report.
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -16,6 +17,14 @@ namespace DevExpress.XtraReports.UI
         public BandCollection Bands { get; } = new BandCollection();
 
         public ExportOptions ExportOptions { get; } = new ExportOptions();
+
+        /// <summary> Pages printed across (1169 x 827) rather than upright (827 x 1169). </summary>
+        public bool Landscape { get; set; }
+
+        public PrintingSystem PrintingSystem { get; } = new PrintingSystem();
+
+        /// <summary> The pages of the document last created. </summary>
+        public List<Page> Pages => PrintingSystem.Pages;
 
         public event PrintEventHandler BeforePrint;
 

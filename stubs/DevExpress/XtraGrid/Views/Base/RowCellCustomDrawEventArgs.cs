@@ -32,7 +32,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public object Cell { get; }
-        public string DisplayText { get { return (Cell as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo)?.ViewInfo.DisplayText; } }
+        public string DisplayText
+        {
+            get { return (Cell as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo)?.ViewInfo.DisplayText; }
+            set { if (Cell is DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo cell) cell.ViewInfo.DisplayText = value; }
+        }
+
+        /// <summary> The cell's value. </summary>
+        public object CellValue { get { return (Cell as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo)?.ViewInfo.EditValue; } }
         public bool Handled { get; set; }
         internal bool pDefaultDrawn { get; private set; }
 

@@ -25,6 +25,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn Column { get { return Info.Column; } }
         public Rectangle Bounds { get { return Info.Bounds; } }
         public ObjectPainter Painter { get; }
+        public DevExpress.Utils.AppearanceObject Appearance { get { return Info.Appearance; } }
         public bool Handled { get; set; }
     }
 }

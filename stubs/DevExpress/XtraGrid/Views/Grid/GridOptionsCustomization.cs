@@ -7,5 +7,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowFilter { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
         public bool AllowQuickHideColumns { get; set; } = true;
+        public bool AllowColumnResizing { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
     }
 }

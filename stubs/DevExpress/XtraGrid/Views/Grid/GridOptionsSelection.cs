@@ -7,5 +7,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceFocusedRow { get; set; } = true;
         public bool EnableAppearanceHideSelection { get; set; } = true;
         public bool UseIndicatorForSelection { get; set; } = true;
+        /// <summary> Kept; the selection is the focused record. </summary>
+        public bool MultiSelect { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for DevExpress (not served by any registry): the table view of a grid: column captions, one row per
 // record; each cell is offered to CustomDrawCell before the default drawing (background and text), each header to
 // CustomDrawColumnHeader. A click focuses the cell under it; a new data source focuses the first visible cell. No
-// in-place editors are opened and SortInfo is kept, not applied.
+// in-place editors are opened (the auto-filter row excepted, see GridView.Rows.cs) and SortInfo is kept, not applied.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -19,7 +19,7 @@ using TextRenderer = System.Windows.Forms.TextRenderer;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public class GridView : BaseView
+    public partial class GridView : BaseView
     {
         int _FocusedRowHandle;
         GridColumn _FocusedColumn;
@@ -39,17 +39,21 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int RowHeight { get; set; } = 20;
 
-        public int RowCount { get { return GridControl?.pList?.Count ?? 0; } }
+        /// <summary> The rows shown: those of the data source that fit the filters. </summary>
+        public int RowCount { get { return pRows.Count; } }
 
         public int FocusedRowHandle
         {
-            get { return RowCount == 0 ? GridControl.InvalidRowHandle : _FocusedRowHandle; }
+            get { return _FocusedRowHandle == GridControl.AutoFilterRowHandle ? _FocusedRowHandle : RowCount == 0 ? GridControl.InvalidRowHandle : _FocusedRowHandle; }
             set
             {
+                int previous = FocusedRowHandle;
                 bool changed = _FocusedRowHandle != value;
                 _FocusedRowHandle = value;
+                if (value != GridControl.AutoFilterRowHandle) HideEditor();
                 GridControl?.Invalidate();
                 if (changed) FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(value, GetRow(value)));
+                if (changed) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, FocusedRowHandle));
             }
         }
 
@@ -96,7 +100,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public object GetRow(int rowHandle)
         {
-            return rowHandle >= 0 && rowHandle < RowCount ? GridControl.pList[rowHandle] : null;
+            return rowHandle >= 0 && rowHandle < RowCount ? pRows[rowHandle] : null;
         }
 
         public object FocusedValue
@@ -107,6 +111,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary> Writes the value into the row's field (converted to the field's type) and redraws. </summary>
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
+            if (rowHandle == GridControl.AutoFilterRowHandle) { pSetAutoFilterValue(column, value); return; }
             object row = GetRow(rowHandle);
             PropertyDescriptor property = row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName ?? ""];
             if (property == null || property.IsReadOnly) return;
@@ -115,15 +120,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             GridControl.Invalidate();
         }
 
-        /// <summary> Nothing to post: no in-place editor is open here. </summary>
+        /// <summary> Writes the value of a toggled check box cell into its row (see pToggleCheckCell). </summary>
         public bool PostEditor()
         {
+            pPostCheckCell();
             return true;
         }
 
         /// <summary> Reads the rows again. </summary>
         public void RefreshData()
         {
+            _Rows = null;
             pCheckRowCount();
             GridControl?.Invalidate();
         }
@@ -145,14 +152,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (GridColumn column in Columns)
             {
                 GridColumnInfoArgs header = info.ColumnsInfo[column];
-                if (header != null && header.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.Column, GridControl.InvalidRowHandle, column);
+                if (header != null && header.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.Column, GridControl.InvalidRowHandle, column) { HitPoint = pt };
+                GridCellInfo filterCell = info.GetGridCellInfo(GridControl.AutoFilterRowHandle, column);
+                if (filterCell != null && filterCell.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.RowCell, GridControl.AutoFilterRowHandle, column) { HitPoint = pt };
                 for (int row = 0; row < RowCount; row++)
                 {
                     GridCellInfo cell = info.GetGridCellInfo(row, column);
-                    if (cell != null && cell.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.RowCell, row, column);
+                    if (cell != null && cell.Bounds.Contains(pt)) return new GridHitInfo(GridHitTest.RowCell, row, column) { HitPoint = pt };
                 }
             }
-            return new GridHitInfo(pt.Y >= RowHeight * (RowCount + 1) ? GridHitTest.EmptyRow : GridHitTest.None, GridControl.InvalidRowHandle, null);
+            return new GridHitInfo(pt.Y >= pRowTop(RowCount) ? GridHitTest.EmptyRow : GridHitTest.None, GridControl.InvalidRowHandle, null) { HitPoint = pt };
         }
 
         /// <summary> The column's editor settings, as CustomRowCellEdit leaves them for the cell. </summary>
@@ -166,6 +175,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary> A new data source: the first visible cell gets the focus. </summary>
         internal void pDataSourceChanged()
         {
+            _Rows = null;
             _FocusedRowHandle = -1;
             pCheckRowCount();
             if (RowCount == 0) return;
@@ -182,9 +192,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public object GetRowCellValue(int rowHandle, GridColumn column)
         {
-            object row = GridControl.pList[rowHandle];
-            PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName ?? ""];
-            return property?.GetValue(row);
+            if (rowHandle == GridControl.AutoFilterRowHandle) return column.FilterInfo.Value;
+            return pValue(GetRow(rowHandle), column.FieldName);
         }
 
         public GridViewInfo GetViewInfo()
@@ -195,15 +204,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal void pFocusCellAt(Point p)
         {
             GridViewInfo info = GetViewInfo();
-            for (int row = 0; row < RowCount; row++)
+            for (int row = OptionsView.ShowAutoFilterRow ? GridControl.AutoFilterRowHandle : 0; row < RowCount; row = row < 0 ? 0 : row + 1)
                 foreach (GridColumn column in Columns)
                 {
                     GridCellInfo cell = info.GetGridCellInfo(row, column);
                     if (cell != null && cell.Bounds.Contains(p))
                     {
+                        if (row == GridControl.AutoFilterRowHandle)
+                        {
+                            FocusedRowHandle = row;
+                            FocusedColumn = column;
+                            ShowEditor();
+                            return;
+                        }
                         FocusedRowHandle = row;
                         FocusedColumn = column;
-                        ShowingEditor?.Invoke(this, new CancelEventArgs());
+                        var showing = new CancelEventArgs();
+                        ShowingEditor?.Invoke(this, showing);
+                        if (!showing.Cancel) pToggleCheckCell(row, column);
                         return;
                     }
                 }
@@ -222,16 +240,21 @@ namespace DevExpress.XtraGrid.Views.Grid
                 CustomDrawColumnHeader?.Invoke(this, e);
                 if (!e.Handled) _HeaderPainter.DrawObject(header);
             }
-            for (int row = 0; row < RowCount; row++)
+            for (int row = OptionsView.ShowAutoFilterRow ? GridControl.AutoFilterRowHandle : 0; row < RowCount; row = row < 0 ? 0 : row + 1)
+            {
+                pPaintIndicator(cache, row);
+                AppearanceObject rowStyle = pRowStyle(row);
                 foreach (GridColumn column in Columns)
                 {
                     GridCellInfo cell = info.GetGridCellInfo(row, column);
                     if (cell == null) continue;
                     var appearance = new AppearanceObject { BackColor = Color.White, Font = GridControl.Font };
+                    pApplyCellStyle(appearance, rowStyle, row, column);
                     var e = new RowCellCustomDrawEventArgs(cache, cell.Bounds, appearance, row, column, cell, pDrawCell);
                     CustomDrawCell?.Invoke(this, e);
                     if (!e.Handled && !e.pDefaultDrawn) pDrawCell(e);
                 }
+            }
         }
 
         void pDrawCell(RowCellCustomDrawEventArgs e)

@@ -21,7 +21,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
             get
             {
                 if (column == null || !column.Visible || !_View.Columns.Contains(column)) return null;
-                int x = 0;
+                int x = _View.pIndicatorOffset;
                 foreach (GridColumn c in _View.Columns)
                 {
                     if (c == column) break;

@@ -3,7 +3,7 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, Column, RowCell, EmptyRow }
+    public enum GridHitTest { None, Column, RowCell, EmptyRow, GroupRowExpandButton }
 
     public class GridHitInfo
     {
@@ -19,5 +19,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; }
         public bool InRowCell { get { return HitTest == GridHitTest.RowCell; } }
         public bool InColumn { get { return HitTest == GridHitTest.Column; } }
+        /// <summary> On a row (one of its cells). </summary>
+        public bool InRow { get { return HitTest == GridHitTest.RowCell; } }
+        /// <summary> The point the hit info was calculated for. </summary>
+        public System.Drawing.Point HitPoint { get; internal set; }
     }
 }

@@ -21,21 +21,22 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         /// <summary> Null for a row or column the view does not show. </summary>
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column)
         {
-            if (rowHandle < 0 || rowHandle >= _View.RowCount || column == null || !column.Visible || !_View.Columns.Contains(column)) return null;
-            int x = 0;
+            bool filterRow = rowHandle == GridControl.AutoFilterRowHandle && _View.OptionsView.ShowAutoFilterRow;
+            if (!filterRow && (rowHandle < 0 || rowHandle >= _View.RowCount) || column == null || !column.Visible || !_View.Columns.Contains(column)) return null;
+            int x = _View.pIndicatorOffset;
             foreach (GridColumn c in _View.Columns)
             {
                 if (c == column) break;
                 if (c.Visible) x += c.Width;
             }
-            var bounds = new Rectangle(x, _View.RowHeight * (rowHandle + 1), column.Width, _View.RowHeight);
-            RepositoryItem editor = _View.pCellEdit(rowHandle, column);
+            var bounds = new Rectangle(x, _View.pRowTop(rowHandle), column.Width, _View.RowHeight);
+            RepositoryItem editor = filterRow ? column.pFilterEdit : _View.pCellEdit(rowHandle, column);
             object value = _View.GetRowCellValue(rowHandle, column);
             // laid out at the origin; drawing offsets it to the cell's value area
             BaseEditViewInfo viewInfo = editor.CreateViewInfo();
             viewInfo.Bounds = new Rectangle(Point.Empty, Rectangle.Inflate(bounds, -2, -2).Size);
             viewInfo.EditValue = value;
-            viewInfo.DisplayText = value?.ToString() ?? "";
+            viewInfo.DisplayText = column.DisplayFormat.GetDisplayText(value);
             return new GridCellInfo(rowHandle, column, bounds, editor, viewInfo);
         }
 
@@ -45,7 +46,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         /// <summary> The height the view needs for its header and all rows (at most the given bounds' height). </summary>
         public int CalcRealViewHeight(Rectangle viewRect)
         {
-            return System.Math.Min(viewRect.Height, _View.RowHeight * (_View.RowCount + 1));
+            return System.Math.Min(viewRect.Height, _View.pRowTop(_View.RowCount));
         }
     }
 }
