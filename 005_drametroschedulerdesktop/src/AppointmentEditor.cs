@@ -565,11 +565,13 @@ namespace drametro.scheduler.desktop
                 }
             }
 
-            if (tId > -1)
-                this._Appointment.ResourceIds.Remove(tId);
-
+            // The new therapist is added before the old one is removed: each change is saved, and a patient
+            // appointment saved without any therapist would look for its patient at no therapist.
             if (therapist != null)
                 this._Appointment.ResourceIds.Add(therapist.Oid);
+
+            if (tId > -1)
+                this._Appointment.ResourceIds.Remove(tId);
         }
 
         /// <summary>

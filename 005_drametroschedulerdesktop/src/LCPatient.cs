@@ -245,7 +245,7 @@ namespace drametro.scheduler.desktop
             throw new UnauthorizedAccessException("The given target therapist has no permission to create a new patient with this data.");
          }
          // Eigentliche Erstellung des neuen Patienten
-         LCPatient copiedPatient = new LCPatient((UnitOfWork)base.Session)
+         LCPatient copiedPatient = new LCPatient(base.Session)
          {
             CreatorTherapistGuid = therapistGuid,
             NaturalPersonGuid = this._NaturalPersonGuid,

@@ -19,7 +19,7 @@ namespace drametro.scheduler.desktop
 
         public PreviewControlWeeklyStyle()
         {
-            _LabelCaption = new LabelControl { Location = new System.Drawing.Point(12, 8), Text = "Kalenderdruck im Wochenformat" };
+            _LabelCaption = new LabelControl { Location = new System.Drawing.Point(12, 8), Size = new System.Drawing.Size(400, 24), Text = "Kalenderdruck im Wochenformat" };
             _LabelCaption.Appearance.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
             pnlCaption.Height = 43;
             pnlCaption.Controls.Add(_LabelCaption);

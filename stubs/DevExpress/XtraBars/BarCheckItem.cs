@@ -1,5 +1,6 @@
 // Stand-in for DevExpress (not served by any registry): a bar item with a checked state; a click toggles it before
-// the click's handlers run. A change of Checked raises CheckedChanged and shows on its buttons.
+// the click's handlers run. A change of Checked raises CheckedChanged and shows on its buttons; a large item shows its
+// caption below its image.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -39,6 +40,7 @@ namespace DevExpress.XtraBars
         {
             var button = (ToolStripButton)base.pCreateToolStripItem();
             button.Checked = _Checked;
+            if (RibbonStyle == RibbonItemStyles.Large) { button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText; button.TextImageRelation = TextImageRelation.ImageAboveText; }
             _Buttons.Add(button);
             return button;
         }

@@ -17,7 +17,7 @@ namespace DevExpress.XtraBars
 
         internal override ToolStripItem pCreateToolStripItem()
         {
-            var button = new ToolStripDropDownButton { Text = Caption, Image = Glyph, ToolTipText = Hint };
+            var button = new ToolStripDropDownButton { Text = Caption, Image = Glyph, ToolTipText = Hint, TextImageRelation = TextImageRelation.ImageAboveText };
             button.DropDownItems.Add(new ToolStripSeparator());
             button.DropDownOpening += (s, e) =>
             {

@@ -401,16 +401,14 @@ namespace DevExpress.XtraScheduler
 
         #region printing
 
-        /// <summary>Prints what the control shows, after the print preview (with its print and page setup).</summary>
+        /// <summary>Prints what the control shows, after the print preview: its "Drucken" spools the page through a
+        /// printing system (no printer here).</summary>
         public void ShowPrintOptionsForm()
         {
-            using (var bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height)))
-            using (var document = new PrintDocument())
-            using (var preview = new PrintPreviewDialog { Document = document })
+            using (var link = new DevExpress.XtraPrinting.PrintableComponentLink(new DevExpress.XtraPrinting.PrintingSystem()) { Component = this })
             {
-                DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
-                document.PrintPage += (s, e) => e.Graphics.DrawImage(bitmap, e.MarginBounds.Location);
-                preview.ShowDialog(FindForm());
+                link.CreateDocument();
+                link.ShowRibbonPreviewDialog(LookAndFeel);
             }
         }
 

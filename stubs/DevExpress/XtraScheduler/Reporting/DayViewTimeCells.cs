@@ -74,9 +74,9 @@ namespace DevExpress.XtraScheduler.Reporting
             int y = extra.Top + 2;
             foreach (Appointment a in all.Except(inside))
             {
-                if (y + 30 > extra.Bottom) break;
-                pDrawAppointment(cache, adapter, a, resource, new Rectangle(extra.Left + 2, y, extra.Width - 4, 30));
-                y += 32;
+                if (y + 40 > extra.Bottom) break;
+                pDrawAppointment(cache, adapter, a, resource, new Rectangle(extra.Left + 2, y, extra.Width - 4, 40));
+                y += 42;
             }
         }
     }

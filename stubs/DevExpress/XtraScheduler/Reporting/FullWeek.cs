@@ -1,5 +1,5 @@
-// Stand-in for DevExpress (not served by any registry): prints the days of a section as boxes in ColumnCount columns,
-// each listing its appointments one below the other.
+// Stand-in for DevExpress (not served by any registry): prints the days of a section as boxes in ColumnCount columns
+// (the first days down the first column), each listing its appointments one below the other.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,7 +15,7 @@ namespace DevExpress.XtraScheduler.Reporting
         {
             var days = new List<DateTime>();
             for (DateTime day = section.Start.Date; day < section.End; day = day.AddDays(1)) days.Add(day);
-            pPrintDayBoxes(cache, adapter, resources, days, bounds, Math.Max(1, ColumnCount), day => true, "dddd, d. MMMM");
+            pPrintDayBoxes(cache, adapter, resources, days, bounds, Math.Max(1, ColumnCount), true, day => true, "dddd, d. MMMM");
         }
     }
 }

@@ -16,7 +16,7 @@ namespace DevExpress.XtraScheduler.Reporting
             first = first.AddDays(-(((int)first.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
             var days = new List<DateTime>();
             for (DateTime day = first; day < section.End || days.Count % 7 != 0; day = day.AddDays(1)) days.Add(day);
-            pPrintDayBoxes(cache, adapter, resources, days, bounds, 7, day => section.Contains(day), "ddd, d. MMM");
+            pPrintDayBoxes(cache, adapter, resources, days, bounds, 7, false, day => section.Contains(day), "ddd, d. MMM");
         }
     }
 }

@@ -54,15 +54,16 @@ namespace DevExpress.XtraScheduler.Reporting
             cache.DrawString(text, pBoldFont, Brushes.Black, bounds, TextOptions.DefaultOptionsCenteredWithEllipsis.GetStringFormat());
         }
 
-        /// <summary>Days as boxes (in columns) listing their appointments one below the other.</summary>
+        /// <summary>Days as boxes in columns (filled row by row, or column by column) listing their appointments one below the other.</summary>
         internal void pPrintDayBoxes(GraphicsCache cache, SchedulerPrintAdapter adapter, ResourceBaseCollection resources, IList<DateTime> days,
-                                     Rectangle bounds, int columns, Func<DateTime, bool> inSection, string dayFormat)
+                                     Rectangle bounds, int columns, bool byColumn, Func<DateTime, bool> inSection, string dayFormat)
         {
             int rows = (int)Math.Ceiling(days.Count / (double)columns);
             float width = bounds.Width / (float)columns, height = bounds.Height / (float)Math.Max(1, rows);
             for (int i = 0; i < days.Count; i++)
             {
-                var box = new Rectangle((int)(bounds.Left + i % columns * width), (int)(bounds.Top + i / columns * height), (int)width, (int)height);
+                int column = byColumn ? i / rows : i % columns, row = byColumn ? i % rows : i / columns;
+                var box = new Rectangle((int)(bounds.Left + column * width), (int)(bounds.Top + row * height), (int)width, (int)height);
                 cache.FillRectangle(inSection(days[i]) ? Brushes.White : Brushes.Gainsboro, box);
                 cache.DrawRectangle(Pens.Gray, box);
                 pDrawHeader(cache, days[i].ToString(dayFormat), new Rectangle(box.X, box.Y, box.Width, 18));
@@ -70,10 +71,10 @@ namespace DevExpress.XtraScheduler.Reporting
                 int y = box.Y + 20;
                 foreach (Appointment a in pAppointments(adapter, new TimeInterval(days[i], days[i].AddDays(1)), resources))
                 {
-                    if (y + 30 > box.Bottom) break;
+                    if (y + 40 > box.Bottom) break;
                     pDrawAppointment(cache, adapter, a, resources.FirstOrDefault(r => a.ResourceIds.Any(id => Equals(id, r.Id))) ?? ResourceEmpty.Resource,
-                                     new Rectangle(box.X + 2, y, box.Width - 4, 30));
-                    y += 32;
+                                     new Rectangle(box.X + 2, y, box.Width - 4, 40));
+                    y += 42;
                 }
             }
         }
