@@ -36,6 +36,15 @@ namespace drametro.ctrl
             }
         }
 
+        private DevExpress.Utils.HorzAlignment _TextAlignment = DevExpress.Utils.HorzAlignment.Near;
+
+        /// <summary> Ausrichtung des Textes: Near links, Center mittig, Far rechts </summary>
+        public void ChangeTextAlignment(DevExpress.Utils.HorzAlignment alignment)
+        {
+            _TextAlignment = alignment;
+            Invalidate();
+        }
+
         public void ChangeForeColor(Color color)
         {
             Appearance.ForeColor = color;
@@ -55,7 +64,9 @@ namespace drametro.ctrl
                 r.X += 24;
                 r.Width -= 24;
             }
-            TextRenderer.DrawText(e.Graphics, Text, Font, r, Appearance.ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.Left | TextFormatFlags.Top);
+            TextFormatFlags alignment = _TextAlignment == DevExpress.Utils.HorzAlignment.Center ? TextFormatFlags.HorizontalCenter
+                                      : _TextAlignment == DevExpress.Utils.HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
+            TextRenderer.DrawText(e.Graphics, Text, Font, r, Appearance.ForeColor, TextFormatFlags.WordBreak | alignment | TextFormatFlags.Top);
         }
     }
 }

@@ -22,5 +22,14 @@ namespace drametro.ctrl
         {
             return XtraMessageBox.Show(text + "\r\n\r\nFortsetzen?", Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
         }
+
+        /// <summary>
+        /// TRUE, wenn der Benutzer mit Ja fortsetzt; defaultButton ist die vorgewählte Antwort (Button1: Ja).
+        /// </summary>
+        public static bool ShowProceed(string text, DefaultButton defaultButton)
+        {
+            return XtraMessageBox.Show(text + "\r\n\r\nFortsetzen?", Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                defaultButton == DefaultButton.Button2 ? MessageBoxDefaultButton.Button2 : MessageBoxDefaultButton.Button1) == DialogResult.Yes;
+        }
     }
 }

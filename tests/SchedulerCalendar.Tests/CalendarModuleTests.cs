@@ -331,7 +331,11 @@ namespace SchedulerCalendar.Tests {
                 search.PerformClick(search.Properties.Buttons[0]);
                 Assert.Equal(new[] { "AppointmentList", "Mu", "AppointmentList", "Mu" }, listener.Seen);
             }
-            finally { MsgDirector.Msg.UnSubscribe(listener); }
+            finally {
+                MsgDirector.Msg.UnSubscribe(listener);
+                // the search switched to the appointment list: back to the calendar for the other tests
+                MsgDirector.Msg.Distribute(new MsgActivateThisModule(typeof(SchedulerModule)));
+            }
         }
     }
 }
