@@ -85,7 +85,7 @@ namespace SchedulerWizard.Tests {
                     pSet("_TextPrintCode", _PrintCode);
                     return pClick("_BtnExecute");
                 },
-                () => { seen.Add(pPage()); pButton("Fertig").PerformClick(); return true; },
+                () => { seen.Add(pPage()); pSeedCache(1); pButton("Fertig").PerformClick(); return true; },
                 () => pCloseMainForm(seen)));
 
             Assert.Equal(new[] {
@@ -134,6 +134,7 @@ namespace SchedulerWizard.Tests {
                 () => {
                     entryCode = Regex.Match(pFind<LabelControl>("_LabelJoiningCode").Text, "<b>(.*)</b>").Groups[1].Value;
                     seen.Add(pPage());
+                    pSeedCache(2);
                     pButton("Fertig").PerformClick();
                     return true;
                 },
@@ -264,6 +265,29 @@ namespace SchedulerWizard.Tests {
             _PrintCode = Regex.Match(preview.Controls.OfType<RichTextBox>().Single().Text, @"Druck-Code: (\w+)").Groups[1].Value;
             preview.Controls.OfType<Button>().Single(b => b.Text == "Drucken").PerformClick();
             return true;
+        }
+
+        /// <summary>
+        /// Puts the therapist of the new calendar user into the calendar's local cache, as the calendar sync (not in
+        /// the tree) would before the program starts into the calendar.
+        /// </summary>
+        void pSeedCache(int thpNr) {
+            string[] row = pQuery(_Mdb, "SELECT c.db_guid, c.user_guid, t.Guid FROM online_calendar_user c JOIN Therapeuten t USING (ThpNr) WHERE ThpNr = " + thpNr).Single().Split(' ');
+            Directory.CreateDirectory(drametro.scheduler.SQLiteConnection.DBFolder);
+            string cache = Path.Combine(drametro.scheduler.SQLiteConnection.DBFolder, new Guid(row[0]).ToString("N") + ".lc");
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + cache)) {
+                connection.Open();
+                using (var command = new System.Data.SQLite.SQLiteCommand(
+                    "CREATE TABLE IF NOT EXISTS [LCTherapist] ([OID] INTEGER PRIMARY KEY AUTOINCREMENT, [Guid] UNIQUEIDENTIFIER, [UserGuid] UNIQUEIDENTIFIER, [MemberId] INT, [FirstName] NVARCHAR(100), [LastName] NVARCHAR(100), [Phone] NVARCHAR(100), [Email] NVARCHAR(100), [OptimisticLockField] INT, [GCRecord] INT, [ObjectType] TEXT);" +
+                    "CREATE TABLE IF NOT EXISTS [LCResource] ([OID] INTEGER PRIMARY KEY AUTOINCREMENT, [FK_LCResourceObj] INT, [Guid] UNIQUEIDENTIFIER, [ResourceType] INT, [Aktiv] BIT, [DefaultLCResource] INT, [DefaultResourceGuid] UNIQUEIDENTIFIER, [DefaultAppointmentType] INT, [DefaultAppointmentDuration] INT, [Color] INT, [AllowDoubleOccupancy] BIT, [OptimisticLockField] INT, [GCRecord] INT, [ObjectType] TEXT);" +
+                    "INSERT INTO LCTherapist (Guid, UserGuid, MemberId, LastName, OptimisticLockField, ObjectType) VALUES (@guid, @user, @nr, 'Therapeut', 0, 'drametro.scheduler.desktop.LCTherapist');" +
+                    "INSERT INTO LCResource (FK_LCResourceObj, Guid, ResourceType, Aktiv, DefaultAppointmentType, DefaultAppointmentDuration, Color, AllowDoubleOccupancy, OptimisticLockField, ObjectType) VALUES (last_insert_rowid(), @guid, 0, 1, 5, 50, -16777011, 0, 0, 'drametro.scheduler.desktop.LCResource');", connection)) {
+                    command.Parameters.AddWithValue("@guid", row[2].ToLowerInvariant());
+                    command.Parameters.AddWithValue("@user", row[1].ToLowerInvariant());
+                    command.Parameters.AddWithValue("@nr", thpNr);
+                    command.ExecuteNonQuery();
+                }
+            }
         }
 
         static bool pCloseMainForm(List<string> seen) {
