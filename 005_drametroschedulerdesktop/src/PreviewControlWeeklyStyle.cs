@@ -1,5 +1,4 @@
 using System;
-using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Reporting;
@@ -9,53 +8,20 @@ namespace drametro.scheduler.desktop
 {
     /// <summary>
     /// Print preview in a week agenda format: the calendar week that holds the report module's
-    /// selected interval, one page with the appointments of all therapists and rooms. Shown again,
-    /// it follows the interval another preview has chosen meanwhile.
+    /// selected interval, one page with the appointments of all therapists and rooms.
     /// </summary>
-    public class PreviewControlWeeklyStyle : ReportPreviewControlBase
+    public class PreviewControlWeeklyStyle : PreviewControlPeriodStyle
     {
-        LabelControl _LabelCaption;
-        TimeInterval _PrintInterval = TimeInterval.Empty;
-
-        public PreviewControlWeeklyStyle()
+        public PreviewControlWeeklyStyle() : base("Kalenderdruck im Wochenformat")
         {
-            _LabelCaption = new LabelControl { Location = new System.Drawing.Point(12, 8), Size = new System.Drawing.Size(400, 24), Text = "Kalenderdruck im Wochenformat" };
-            _LabelCaption.Appearance.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold);
-            pnlCaption.Height = 43;
-            pnlCaption.Controls.Add(_LabelCaption);
         }
 
         protected override XtraSchedulerReport CreateReportInstance() => new ReportWeeklyStyle();
 
-        protected override void OnFirstLoad()
+        protected override TimeInterval GetPrintInterval(DateTime selectedStart)
         {
-            base.OnFirstLoad();
-            pTakeSelectedInterval();
-            PrintControl.SetPageView(1, 1);
-        }
-
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            // Before the first load there is no interval yet; OnFirstLoad takes it.
-            if (!Visible || TimeInterval.Empty.Equals(_PrintInterval))
-                return;
-            TimeInterval shown = _PrintInterval;
-            pTakeSelectedInterval();
-            if (!shown.Equals(_PrintInterval))
-                UpdateActiveReport();
-        }
-
-        void pTakeSelectedInterval()
-        {
-            CalendarWeek week = DateTimeHelper.CalendarWeekEU(ReportModule.GetSelectedInterval().Start);
-            _PrintInterval = new TimeInterval(week.StartDate, week.EndDate.AddDays(1));
-        }
-
-        protected override void UpdateReportProperties(XtraSchedulerReport report)
-        {
-            ((SchedulerPrintAdapter)StoragePrintAdapter).TimeInterval = _PrintInterval;
-            base.UpdateReportProperties(report);
+            CalendarWeek week = DateTimeHelper.CalendarWeekEU(selectedStart);
+            return new TimeInterval(week.StartDate, week.EndDate.AddDays(1));
         }
 
         /// <summary>
