@@ -258,8 +258,10 @@ namespace SQLiteServer.Tests {
                 Assert.Contains("open database connections", Assert.Throws<IOException>(() => a.StopServer(SQLiteServerStopFlags.StopIfUnused)).Message);
                 a.StopServer();
                 Assert.False(a.IsConnected);
-                // The server closes its connections while stopping: heartbeats fail once it has.
-                Assert.Throws<IOException>(() => { for (int i = 0; i < 50; i++) { c.Heartbeat(); System.Threading.Thread.Sleep(100); } });
+                // The server closes its connections while stopping: heartbeats fail once it has. Mono reads the peer's
+                // address afresh when the failure is described and throws there once the peer has reset the socket.
+                var failure = Record.Exception(() => { for (int i = 0; i < 50; i++) { c.Heartbeat(); System.Threading.Thread.Sleep(100); } });
+                Assert.True(failure is IOException || failure is System.Net.Sockets.SocketException, failure?.ToString() ?? "no failure");
             }
         }
 
