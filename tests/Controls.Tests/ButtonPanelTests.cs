@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DevExpress.Utils.VisualEffects;
 using DevExpress.XtraEditors;
 using drametro.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

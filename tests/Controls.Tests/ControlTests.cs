@@ -6,6 +6,7 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using drametro.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

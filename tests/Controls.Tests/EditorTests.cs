@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using drametro.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

@@ -8,6 +8,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using drametro.ctrl;
 using drametro.repository;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

@@ -6,6 +6,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.VisualEffects;
 using DevExpress.XtraBars.Docking2010;
 using drametro.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

@@ -5,6 +5,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using devx.ctrl;
 using drametro.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace Controls.Tests

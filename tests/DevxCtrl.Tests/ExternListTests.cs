@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using cyrivo.app.list;
 using cyrivo.fso;
 using devx.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace DevxCtrl.Tests

@@ -8,6 +8,7 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit;
 using devx.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace DevxCtrl.Tests

@@ -10,6 +10,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using devx.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace DevxCtrl.Tests

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using cyrivo.repository;
 using DevExpress.XtraBars;
 using devx.ctrl;
+using WinFormsTests;
 using Xunit;
 
 namespace DevxCtrl.Tests

@@ -1,15 +1,11 @@
 using System;
 using System.Drawing;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 using drametro.scheduler.desktop;
-using SamplePractice;
+using SchedulerTests;
 using Appointment = DevExpress.XtraScheduler.Appointment;
 using Timer = System.Windows.Forms.Timer;
 
@@ -21,19 +17,8 @@ namespace SchedulerCalendar.Tests {
     /// The program as it starts on the sample practice (therapist 1, the admin), with its calendar module shown; the
     /// tests share it and each works on its own days and appointments of this week.
     /// </summary>
-    public class CalendarFixture : IDisposable {
-        readonly string _Folder = Path.Combine(Path.GetTempPath(), "drametro-" + Guid.NewGuid().ToString("N"));
-
-        public CalendarFixture() {
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-AT");
-            string mdb = Path.Combine(_Folder, "Praxis.mdb");
-            drametro.scheduler.SQLiteConnection.DBFolder = Path.Combine(_Folder, "drametro");
-            SampleData.Create(mdb, drametro.scheduler.SQLiteConnection.DBFolder);
-            string error = Program.EstablishConnections(new[] { mdb, "geheim", "1" });
-            if (error != null) throw new InvalidOperationException(error);
-            Form = new MainForm { StartPosition = FormStartPosition.Manual, Location = Point.Empty, Size = new Size(1280, 1100) };
-            Form.Show();
-            Pump();
+    public class CalendarFixture : SampleProgramFixture {
+        public CalendarFixture() : base(new Size(1280, 1100)) {
             Module = (SchedulerModule)Form.ModulesNavigator.CurrentModule;
             Scheduler = Get<DesktopScheduler>(Module, "_Scheduler");
             InitialDayCount = Scheduler.DayView.DayCount;
@@ -42,39 +27,9 @@ namespace SchedulerCalendar.Tests {
             Pump();
         }
 
-        internal MainForm Form { get; }
         public SchedulerModule Module { get; }
         internal DesktopScheduler Scheduler { get; }
         public int InitialDayCount { get; }
-
-        /// <summary>Monday of this week: the sample appointments lie on Monday to Friday.</summary>
-        public DateTime Monday => DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
-
-        public void Dispose() {
-            Form.Close();
-            Form.Dispose();
-            AccessConnection.CloseConnection();
-            try { Directory.Delete(_Folder, true); } catch { }
-        }
-
-        public static T Get<T>(object owner, string field) {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        /// <summary>Lets timers and posted calls of the window run.</summary>
-        public static void Pump(int ms = 150) {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(5); }
-        }
-
-        /// <summary>Raises a protected On... method of a control, as the window system does.</summary>
-        public static void Raise(Control control, string method, EventArgs e) {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
-        }
-
-        public static void Mouse(Control control, string method, Point at, MouseButtons button = MouseButtons.Left) {
-            Raise(control, method, new MouseEventArgs(button, 1, at.X, at.Y, 0));
-        }
 
         public void Click(Point at, MouseButtons button = MouseButtons.Left) {
             Mouse(Scheduler, "OnMouseDown", at, button);

@@ -14,6 +14,7 @@ using drametro.helper;
 using drametro.scheduler.desktop;
 using Xunit;
 using static SchedulerCalendar.Tests.CalendarFixture;
+using static SchedulerTests.SampleProgramFixture;
 
 namespace SchedulerCalendar.Tests {
     /// <summary>

@@ -14,6 +14,7 @@ using Appointment = DevExpress.XtraScheduler.Appointment;
 using AppointmentStatus = DevExpress.XtraScheduler.AppointmentStatus;
 using Xunit;
 using static SchedulerLists.Tests.ListsFixture;
+using static SchedulerTests.SampleProgramFixture;
 
 namespace SchedulerLists.Tests {
     /// <summary>

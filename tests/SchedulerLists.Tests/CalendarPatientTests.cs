@@ -9,6 +9,7 @@ using drametro.helper.list;
 using drametro.scheduler.desktop;
 using Xunit;
 using static SchedulerLists.Tests.ListsFixture;
+using static SchedulerTests.SampleProgramFixture;
 
 namespace SchedulerLists.Tests {
     /// <summary>

@@ -1,13 +1,10 @@
 using System;
 using System.Drawing;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using drametro.scheduler.desktop;
-using SamplePractice;
+using SchedulerTests;
 using Timer = System.Windows.Forms.Timer;
 
 // The calendar session, the shared scheduler storage and the message director are process-wide: one test after another.
@@ -23,31 +20,15 @@ namespace SchedulerLists.Tests {
     /// The program as it starts on the sample practice (therapist 1, the admin), calendar module first; the tests
     /// switch to the appointment list or work in the calendar's patient list.
     /// </summary>
-    public class ListsFixture : IDisposable {
-        readonly string _Folder = Path.Combine(Path.GetTempPath(), "drametro-" + Guid.NewGuid().ToString("N"));
-
-        public ListsFixture() {
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-AT");
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-AT");
-            string mdb = Path.Combine(_Folder, "Praxis.mdb");
-            drametro.scheduler.SQLiteConnection.DBFolder = Path.Combine(_Folder, "drametro");
-            SampleData.Create(mdb, drametro.scheduler.SQLiteConnection.DBFolder);
-            string error = Program.EstablishConnections(new[] { mdb, "geheim", "1" });
-            if (error != null) throw new InvalidOperationException(error);
-            Form = new MainForm { StartPosition = FormStartPosition.Manual, Location = Point.Empty, Size = new Size(1280, 1100) };
-            Form.Show();
-            Pump();
+    public class ListsFixture : SampleProgramFixture {
+        public ListsFixture() : base(new Size(1280, 1100)) {
             Calendar = (SchedulerModule)Form.ModulesNavigator.CurrentModule;
             // room for the work time of a day in the calendar
             Get<DevExpress.XtraEditors.SplitContainerControl>(Calendar, "_SplitContainerVertical").SplitterPosition = 1000;
             LCSession.CurrentSession.UserSetting.ConfirmChanges = false;
         }
 
-        internal MainForm Form { get; }
         public SchedulerModule Calendar { get; }
-
-        /// <summary>Monday of this week: the sample appointments lie on Monday to Friday.</summary>
-        public DateTime Monday => DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
 
         internal DesktopScheduler Scheduler => Get<DesktopScheduler>(Calendar, "_Scheduler");
 
@@ -97,36 +78,6 @@ namespace SchedulerLists.Tests {
             return Form.ModulesNavigator.CurrentModule;
         }
 
-        public void Dispose() {
-            Form.Close();
-            Form.Dispose();
-            AccessConnection.CloseConnection();
-            try { Directory.Delete(_Folder, true); } catch { }
-        }
-
-        public static T Get<T>(object owner, string field) {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType) {
-                FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (info != null) return (T)info.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, field);
-        }
-
-        public static object Call(object owner, string method, params object[] args) {
-            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
-        }
-
-        /// <summary>Lets timers and posted calls of the window run.</summary>
-        public static void Pump(int ms = 150) {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(5); }
-        }
-
-        /// <summary>Raises a protected On... method of a control, as the window system does.</summary>
-        public static void Raise(Control control, string method, EventArgs e) {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
-        }
-
         /// <summary>The control of the type with the text, anywhere inside the parent.</summary>
         public static T Find<T>(Control parent, string text) where T : Control {
             foreach (Control child in parent.Controls) {
@@ -135,10 +86,6 @@ namespace SchedulerLists.Tests {
                 if (inner != null) return inner;
             }
             return null;
-        }
-
-        public static void Mouse(Control control, string method, Point at, MouseButtons button = MouseButtons.Left) {
-            Raise(control, method, new MouseEventArgs(button, 1, at.X, at.Y, 0));
         }
 
         /// <summary>A click with the left button at the point of the control.</summary>

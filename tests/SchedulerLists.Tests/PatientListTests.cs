@@ -7,6 +7,7 @@ using drametro.helper;
 using drametro.scheduler.desktop;
 using Xunit;
 using static SchedulerLists.Tests.ListsFixture;
+using static SchedulerTests.SampleProgramFixture;
 
 namespace SchedulerLists.Tests {
     /// <summary>

@@ -15,6 +15,7 @@ using drametro.scheduler;
 using drametro.scheduler.desktop;
 using Xunit;
 using static SchedulerOptions.Tests.OptionsFixture;
+using static SchedulerTests.SampleProgramFixture;
 using AppointmentType = drametro.scheduler.AppointmentType;
 
 namespace SchedulerOptions.Tests {
@@ -135,7 +136,7 @@ namespace SchedulerOptions.Tests {
 
             // Saturday 9-11 becomes work time; the gap 12-14 of Monday is taken out as free time and stays a gap
             var grid = Get<SchedulerControl>(page, "_Scheduler");
-            for (int i = 0; i < 8; i++) Mouse(grid, "OnMouseWheel", Point.Empty, -120);
+            for (int i = 0; i < 8; i++) Mouse(grid, "OnMouseWheel", Point.Empty, wheel: -120);
             Paint(grid, new DateTime(2014, 9, 6, 9, 0, 0), new DateTime(2014, 9, 6, 10, 30, 0), Get<Button>(page, "_BtnMakeWorkTime"));
             Paint(grid, new DateTime(2014, 9, 1, 12, 0, 0), new DateTime(2014, 9, 1, 13, 30, 0), Get<Button>(page, "_BtnRemoveWorkTime"));
             var times = Get<EditableWorkTimes>(page, "_ActualWorkTimes");

@@ -12,6 +12,7 @@ using drametro.scheduler;
 using drametro.scheduler.desktop;
 using Xunit;
 using static SchedulerPrint.Tests.PrintFixture;
+using static SchedulerTests.SampleProgramFixture;
 
 namespace SchedulerPrint.Tests {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -7,9 +8,10 @@ using Xunit;
 // WinForms controls belong to the thread that made them: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Controls.Tests
+namespace WinFormsTests
 {
-    /// <summary> Drives the real controls: a shown form, private parts, protected input methods, the message loop. </summary>
+    /// <summary> Drives the real controls: a shown form, private parts, protected input methods, the message loop
+    /// (linked into the control libraries' test projects). </summary>
     static class Ui
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -38,19 +40,33 @@ namespace Controls.Tests
             return declaring.GetMethod(method, Any).Invoke(owner, args);
         }
 
+        public static void Mouse(Control c, string method, int x, int y, MouseButtons button = MouseButtons.Left)
+        {
+            Call(c, typeof(Control), method, new MouseEventArgs(button, 1, x, y, 0));
+        }
+
         public static void MouseDown(Control c, int x, int y)
         {
-            Call(c, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Mouse(c, "OnMouseDown", x, y);
         }
 
         public static void MouseUp(Control c, int x, int y)
         {
-            Call(c, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Mouse(c, "OnMouseUp", x, y);
         }
 
         public static void KeyDown(Control c, Keys key)
         {
             Call(c, typeof(Control), "OnKeyDown", new KeyEventArgs(key));
+        }
+
+        public static Color Pixel(Control c, int x, int y)
+        {
+            using (var bmp = new Bitmap(c.Width, c.Height))
+            {
+                c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+                return bmp.GetPixel(x, y);
+            }
         }
 
         /// <summary> Runs the message loop for ms milliseconds, or until the condition holds. </summary>
