@@ -1,44 +1,19 @@
 namespace drametro.ctrl
 {
     using System;
-    using System.Windows.Forms;
 
     /// <summary>
-    /// Führt eine Aktion einmal aus, sobald der UI-Thread wieder frei ist (bzw. nach interval ms), und hält dann an.
-    /// Dispose vor dem Ablauf bricht die Aktion ab.
+    /// Führt eine Aktion einmal aus, sobald der UI-Thread wieder frei ist (bzw. nach interval ms), und hält dann an;
+    /// der Timer von devx.ctrl unter dem Namen, den die Kalender-Dateien rufen.
     /// </summary>
-    public sealed class OneTickTimer : IDisposable
+    public sealed class OneTickTimer : devx.ctrl.OneTickTimer
     {
-        private Timer _Timer;
-        private Action _Action;
-
-        public OneTickTimer(Action action) : this(1, action)
+        public OneTickTimer(Action action) : base(action)
         {
         }
 
-        public OneTickTimer(int interval, Action action)
+        public OneTickTimer(int interval, Action action) : base(interval, action)
         {
-            _Action = action;
-            _Timer = new Timer { Interval = Math.Max(1, interval) };
-            _Timer.Tick += pTick;
-            _Timer.Start();
-        }
-
-        private void pTick(object sender, EventArgs e)
-        {
-            Action action = _Action;
-            Dispose();
-            action?.Invoke();
-        }
-
-        public void Dispose()
-        {
-            if (_Timer == null) return;
-            _Timer.Stop();
-            _Timer.Tick -= pTick;
-            _Timer.Dispose();
-            _Timer = null;
-            _Action = null;
         }
     }
 }

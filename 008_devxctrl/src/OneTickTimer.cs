@@ -5,9 +5,9 @@ namespace devx.ctrl
 {
     /// <summary>
     /// Führt eine Aktion einmal aus, sobald der UI-Thread wieder frei ist (bzw. nach interval ms), und hält dann an.
-    /// Dispose vor dem Ablauf bricht die Aktion ab. Zwilling von drametro.ctrl.OneTickTimer (001).
+    /// Dispose vor dem Ablauf bricht die Aktion ab.
     /// </summary>
-    public sealed class OneTickTimer : IDisposable
+    public class OneTickTimer : IDisposable
     {
         private Timer _Timer;
         private Action _Action;

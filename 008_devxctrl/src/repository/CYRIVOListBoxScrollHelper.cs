@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 
 namespace cyrivo.repository
 {
@@ -10,12 +11,12 @@ namespace cyrivo.repository
     /// </summary>
     public class CYRIVOListBoxScrollHelper : Component
     {
-        private CYRIVOListBox _ListBox;
+        private ListBoxControl _ListBox;
         private int _TopIndex;
 
         public event ScrollEventHandler VScroll;
 
-        public CYRIVOListBox ListBox
+        public ListBoxControl ListBox
         {
             get { return _ListBox; }
             set
