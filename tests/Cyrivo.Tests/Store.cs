@@ -8,6 +8,7 @@ using cyrivo.app.ds;
 using cyrivo.fso;
 using cyrivo.security;
 using cyrivo.xpo;
+using CyrivoTests;
 using Xunit;
 
 // The data store, the user, the message director and WinForms are process-wide: one test at a time.
@@ -21,7 +22,7 @@ namespace Cyrivo.Tests
     /// </summary>
     public abstract class Store : IDisposable
     {
-        public const string Benutzer = "berger", Passwort = "Geheim1";
+        public const string Benutzer = FirstPractice.Benutzer, Passwort = FirstPractice.Passwort;
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
         protected Store()
@@ -60,48 +61,14 @@ namespace Cyrivo.Tests
         protected static void FirstSetupAndLogin()
         {
             DataPortal.ConnectToDS();
-            PrimeMinister.CreateAdminMandant(new StartUp());
+            PrimeMinister.CreateAdminMandant(new FirstPractice(ProfessionBase.NonProfessionName));
             UserMinister.Login(Benutzer, Passwort);
-        }
-
-        class StartUp : IStartUpArg
-        {
-            public bool IsValid => true;
-            public string UserName => Benutzer;
-            public string PassWord => Passwort;
-            public string Profession => ProfessionBase.NonProfessionName;
-            public CYRIVOObject Person { get; } = NewPerson(null, "Berger", "Anna");
-            public CYRIVOObject Praxis { get; } = pPraxis();
-            public CYRIVOObject PraxisAdresse { get; } = pAdresse();
-
-            static CYRIVOObject pPraxis()
-            {
-                Praxis p = Factory.XPO.NewEO<Praxis>();
-                p.OrganisationName = "Praxis Berger";
-                p.OrganisationSitz = "Wien";
-                return p;
-            }
-
-            static CYRIVOObject pAdresse()
-            {
-                Adresse a = Factory.XPO.NewEO<Adresse>();
-                a.Strasse = "Hauptstraße 1";
-                Post post = Factory.XPO.NewEO<Post>();
-                post.ISOA3 = "AUT";
-                post.PLZ = "1010";
-                post.PostOrtName = "Wien";
-                a.Post = post;
-                return a;
-            }
         }
 
         /// <summary> A person; saved when a session is given. </summary>
         protected static Person NewPerson(CYRIVOSession session, string nachname, string vorname)
         {
-            Person p = session == null ? Factory.XPO.NewEO<Person>() : Factory.XPO.NewEO<Person>(session);
-            p.Nachname = nachname;
-            p.Vorname = vorname;
-            p.Geschlecht = (int)Sex.Weiblich;
+            Person p = FirstPractice.NewPerson(session, nachname, vorname);
             if (session != null) p.Save();
             return p;
         }

@@ -10,6 +10,7 @@ using cyrivo.fso;
 using cyrivo.security;
 using cyrivo.xpo;
 using Xunit;
+using static CyrivoTests.FirstPractice;
 
 // The data folder, the data layer and the managers are shared by every test class.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,7 +24,6 @@ namespace CyrivoCore.Tests
     /// </summary>
     public class BusinessTests : IDisposable
     {
-        const string Benutzer = "berger", Passwort = "Geheim1";
         readonly Folder _DS = DSConfiguration.DSFolder;
         readonly CYRIVOSession _S;
         readonly Anwender _Anw;
@@ -37,7 +37,7 @@ namespace CyrivoCore.Tests
             _DS.Create();
             _DS.File(DSConfiguration.DSConfigFileName).WriteText("");
             DataPortal.ConnectToDS();
-            PrimeMinister.CreateAdminMandant(new StartUp());
+            PrimeMinister.CreateAdminMandant(new CyrivoTests.FirstPractice("Physiotherapie"));
             UserMinister.Login(Benutzer, Passwort);
             _S = new CYRIVOSession();
             _Anw = Factory.XPO.GetEOByKey<Anwender>(_S, UserMinister.CurrentAnwender.Oid);
@@ -78,28 +78,11 @@ namespace CyrivoCore.Tests
             }
         }
 
-        class StartUp : IStartUpArg
-        {
-            public bool IsValid => true;
-            public string UserName => Benutzer;
-            public string PassWord => Passwort;
-            public string Profession => "Physiotherapie";
-            public CYRIVOObject Person { get; } = pPerson(new CYRIVOSession(), "Berger", "Anna");
-            public CYRIVOObject Praxis { get; } = pNeu<Praxis>(p => { p.OrganisationName = "Praxis Berger"; p.OrganisationSitz = "Wien"; });
-            public CYRIVOObject PraxisAdresse { get; } = pNeu<Adresse>(a => { a.Strasse = "Hauptstraße 1";
-                a.Post = pNeu<Post>(p => { p.ISOA3 = "AUT"; p.PLZ = "1010"; p.PostOrtName = "Wien"; }); });
-        }
-
         static T pNeu<T>(Action<T> setzen, CYRIVOSession s = null) where T : CYRIVOObject
         {
             T o = Factory.XPO.NewEO<T>(s ?? new CYRIVOSession());
             setzen(o);
             return o;
-        }
-
-        static Person pPerson(CYRIVOSession s, string nachname, string vorname)
-        {
-            return pNeu<Person>(p => { p.Nachname = nachname; p.Vorname = vorname; p.Geschlecht = (int)Sex.Weiblich; }, s);
         }
 
         EAAusgabe pAusgabe(string bezeichnung, decimal betrag, DateTime bezahlt)
@@ -114,7 +97,7 @@ namespace CyrivoCore.Tests
 
         Patient pPatient(string nachname = "Huber")
         {
-            Person p = pPerson(_S, nachname, "Eva");
+            Person p = NewPerson(_S, nachname, "Eva");
             p.Save();
             return Patient.GetPatientByPerson(p);
         }
@@ -148,7 +131,7 @@ namespace CyrivoCore.Tests
         [Fact]
         public void MasterDataIsValidatedAndStored()
         {
-            Person p = pPerson(_S, "Huber", "Eva");
+            Person p = NewPerson(_S, "Huber", "Eva");
             p.Geburtsdatum = new DateTime(1980, 1, 1);
             p.Save();
             Patient patient = Patient.GetPatientByPerson(p);
@@ -493,7 +476,7 @@ namespace CyrivoCore.Tests
             // a second therapist: her person is not the first of the data file, so the Oids differ
             pPatient("Vorab");
             var s = UserMinister.Session;
-            Person person = pPerson((CYRIVOSession)s, "Lang", "Maria");
+            Person person = NewPerson((CYRIVOSession)s, "Lang", "Maria");
             person.Save();
             Anwender zweiter = Factory.XPO.NewEO<Anwender>(s);
             zweiter.Person = person;
@@ -583,7 +566,7 @@ namespace CyrivoCore.Tests
         [Fact]
         public void OriginalValuesOfNumbersAndDatesAreKept()
         {
-            Person p = pPerson(_S, "Huber", "Eva");
+            Person p = NewPerson(_S, "Huber", "Eva");
             p.Geburtsdatum = new DateTime(1980, 1, 1);
             p.Save();
             p.Geburtsdatum = new DateTime(1981, 2, 2);

@@ -8,6 +8,7 @@ using cyrivo.fso;
 using cyrivo.security;
 using cyrivo.xpo;
 using Xunit;
+using static CyrivoTests.FirstPractice;
 
 namespace CyrivoCore.Tests
 {
@@ -17,7 +18,6 @@ namespace CyrivoCore.Tests
     /// </summary>
     public class CoreTests : IDisposable
     {
-        const string Benutzer = "berger", Passwort = "Geheim1";
         readonly Folder _DS = DSConfiguration.DSFolder;
 
         public CoreTests()
@@ -49,48 +49,8 @@ namespace CyrivoCore.Tests
         {
             pCreateDataFolder();
             DataPortal.ConnectToDS();
-            PrimeMinister.CreateAdminMandant(new StartUp());
+            PrimeMinister.CreateAdminMandant(new CyrivoTests.FirstPractice("Physiotherapie"));
             UserMinister.Login(Benutzer, Passwort);
-        }
-
-        class StartUp : IStartUpArg
-        {
-            public bool IsValid => true;
-            public string UserName => Benutzer;
-            public string PassWord => Passwort;
-            public string Profession => "Physiotherapie";
-            public CYRIVOObject Person { get; } = pPerson("Berger", "Anna");
-            public CYRIVOObject Praxis { get; } = pPraxis();
-            public CYRIVOObject PraxisAdresse { get; } = pAdresse();
-
-            static CYRIVOObject pPraxis()
-            {
-                Praxis p = Factory.XPO.NewEO<Praxis>();
-                p.OrganisationName = "Praxis Berger";
-                p.OrganisationSitz = "Wien";
-                return p;
-            }
-
-            static CYRIVOObject pAdresse()
-            {
-                Adresse a = Factory.XPO.NewEO<Adresse>();
-                a.Strasse = "Hauptstraße 1";
-                Post post = Factory.XPO.NewEO<Post>();
-                post.ISOA3 = "AUT";
-                post.PLZ = "1010";
-                post.PostOrtName = "Wien";
-                a.Post = post;
-                return a;
-            }
-        }
-
-        static Person pPerson(string nachname, string vorname, CYRIVOSession session = null)
-        {
-            Person p = session == null ? Factory.XPO.NewEO<Person>() : Factory.XPO.NewEO<Person>(session);
-            p.Nachname = nachname;
-            p.Vorname = vorname;
-            p.Geschlecht = (int)Sex.Weiblich;
-            return p;
         }
 
         [Fact]
@@ -124,7 +84,7 @@ namespace CyrivoCore.Tests
             Assert.True(admin.IsAdministrator);
             Assert.Equal("Anna", admin.Person.Vorname);
 
-            var ex = Assert.Throws<PrimeMinisterException>(() => PrimeMinister.CreateAdminMandant(new StartUp()));
+            var ex = Assert.Throws<PrimeMinisterException>(() => PrimeMinister.CreateAdminMandant(new CyrivoTests.FirstPractice("Physiotherapie")));
             Assert.Equal("Admin bereits vorhanden!", ex.Message);
         }
 
@@ -192,7 +152,7 @@ namespace CyrivoCore.Tests
         {
             pFirstSetupAndLogin();
             var session = new CYRIVOSession();
-            Person p = pPerson("", "Eva", session);
+            Person p = NewPerson(session, "", "Eva");
             Assert.False(p.IsValid);
             Assert.Contains(p.ErrorInfoList, e => e.Name == "Nachname" && e.ErrorText == "Ein Wert muss angegeben werden.");
             p.Nachname = new string('x', 51);
