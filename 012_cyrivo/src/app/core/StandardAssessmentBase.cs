@@ -51,6 +51,21 @@ namespace cyrivo.app.core
         /// <param name="collItem">Erstellung der einzelnen Items</param>
         protected virtual void CreateAssessmentItem(CYRIVOCollection collItem) { }
 
+        /// <summary>
+        /// Hängt je Bezeichnung ein Freitext-Item in dieser Reihenfolge an.
+        /// </summary>
+        protected static void AddFreeTextItems(CYRIVOCollection collItem, params string[] bezeichnungen)
+        {
+            for (int i = 0; i < bezeichnungen.Length; i++)
+            {
+                AssessmentItem item = Factory.XPO.NewEO<AssessmentItem>(collItem.Session);
+                item.Order = i;
+                item.KtgAssessmentItem = typeof(FreierText).Name;
+                item.Bezeichnung = bezeichnungen[i];
+                collItem.Add(item);
+            }
+        }
+
         public override object Clone()
         {
             return CopyAsCustom(this.Session);

@@ -18,15 +18,7 @@ namespace cyrivo.app.core
 
 		protected override void CreateAssessmentItem(CYRIVOCollection collItem)
 		{
-			string[] items = { "Maßnahmen", "Verlauf" };
-			for (int i = 0; i < items.Length; i++)
-			{
-				AssessmentItem item = Factory.XPO.NewEO<AssessmentItem>(collItem.Session);
-				item.Order = i;
-				item.KtgAssessmentItem = typeof(FreierText).Name;
-				item.Bezeichnung = items[i];
-				collItem.Add(item);
-			}
+			AddFreeTextItems(collItem, "Maßnahmen", "Verlauf");
 		}
 	}
 }

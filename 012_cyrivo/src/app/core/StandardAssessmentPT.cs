@@ -19,15 +19,7 @@ namespace cyrivo.app.core
 
 		protected override void CreateAssessmentItem(CYRIVOCollection collItem)
 		{
-			string[] items = { "Anamnese", "Befund", "Therapieziel", "Maßnahmen" };
-			for (int i = 0; i < items.Length; i++)
-			{
-				AssessmentItem item = Factory.XPO.NewEO<AssessmentItem>(collItem.Session);
-				item.Order = i;
-				item.KtgAssessmentItem = typeof(FreierText).Name;
-				item.Bezeichnung = items[i];
-				collItem.Add(item);
-			}
+			AddFreeTextItems(collItem, "Anamnese", "Befund", "Therapieziel", "Maßnahmen");
 		}
 	}
 }
