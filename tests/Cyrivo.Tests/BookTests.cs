@@ -13,6 +13,7 @@ using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using Xunit;
+using static WinFormsTests.Ui;
 
 namespace Cyrivo.Tests
 {

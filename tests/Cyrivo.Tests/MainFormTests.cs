@@ -12,6 +12,7 @@ using DevExpress.XtraBars.Localization;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using Xunit;
+using static WinFormsTests.Ui;
 
 namespace Cyrivo.Tests
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,9 +9,9 @@ using cyrivo.security;
 using cyrivo.xpo;
 using CyrivoTests;
 using Xunit;
+using static WinFormsTests.Ui;
 
-// The data store, the user, the message director and WinForms are process-wide: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The data store, the user and the message director are process-wide too: the linked Ui.cs runs one test at a time.
 
 namespace Cyrivo.Tests
 {
@@ -78,33 +77,10 @@ namespace Cyrivo.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        protected static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
         /// <summary> Calls a protected method of the control, as its input would. </summary>
         protected static void Raise(Control control, string method, EventArgs e)
         {
             typeof(Control).GetMethod(method, Any).Invoke(control, new object[] { e });
-        }
-
-        /// <summary> Runs the message loop for ms milliseconds, or until the condition holds. </summary>
-        protected static bool Pump(int ms, Func<bool> until = null)
-        {
-            var watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                if (until != null && until()) return true;
-                System.Threading.Thread.Sleep(10);
-            }
-            return until == null || until();
         }
 
         /// <summary> Once a visible T (that matches) is open, a modal dialog too, runs the step on it from the message loop. </summary>
