@@ -2,7 +2,8 @@
 // connection string and opens the SQLite file at its "Data Source" with the Jet functions the SQL uses.
 // Parameters (positional "?"), readers and transactions are System.Data.SQLite's; GUIDs are
 // stored as text, columns declared INT/SMALLINT/BIT/DATETIME/GUID read back as Jet gives them.
-// The database password is not checked: the SQLite here has no encryption.
+// A database with a password keeps it in the table jet_database_password (no encryption: the SQLite here has none);
+// opening it with another password fails as Jet does, one without a password opens with any.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -16,6 +17,7 @@ namespace AccessOleDb
         readonly SQLiteConnection _Connection = new SQLiteConnection();
         string _ConnectionString = "";
         string _File = "";
+        string _Password = "";
 
         public override string ConnectionString
         {
@@ -26,6 +28,8 @@ namespace AccessOleDb
                 DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = _ConnectionString };
                 builder.TryGetValue("Data Source", out object source);
                 _File = Convert.ToString(source) ?? "";
+                builder.TryGetValue("Jet OLEDB:Database Password", out object password);
+                _Password = Convert.ToString(password) ?? "";
                 if (Path.DirectorySeparatorChar == '/') _File = _File.Replace('\\', '/');
                 _Connection.ConnectionString = new SQLiteConnectionStringBuilder { DataSource = _File, FailIfMissing = true, BinaryGUID = false }.ConnectionString;
             }
@@ -44,7 +48,20 @@ namespace AccessOleDb
             // Jet's answer to a missing database file
             if (!File.Exists(_File)) throw new FileNotFoundException("Could not find file '" + _File + "'.", _File);
             _Connection.Open();
+            if (pStoredPassword() is string stored && stored != _Password)
+            {
+                _Connection.Close();
+                throw new UnauthorizedAccessException("Not a valid password.");
+            }
             JetFunctions.BindTo(_Connection);
+        }
+
+        object pStoredPassword()
+        {
+            using (SQLiteCommand command = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type = 'table' AND name = 'jet_database_password'", _Connection))
+                if (command.ExecuteScalar() == null) return null;
+            using (SQLiteCommand command = new SQLiteCommand("SELECT password FROM jet_database_password", _Connection))
+                return command.ExecuteScalar();
         }
 
         public override void Close()

@@ -3,6 +3,9 @@
 -- queries; the declared types give the values Jet gives (INT Long, SMALLINT Integer, BIT Yes/No, GUID, DATETIME).
 -- People: 0 the secretary, 1 the admin therapist, 2 a therapist. The online calendar "Praxis Berger" is set up for
 -- all three (their cache: cache-seed.sql). Appointments lie in the current week.
+-- The database password "geheim" (Jet keeps it in the file; the Access stand-in in this table).
+CREATE TABLE jet_database_password (password TEXT);
+INSERT INTO jet_database_password VALUES ('geheim');
 CREATE TABLE Adressen (AdressenNr INT PRIMARY KEY, Nachname TEXT, Vorname TEXT, Hemail TEXT, HTel1 TEXT);
 CREATE TABLE Therapeuten (ThpNr INT PRIMARY KEY, [User] TEXT, [Guid] GUID, Einstellungen TEXT, Farbe TEXT, RaumID INT);
 CREATE TABLE vw_office (ThpNr INT, member SMALLINT);

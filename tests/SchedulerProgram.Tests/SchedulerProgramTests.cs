@@ -59,7 +59,7 @@ namespace SchedulerProgram.Tests {
         }
 
         [Fact]
-        public void EstablishConnections_WrongTherapistNumberOrMissingDatabase_GiveTheirMessage() {
+        public void EstablishConnections_WrongTherapistNumberOrPasswordOrMissingDatabase_GiveTheirMessage() {
             Assert.Equal("Ungültige Therapeuten-Nummer: x", Program.EstablishConnections(new[] { _Mdb, "geheim", "x" }));
             Assert.Equal("Ungültige Therapeuten-Nummer: -1", Program.EstablishConnections(new[] { _Mdb, "geheim", "-1" }));
 
@@ -67,6 +67,10 @@ namespace SchedulerProgram.Tests {
             Assert.Equal("Der Online Kalender konnte nicht gestartet werden:\r\nCould not find file '" + missing + "'.",
                          Program.EstablishConnections(new[] { missing, "geheim", "1" }));
             Assert.False(File.Exists(missing));
+
+            AccessConnection.CloseConnection();   // as at a new start
+            Assert.Equal("Der Online Kalender konnte nicht gestartet werden:\r\nNot a valid password.",
+                         Program.EstablishConnections(new[] { _Mdb, "falsch", "1" }));
         }
 
         [Fact]
