@@ -200,6 +200,9 @@ namespace SchedulerLists.Tests {
                 Status(1);
                 Assert.Equal(new object[] { "Nacken, Kontrolle", 2, 1, 1 }, new object[] { appointment.Subject, appointment.TherapistOid, appointment.RoomOid, appointment.Status });
                 Assert.Equal(new object[] { "KLEIN Eva", LCDBMinister.LCResources.GetLCTherapist(2).Guid }, new object[] { appointment.Patient.ToString(), ((LCPatient)appointment.Patient).CreatorTherapistGuid });
+                // stored so: the cache file links the appointment to Huber's record of Eva Klein
+                LCPatient stored = Stored(2);
+                Assert.Equal(new object[] { "Klein", LCDBMinister.LCResources.GetLCTherapist(2).Guid }, new object[] { stored.LastName, stored.CreatorTherapistGuid });
 
                 // and back, so the sample stays as it was
                 _View.FocusedRowHandle = Enumerable.Range(0, _View.RowCount).First(i => _View.GetRow(i) != appointment);

@@ -50,7 +50,7 @@ namespace SchedulerLists.Tests {
                 Assert.Equal(new object[] { "Berger", false, "Raum 1" }, new object[] { Get<ImageComboBoxEdit>(xo, "_Therapist").Text, Get<ImageComboBoxEdit>(xo, "_Therapist").Enabled, Get<ImageComboBoxEdit>(xo, "_Room").Text });
                 Filter(patients, "Nobody");
                 withoutPatient = ok.Enabled;
-                Filter(patients, "Klein");
+                Filter(patients, "Gruber");
                 Get<MemoEdit>(xo, "_Subject").Text = "Rücken";
                 Assert.True(ok.Enabled);
                 ok.PerformClick();
@@ -59,7 +59,10 @@ namespace SchedulerLists.Tests {
             Assert.StartsWith("Neuer Termin", dialogs.Single());
             Assert.False(withoutPatient);
             LCAppointment made = Single(monday.AddHours(15));
-            Assert.Equal(new object[] { "Rücken", 1, 1, "KLEIN Eva", monday.AddHours(15.5) }, new object[] { made.Subject, made.TherapistOid, made.RoomOid, made.Patient.ToString(), made.End });
+            Assert.Equal(new object[] { "Rücken", 1, 1, "GRUBER Paul", monday.AddHours(15.5) }, new object[] { made.Subject, made.TherapistOid, made.RoomOid, made.Patient.ToString(), made.End });
+            // Paul Gruber is Huber's patient: the cache file links the appointment to Berger's record of him
+            LCPatient stored = Stored(made.Oid);
+            Assert.Equal(new object[] { "Gruber", LCDBMinister.LCResources.GetLCTherapist(1).Guid }, new object[] { stored.LastName, stored.CreatorTherapistGuid });
             Assert.Equal(made.Oid, ((LCAppointment)_F.Scheduler.SelectedAppointments.Single().GetSourceObject(null)).Oid);
         }
 

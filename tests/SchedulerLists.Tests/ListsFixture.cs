@@ -30,6 +30,9 @@ namespace SchedulerLists.Tests {
 
         public SchedulerModule Calendar { get; }
 
+        /// <summary>The appointment's patient as the cache file holds it (read anew, as after a restart).</summary>
+        internal static LCPatient Stored(int appointmentOid) => new DevExpress.Xpo.Session().GetObjectByKey<LCAppointment>(appointmentOid).Patients.Single();
+
         internal DesktopScheduler Scheduler => Get<DesktopScheduler>(Calendar, "_Scheduler");
 
         /// <summary>Shows the day in the calendar's day view (one day).</summary>

@@ -260,9 +260,10 @@ namespace DevExpress.Xpo
         #endregion
 
         #region change tracking
-        /// <summary>A new object: collected for the commit inside a transaction; a plain session waits for Save.</summary>
-        internal void RegisterNew(XPBaseObject obj) { if (_InTransaction) pEnlist(obj); }
-        internal void MarkChanged(XPBaseObject obj) { if (_InTransaction) pEnlist(obj); }
+        /// <summary>A new object: collected for the commit inside a transaction, and while a save writes (objects made or
+        /// changed by OnSaving go with it); otherwise a plain session waits for Save.</summary>
+        internal void RegisterNew(XPBaseObject obj) { if (_InTransaction || _Flushing) pEnlist(obj); }
+        internal void MarkChanged(XPBaseObject obj) { if (_InTransaction || _Flushing) pEnlist(obj); }
 
         void pEnlist(XPBaseObject obj)
         {
