@@ -39,6 +39,12 @@ namespace Controls.Tests
                 ribbon.HideMyRibbonPages(calendar);
                 Assert.Equal(new[] { "Suche" }, ribbon.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
                 Assert.False(view.Visible);
+
+                // shown again, the selected page shows its items
+                ribbon.ShowMyRibbonPages(calendar);
+                ribbon.HideMyRibbonPages(list);
+                Assert.Equal("Start", ribbon.SelectedTab.Text);
+                Assert.Equal(new[] { true, false }, ribbon.TabPages.Cast<TabPage>().Select(p => p.Visible).ToArray());
             }
         }
 

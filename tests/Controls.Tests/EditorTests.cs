@@ -41,7 +41,7 @@ namespace Controls.Tests
         }
 
         [Fact]
-        public void GasEditTakesTheTrackerValueOfItsPopup()
+        public void GasEditTakesTheTrackerValueOfItsPopup_EachTimeItOpens()
         {
             var gas = new GASEdit { Width = 220 };
             using (Ui.Show(gas))
@@ -55,6 +55,13 @@ namespace Controls.Tests
                 gas.ClosePopup();
                 Assert.False(gas.IsPopupOpen);
                 Assert.Equal(2, gas.EditValue);
+
+                // a second time: the same tracker, still in use
+                Assert.False(tracker.IsDisposed);
+                gas.ShowPopup();
+                Ui.MouseDown(tracker, 10, 10);
+                gas.ClosePopup();
+                Assert.Equal(-2, gas.EditValue);
             }
         }
     }

@@ -65,6 +65,30 @@ namespace Controls.Tests
             }
         }
 
+        [Fact]
+        public void DefaultDrawnCellShowsItsTextInsideTheBorder()
+        {
+            var grid = new GridControl { Width = 300, Height = 120 };
+            var view = new GridView(grid);
+            GridColumn name = view.Columns.AddField("Name");
+            grid.DataSource = new[] { new { Name = "WWWWWWWW" } };
+            view.CustomDrawCell += (s, e) =>
+            {
+                GridCellBorderDrawHelper.DoDefaultDrawCell(view, e);
+                GridCellBorderDrawHelper.DrawCellBorder(e, CellPosition.First);
+                e.Handled = true;
+            };
+            using (Ui.Show(grid))
+            {
+                Rectangle cell = view.GetViewInfo().GetGridCellInfo(0, name).CellValueRect;
+                using (var bmp = new Bitmap(grid.Width, grid.Height))
+                {
+                    grid.DrawToBitmap(bmp, new Rectangle(0, 0, grid.Width, grid.Height));
+                    Assert.Contains(Enumerable.Range(cell.Left + 1, cell.Width - 2).SelectMany(x => Enumerable.Range(cell.Top + 1, cell.Height - 2).Select(y => bmp.GetPixel(x, y))), c => c.GetBrightness() < 0.5f);
+                }
+            }
+        }
+
         static Color pPixel(GridControl grid, int x, int y)
         {
             using (var bmp = new Bitmap(grid.Width, grid.Height))

@@ -36,6 +36,8 @@ namespace Controls.Tests
                 flyout.Start();
                 Assert.Equal(DefaultBoolean.True, provider.AdornerUIManager.ShowGuides);
                 Assert.Equal("Schritt 0", flyout.LabelText);
+                // below its target, as the lesson asks
+                Assert.Equal(steps[0].Bottom, flyout.Top);
 
                 flyout.Next();
                 flyout.Next();

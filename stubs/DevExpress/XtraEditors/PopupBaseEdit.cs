@@ -59,6 +59,7 @@ namespace DevExpress.XtraEditors
             _DropDown = null;
             // the content belongs to the editor's settings and outlives the drop-down
             ((ToolStripControlHost)dropDown.Items[0]).Control.Parent = null;
+            dropDown.Items.Clear();
             dropDown.Close();
             dropDown.Dispose();
             CloseUp?.Invoke(this, System.EventArgs.Empty);

@@ -5,9 +5,11 @@ namespace DevExpress.Utils.VisualEffects
     {
         object _TargetElement;
 
-        public GuideProperties Properties { get; } = new GuideProperties();
+        public Guide() { Properties = new GuideProperties(this); }
 
-        /// <summary> While guides show, a new target moves the flyout to it. </summary>
+        public GuideProperties Properties { get; }
+
+        /// <summary> While guides show, a new target or flyout location moves the flyout. </summary>
         public object TargetElement
         {
             get { return _TargetElement; }
@@ -21,6 +23,19 @@ namespace DevExpress.Utils.VisualEffects
 
     public class GuideProperties
     {
-        public GuideFlyoutLocation FlyoutLocation { get; set; }
+        readonly Guide _Guide;
+        GuideFlyoutLocation _FlyoutLocation;
+
+        internal GuideProperties(Guide guide) { _Guide = guide; }
+
+        public GuideFlyoutLocation FlyoutLocation
+        {
+            get { return _FlyoutLocation; }
+            set
+            {
+                _FlyoutLocation = value;
+                _Guide.Manager?.pPlaceFlyout(_Guide);
+            }
+        }
     }
 }

@@ -121,6 +121,13 @@ namespace DevExpress.XtraBars.Ribbon
                 else if (TabPages.Contains(page.pTab))
                     TabPages.Remove(page.pTab);
             }
+            // a removed tab stays hidden, and a tab shows only when it gets selected: selected anew
+            if (SelectedTab != null && !SelectedTab.Visible && Visible)
+            {
+                int selected = SelectedIndex;
+                SelectedIndex = -1;
+                SelectedIndex = selected;
+            }
         }
     }
 

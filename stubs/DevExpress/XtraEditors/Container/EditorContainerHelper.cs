@@ -9,10 +9,10 @@ namespace DevExpress.XtraEditors.Container
 {
     public class EditorContainerHelper
     {
-        /// <summary> Draws the cell editor's display text with the appearance, starting at location. </summary>
+        /// <summary> Draws the cell editor's display text with the appearance, its view info's size placed at location. </summary>
         protected void DrawEdit(GraphicsCache cache, RepositoryItem editor, BaseEditViewInfo viewInfo, AppearanceObject appearance, Point location)
         {
-            var bounds = new Rectangle(location, new Size(viewInfo.Bounds.Right - location.X, viewInfo.Bounds.Bottom - location.Y));
+            var bounds = new Rectangle(location, viewInfo.Bounds.Size);
             using (var format = appearance.TextOptions.GetStringFormat())
                 appearance.DrawString(cache, viewInfo.DisplayText, bounds, format);
         }
