@@ -370,6 +370,13 @@ namespace CyrivoCore.Tests
         [Fact]
         public void OtherFeesAndExpensesAreBookedUntilTheYearIsClosed()
         {
+            // cash only today: a back-dated fee (in a session of its own) is refused, nothing of it is stored
+            EASonstHonorar rueckdatiert = FinanzMinister.Finanz.NewHonorar(Factory.XPO.GetEOByKey<Anwender>(new CYRIVOSession(), _Anw.Oid));
+            rueckdatiert.Bezeichnung = "Kurs"; rueckdatiert.Betrag = 240m; rueckdatiert.Buchungskreis = (int)Zahlart.Bar;
+            rueckdatiert.Einnahme.BezahltdatumPlan = Heute.AddDays(-2);
+            Assert.ThrowsAny<Exception>(() => rueckdatiert.Einnahme.BringToBook());
+            Assert.Contains(rueckdatiert.Einnahme.ErrorInfoList, e => e.ErrorText == "Barzahlungen sind nur mit heutigem Datum möglich.");
+
             EASonstHonorar sonst = FinanzMinister.Finanz.NewHonorar(_Anw);
             sonst.Bezeichnung = "Vortrag"; sonst.Betrag = 120m; sonst.Buchungskreis = (int)Zahlart.Bar;
             sonst.Einnahme.BezahltdatumPlan = Heute;

@@ -208,6 +208,11 @@ namespace DevExpress.Xpo
                     action();
                     _Transaction.Commit();
                 }
+                catch
+                {
+                    _Checked.Clear();   // tables made in the transaction are gone with it
+                    throw;
+                }
                 finally { _Transaction = null; }
             }
         }
@@ -223,7 +228,12 @@ namespace DevExpress.Xpo
         internal void EndExplicit(object owner, bool commit)
         {
             if (_Transaction == null || _TransactionOwner != owner) return;
-            if (commit) _Transaction.Commit(); else _Transaction.Rollback();
+            if (commit) _Transaction.Commit();
+            else
+            {
+                _Transaction.Rollback();
+                _Checked.Clear();   // tables made in the transaction are gone with it
+            }
             _Transaction.Dispose();
             _Transaction = null;
             _TransactionOwner = null;
