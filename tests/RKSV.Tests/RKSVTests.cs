@@ -83,7 +83,8 @@ namespace RKSV.Tests
             int result = _RKSV.Sign(thpNr, betrag, "R-2024/7", storno, false, ref info, ref qr);
             if (qr == "") return (result, info, null);
             using (var image = new Bitmap(new MemoryStream(Convert.FromBase64String(qr))))
-                return (result, info, new ZXing.BarcodeReader().Decode(image).Text.Split('_'));
+                // read as QR code only: a 1D reader may now and then take a row of the picture for a short code
+                return (result, info, new ZXing.BarcodeReader { Options = { PossibleFormats = new[] { ZXing.BarcodeFormat.QR_CODE } } }.Decode(image).Text.Split('_'));
         }
 
         // The chaining value: the first 8 bytes of SHA-256 over the previous receipt as JWS (over the register id for the first).
