@@ -6,6 +6,9 @@ using drametro.helper.rob;
 using Xunit;
 using HString = drametro.helper.String;
 
+// The helper library's two halves load the same types: one test after another (Mono once crashed loading them in parallel).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Helper.Tests
 {
     public class DrametroHelperTests
