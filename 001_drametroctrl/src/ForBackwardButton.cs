@@ -158,7 +158,7 @@ namespace drametro.ctrl
         {
             // Hintergrundfarble in mittlerw versteckt ... wird jetzt zweistufig dargestellt 
             using (LinearGradientBrush brush =
-                        new LinearGradientBrush(e.ClipRectangle,
+                        new LinearGradientBrush(ClientRectangle,
                                                 Appearance.BackColor, Appearance.BackColor2,
                                                 LinearGradientMode.Horizontal))
             {
@@ -184,15 +184,15 @@ namespace drametro.ctrl
             {
                 // The left text starts 5 px in from the left edge, and the right text rectangle
                 // below ends 5 px short of the right edge.
-                normalRect = new Rectangle(e.ClipRectangle.Left + 5, e.ClipRectangle.Top,
-                                                     e.ClipRectangle.Width, e.ClipRectangle.Height);
+                normalRect = new Rectangle(ClientRectangle.Left + 5, ClientRectangle.Top,
+                                                     ClientRectangle.Width, ClientRectangle.Height);
                 e.Graphics.DrawString(_TextLeft, Appearance.Font, brush, normalRect, drawFormat);
 
                 // drawFormat is shared by all strings; Alignment is reset before each draw, and
                 // LineAlignment stays Center throughout.
                 drawFormat.Alignment = StringAlignment.Far;
-                normalRect = new Rectangle(e.ClipRectangle.Left, e.ClipRectangle.Top,
-                                                     e.ClipRectangle.Width - 5, e.ClipRectangle.Height);
+                normalRect = new Rectangle(ClientRectangle.Left, ClientRectangle.Top,
+                                                     ClientRectangle.Width - 5, ClientRectangle.Height);
 
                 e.Graphics.DrawString(_TextRight, Appearance.Font, brush, normalRect, drawFormat);
             }
@@ -201,7 +201,7 @@ namespace drametro.ctrl
             drawFormat.Alignment = StringAlignment.Center;
             using (SolidBrush brush = new SolidBrush(AppearanceCaption.ForeColor))
             {
-                e.Graphics.DrawString(_Caption, AppearanceCaption.Font, brush, e.ClipRectangle, drawFormat);
+                e.Graphics.DrawString(_Caption, AppearanceCaption.Font, brush, ClientRectangle, drawFormat);
             }
 
             // Symbol font for the arrow glyphs, sized by FontSizeArrows.
@@ -243,7 +243,7 @@ namespace drametro.ctrl
                 drawFormat.Alignment = StringAlignment.Far;
                 // Far-aligned in a rectangle that ends pos+10 px before the right edge, mirroring
                 // the left arrow.
-                normalRect = new Rectangle(0, 0, e.ClipRectangle.Width - pos - 10, this.Height - 8);
+                normalRect = new Rectangle(0, 0, ClientRectangle.Width - pos - 10, this.Height - 8);
                 using (SolidBrush brush = new SolidBrush(Color.Black))
                 {
                     e.Graphics.DrawString("®", font, brush, normalRect, drawFormat);
