@@ -118,9 +118,9 @@ namespace drametro.ctrl
             GridControl ctrl = view.GridControl;
 
 
-            // EditorHelper is not public on GridControl, hence the reflection. DeclaredOnly finds
-            // it only when the control's runtime type itself declares the property.
-            PropertyInfo prop = ctrl.GetType().GetProperty("EditorHelper",
+            // EditorHelper is not public on GridControl, hence the reflection. The lookup uses
+            // GridControl itself, so controls derived from it find the property as well.
+            PropertyInfo prop = typeof(GridControl).GetProperty("EditorHelper",
                     BindingFlags.NonPublic | BindingFlags.Instance |
                      BindingFlags.DeclaredOnly);
 
