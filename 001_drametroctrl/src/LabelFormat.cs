@@ -59,11 +59,11 @@ namespace drametro.ctrl {
         }
 
         for (int i = 0; i < Count - 1; i++) {
-          // With j of 2 or more, i + 1 is shown only when it is the last label, so only the gap
-          // before the last label is tested.
+          // Each shown label i is tested against the next shown label, i + j or the last label,
+          // whichever comes first.
           if (i % j == 0)
-            if (IsPrinting[i + 1])
-              if (Left[i] + Width[i] > Left[i + 1]) {
+            if (IsPrinting[Math.Min(i + j, Count - 1)])
+              if (Left[i] + Width[i] > Left[Math.Min(i + j, Count - 1)]) {
                 j = j * 2;
                 anyOverflow = true;
 
