@@ -431,16 +431,6 @@ namespace drametro.scheduler
             // An insert starts a new guid; updates and deletes keep the guid and add a new
             // revision under it.
             Guid? newGuid = operation == DatabaseOperation.Insert ? System.Guid.NewGuid() : Guid;
-            
-			// Mark old revision as obsolete
-            if (operation != DatabaseOperation.Insert)
-            {
-                // The old current revision is marked obsolete first so that at most one current
-                // revision exists per guid.
-                Database.ExecuteNonQuery(
-                    "UPDATE revision SET status = ? WHERE guid = ? AND status = ?;",
-                    (int)RevisionStatus.Obsolete, newGuid, (int)RevisionStatus.Current);
-            }
 
             // Save revision
             RevisionStatus status = operation == DatabaseOperation.Delete ? RevisionStatus.Deleted : RevisionStatus.Current;
@@ -478,6 +468,16 @@ namespace drametro.scheduler
                 );
 
                 command.ExecuteNonQuery();
+            }
+
+			// Mark old revision as obsolete
+            if (operation != DatabaseOperation.Insert)
+            {
+                // The old current revision is marked obsolete only once the new revision and its
+                // data row exist, so the object stays selectable if writing them fails.
+                Database.ExecuteNonQuery(
+                    "UPDATE revision SET status = ? WHERE guid = ? AND status = ? AND id <> ?;",
+                    (int)RevisionStatus.Obsolete, newGuid, (int)RevisionStatus.Current, newRevisionID);
             }
 
             // Save after all is done to prevent inconsistent object state on failure
