@@ -67,6 +67,7 @@ namespace drametro.scheduler
 					throw new InvalidOperationException("The given work times already belong to a different work time model.");
 				}
 			}
+			_workTimes = null;
 			List<WorkTime> workTimesToDelete = Select<WorkTime>($"t.{"worktime_model_id"} = ?", ID);
 			workTimesToDelete.FindAll(workTime => !workTimes.Contains(workTime)).ForEach(workTime => workTime.Delete());
 			foreach (WorkTime workTime in workTimes)
