@@ -10,6 +10,7 @@ namespace drametro.scheduler.desktop
             if ((checkResult & AppointmentCheckResults.AllDayNotAllowed) != 0)
             {
                 Add("Ganztagestermin nicht möglich");
+                Severity = ValidationSeverity.InValid;
             }
             else
             {
