@@ -177,8 +177,8 @@ namespace drametro.scheduler.desktop
                     // The editor is enabled only for writable appointments. The therapist list is
                     // filtered by the same permission, writable before readable. If neither
                     // applies, the list stays empty.
-                    var isWritable = LCAppointment.IsWritableByCurrentUser;
-                    var isReadable = LCAppointment.IsReadableByCurrentUser;
+                    var isWritable = LCAppointment != null && LCAppointment.IsWritableByCurrentUser;
+                    var isReadable = LCAppointment != null && LCAppointment.IsReadableByCurrentUser;
                     this.Enabled = value != null && isWritable;
 
                     this._Therapist.Properties.Items.Clear();
@@ -271,7 +271,7 @@ namespace drametro.scheduler.desktop
                 // Einrichtung für ForBackwardButton
                 var myLCA = this.LCAppointment;
 
-                var isReadable = myLCA.IsReadableByCurrentUser;
+                var isReadable = myLCA != null && myLCA.IsReadableByCurrentUser;
 
                 this.pSetCaption(myLCA, isReadable);
 
@@ -285,8 +285,8 @@ namespace drametro.scheduler.desktop
                 {
                     this._Status.Enabled = this._Room.Enabled = this._Therapist.Enabled = true;
 
-                    this._Therapist.EditValue = myLCA.Therapist;
-                    this._Room.EditValue = myLCA.Room;
+                    this._Therapist.EditValue = myLCA?.Therapist;
+                    this._Room.EditValue = myLCA?.Room;
 
                     this._Status.Status = this.Appointments.Statuses.GetById(this._Appointment.StatusKey);
 
@@ -310,7 +310,7 @@ namespace drametro.scheduler.desktop
                 {
                     // A blocked slot belongs either to a therapist (TherapistOid > 0) or to a
                     // room. Only that one field is filled.
-                    if (myLCA.TherapistOid > 0)
+                    if (myLCA != null && myLCA.TherapistOid > 0)
                     {
                         this._Therapist.EditValue = myLCA.Therapist;
                         this._Room.EditValue = null;
@@ -318,7 +318,7 @@ namespace drametro.scheduler.desktop
                     else
                     {
                         this._Therapist.EditValue = null;
-                        this._Room.EditValue = myLCA.Room;
+                        this._Room.EditValue = myLCA?.Room;
                     }
                     // Sperrungen nehmen die Style-Werte der Sperr-Item-Routine an !
                     pSetBackColor(AppointmentType.Sperre);
