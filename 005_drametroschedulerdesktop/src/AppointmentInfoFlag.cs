@@ -98,7 +98,7 @@ namespace drametro.scheduler.desktop {
 			totalWidth += 20;
 			var aCheckInfoList = AppointmentCheckInfo;
 			// Each message gets one line height plus 2 px; three lines of 14 px give 48 px.
-			int height = aCheckInfoList.Count * ((int)e.Cache.CalcVTextSize("X", scheduler.Font).Height + 2);
+			int height = aCheckInfoList.Count * ((int)e.Cache.CalcTextSize("X", scheduler.Font).Height + 2);
 			int arrowHeigt = 10; // Let flag apear 10 pixel above appointment
 
 			Point arrowPoint = new Point(selRect.Left + selRect.Width / 2, selRect.Top);
