@@ -17,6 +17,8 @@ namespace drametro.scheduler.desktop
         private MainRibbon _Ribbon;
         private readonly FilterGenerator _FilterGenerator;
         private readonly ImageCollection _ImageCollectionRaum = new ImageCollection();
+        private System.ComponentModel.ListChangedEventHandler _TherapistListChanged;
+        private System.ComponentModel.ListChangedEventHandler _RoomListChanged;
 
         private RepositoryItemDateEdit _DateStart;
         private BarEditItem _BarEditItemDateStart;
@@ -68,8 +70,12 @@ namespace drametro.scheduler.desktop
 
         public void Dispose()
         {
-            // Only the ribbon reference is released. The handlers attached to the LCDBMinister
-            // resource lists stay registered and keep this instance alive.
+            // The handlers attached to the LCDBMinister resource lists are removed and the
+            // ribbon reference is released.
+            if (_TherapistListChanged != null) LCDBMinister.LCResources.LCTherapistResources.ListChanged -= _TherapistListChanged;
+            if (_RoomListChanged != null) LCDBMinister.LCResources.LCRoomResources.ListChanged -= _RoomListChanged;
+            _TherapistListChanged = null;
+            _RoomListChanged = null;
             this._Ribbon = null;
         }
 
@@ -209,7 +215,7 @@ namespace drametro.scheduler.desktop
             // When the therapist list changes, the combo is rebuilt and the previous choice is
             // restored by its key. If that therapist no longer exists, the combo keeps whatever
             // value it had, while the filter still holds the old key.
-            LCDBMinister.LCResources.LCTherapistResources.ListChanged += delegate
+            LCDBMinister.LCResources.LCTherapistResources.ListChanged += _TherapistListChanged = delegate
             {
                 try
                 {
@@ -225,7 +231,7 @@ namespace drametro.scheduler.desktop
                 }
             };
             pFillUpComboRoom();
-            LCDBMinister.LCResources.LCRoomResources.ListChanged += delegate
+            LCDBMinister.LCResources.LCRoomResources.ListChanged += _RoomListChanged = delegate
             {
                 try
                 {
