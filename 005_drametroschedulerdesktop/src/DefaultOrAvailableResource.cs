@@ -66,12 +66,16 @@ namespace drametro.scheduler.desktop
                 if (resource.IsTherapist)
                 {
                     TherapistOid = resource.FK_LCResourceObj;
+                    TherapistGuid = resource.Guid;
                     RoomOid = possible.FK_LCResourceObj;
+                    RoomGuid = possible.Guid;
                 }
                 else
                 {
                     RoomOid = resource.FK_LCResourceObj;
+                    RoomGuid = resource.Guid;
                     TherapistOid = possible.FK_LCResourceObj;
+                    TherapistGuid = possible.Guid;
                 }
                 TerminCheckResults = AppointmentCheckPoint.TK.CheckThis(interval, AppointmentType.Work, AppointmentCheckType.New, TherapistOid, RoomOid, null, -1, (AppointmentStatus)appmt.StatusKey);
                 Severity = new AppointmentCheckInfo(TerminCheckResults, appmt).Severity;
