@@ -500,15 +500,17 @@ namespace drametro.scheduler.desktop
             // is cleared rather than kept.
             set
             {
+                if (!IsWritableByCurrentUser)
+                    return;
+
                 ResourceIdCollection resIdColl = pGenerateResourceIdsString(value);
 
                 int cnt = resIdColl.Count;
                 if ( cnt > 0)
                 {
-                    // The fields are cleared directly, bypassing change tracking and the
-                    // permission check.
-                    _RoomOid = 0;
-                    _TherapistOid = 0;
+                    // The fields are cleared through their properties, so the change is tracked.
+                    RoomOid = 0;
+                    TherapistOid = 0;
                 }
 
                 for (int i = 0; i < cnt; i++)
