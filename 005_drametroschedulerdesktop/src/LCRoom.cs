@@ -23,7 +23,7 @@ namespace drametro.scheduler.desktop
 			{
 				// Dirty only for a real change after loading. It is cleared in OnSaved, and
 				// IsDirty is false once the room is deleted.
-				_IsDirty = !IsLoading && _Name != value;
+				_IsDirty |= !IsLoading && _Name != value;
 				SetPropertyValue("Name", ref _Name, value);
 			}
 		}
