@@ -77,8 +77,9 @@ namespace drametro.scheduler.desktop
                     objectTag.Module.Visible = true;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                XtraMessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
