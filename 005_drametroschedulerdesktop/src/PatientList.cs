@@ -1057,8 +1057,8 @@ namespace drametro.scheduler.desktop
 
         void pMsgForMe(MsgNewPatientCreated msg)
         {
-            // Called without an argument, this reloads the list with no therapist restriction.
-            LoadAndRefreshDataView();
+            // Reloads the list, keeping the current therapist restriction.
+            LoadAndRefreshDataView(_TherapistGuid);
         }
         #endregion
 
