@@ -624,17 +624,17 @@ namespace drametro.scheduler.desktop
                 (sender, e) =>
                     {
                     _TimeSpan startTime = (( TimeEdit ) sender).Time.TimeOfDay;
-                    // A cleared "Zeit bis" editor turns into TimeSpan.MinValue, so the difference
+                    // A cleared "Zeit bis" editor turns into a full day (24:00), so the difference
                     // to the start is positive and the midnight rule in pCheckVisibleTime does not
                     // apply.
-                    _TimeSpan endTime = _BarEditItemTimeTo.EditValue == null ? _TimeSpan.MinValue : ( ( _DateTime ) _BarEditItemTimeTo.EditValue ).TimeOfDay;
+                    _TimeSpan endTime = _BarEditItemTimeTo.EditValue == null ? _TimeSpan.FromDays(1) : ( ( _DateTime ) _BarEditItemTimeTo.EditValue ).TimeOfDay;
                     pCheckVisibleTime(startTime, endTime);
                     };
 
                  _TimeTo.EditValueChanged +=
                 (sender, e) =>
                     {
-                    _TimeSpan startTime = _BarEditItemTimeFrom.EditValue == null ? _TimeSpan.MinValue : ( ( _DateTime ) _BarEditItemTimeFrom.EditValue ).TimeOfDay;
+                    _TimeSpan startTime = _BarEditItemTimeFrom.EditValue == null ? _TimeSpan.Zero : ( ( _DateTime ) _BarEditItemTimeFrom.EditValue ).TimeOfDay;
                     _TimeSpan endTime = ( ( TimeEdit ) sender ).Time.TimeOfDay;
                     pCheckVisibleTime(startTime, endTime);
                     };
