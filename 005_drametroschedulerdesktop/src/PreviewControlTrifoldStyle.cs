@@ -468,7 +468,7 @@ namespace drametro.scheduler.desktop
 
             bool pIsValidInterval(DateTime start, DateTime end)
             {
-                return (start <= end);
+                return (start < end);
             }
             internal DateTime StartDate
             {
