@@ -71,6 +71,7 @@ namespace drametro.scheduler.desktop {
         // resource that is known and not writable stops the paste.
         if (lcRes?.IsWritableByCurrentUser==false) return null;
         AppointmentCheckResults checkRes=AppointmentCheckResults.OK;
+        bool checkedAtTarget=false;
         AppointmentCheckInterval timeInfo=new AppointmentCheckInterval(_Scheduler.Storage,orgSelInfo.Selection.Start,orgSelInfo.Selection.Start.AddMinutes(AppointmentCopy.Duration),false);
         List<int> rIds=new List<int>();
         if (AppointmentCopy.AppointmentType==AppointmentType.Block) {
@@ -106,6 +107,7 @@ namespace drametro.scheduler.desktop {
             rIds.Add(orgSelInfo.LCResource.Oid);
             checkRes=AppointmentCheckPoint.TK.CheckThis(timeInfo,AppointmentType.Work,AppointmentCheckType.Copy,therapistOid,roomOid,
                                                                  AppointmentCopy.NaturalPersonGuid,-1,AppointmentStatus.Scheduled);
+            checkedAtTarget=true;
           }
           else {
             // Same therapist or room as in the copy: the copied resource ids are reused unchanged.
@@ -116,9 +118,9 @@ namespace drametro.scheduler.desktop {
           // Notes and other types take only the selected resource.
           rIds.Add((int)orgSelInfo.Resource.Id);
         }
-        // This check always runs with the copied therapist and room, so its result replaces the
-        // one from the check above for a moved work appointment.
-        checkRes=AppointmentCheckPoint.TK.CheckThis(timeInfo,AppointmentCopy.AppointmentType,AppointmentCheckType.Copy,AppointmentCopy.TherapistOid,AppointmentCopy.RoomOid,
+        // This check runs with the copied therapist and room, unless a moved work appointment was
+        // already checked at its target above.
+        if (!checkedAtTarget) checkRes=AppointmentCheckPoint.TK.CheckThis(timeInfo,AppointmentCopy.AppointmentType,AppointmentCheckType.Copy,AppointmentCopy.TherapistOid,AppointmentCopy.RoomOid,
                                                              AppointmentCopy.NaturalPersonGuid,-1,AppointmentStatus.Scheduled);
         // Only the InValid severity blocks pasting; results of other severities still let the
         // paste go ahead.
