@@ -127,7 +127,7 @@ namespace drametro.scheduler.desktop {
                 } else {
                     brush = holBrush.GetForeBrush(e.Cache);
                 }
-                e.Cache.FillRectangle(new SolidBrush(_SchedulerSkinColors.BackColorRuler), new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height - 1)); //                       Hintergrund Ruler
+                using(var backBrush = new SolidBrush(_SchedulerSkinColors.BackColorRuler)) e.Cache.FillRectangle(backBrush, new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height - 1)); //                       Hintergrund Ruler
                 var hourLineColor = _SchedulerSkinColors.HourLineColor;
                 // A white hour line would not show on the ruler background, so Gainsboro is used
                 // instead.
@@ -142,6 +142,7 @@ namespace drametro.scheduler.desktop {
                 // Headers wider than 72 px show the full weekday name, narrower ones the short
                 // form.
                 var dayNameString = (e.Bounds.Width > 72) ? date.ToString("dddd") : date.ToString("ddd");
+                font.Dispose();
                 font = new Font("Tahoma", 8.5f, FontStyle.Regular);
                 rct = new Rectangle(e.Bounds.Left, rct.Bottom, e.Bounds.Width, DayNameHeight);
 
@@ -149,6 +150,8 @@ namespace drametro.scheduler.desktop {
                 rct = new Rectangle(e.Bounds.Left, rct.Bottom, e.Bounds.Width, DaySpecialDayHeight);
                 if(dayName != null) e.Cache.DrawString(dayName, font, brush, rct, sf);
                 if(disposeBrush) brush.Dispose();
+                font.Dispose();
+                sf.Dispose();
                 if(date.Date == DateTime.Today) {
                     using(Pen pen = new Pen(SpecialDayHeaderForeColor, 2)) {
                         // Marks today with a 2 px frame that covers the header height plus 2 px.
