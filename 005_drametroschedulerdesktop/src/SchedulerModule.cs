@@ -661,7 +661,7 @@ namespace drametro.scheduler.desktop
         {
             _Scheduler.ActiveViewChanged += (object s, EventArgs e) =>
             {
-                pAllowDragDrop();
+                _PatientList.AllowDrag = pAllowDragDrop();
             };
         }
 
