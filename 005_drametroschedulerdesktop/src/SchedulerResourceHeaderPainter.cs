@@ -14,6 +14,7 @@ namespace drametro.scheduler.desktop
     internal class SchedulerResourceHeaderPainter : IDisposable
     {
         private DesktopScheduler _Scheduler = null;
+        private ActiveViewChangingEventHandler _ActiveViewChangingHandler = null;
         private readonly Font _HeaderFontWeekView = new Font("Tahoma", 7.8f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
         private readonly Font _HeaderFontDayView = new Font("Tahoma", 32f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 
@@ -37,6 +38,9 @@ namespace drametro.scheduler.desktop
                 return;
             _Scheduler.QueryResourceColorSchema -= pQueryResourceColorSchema;
             _Scheduler.CustomDrawResourceHeader -= pCustomDrawResourceHeader;
+            if (_ActiveViewChangingHandler != null)
+                _Scheduler.ActiveViewChanging -= _ActiveViewChangingHandler;
+            _ActiveViewChangingHandler = null;
 
             _Scheduler = null;
         }
@@ -47,7 +51,7 @@ namespace drametro.scheduler.desktop
             // gradient height used below.
             _Scheduler.OptionsView.ResourceHeaders.Height = 28;
 
-            _Scheduler.ActiveViewChanging += (s, e) =>
+            _ActiveViewChangingHandler = (s, e) =>
             {
                 if (e.NewView.Type == SchedulerViewType.Day || e.NewView.Type == SchedulerViewType.Timeline)
                 {
@@ -57,7 +61,8 @@ namespace drametro.scheduler.desktop
                     if (_Scheduler.Appearance.HeaderCaption.Font.Size < 30f)
                         new drametro.ctrl.OneTickTimer(10, () =>
                         {
-                            _Scheduler.Appearance.HeaderCaption.Font = _Scheduler.Appearance.AlternateHeaderCaption.Font = _HeaderFontDayView;
+                            if (_Scheduler != null)
+                                _Scheduler.Appearance.HeaderCaption.Font = _Scheduler.Appearance.AlternateHeaderCaption.Font = _HeaderFontDayView;
                         });
                 }
                 else
@@ -65,6 +70,7 @@ namespace drametro.scheduler.desktop
                     _Scheduler.Appearance.HeaderCaption.Font = _Scheduler.Appearance.AlternateHeaderCaption.Font = _HeaderFontWeekView;
                 }
             };
+            _Scheduler.ActiveViewChanging += _ActiveViewChangingHandler;
             if (_Scheduler.ActiveView.Type == SchedulerViewType.Day || _Scheduler.ActiveView.Type == SchedulerViewType.Timeline)
             {
                 if (_Scheduler.Appearance.HeaderCaption.Font.Size < 30f)
