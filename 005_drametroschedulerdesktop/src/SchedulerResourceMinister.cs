@@ -87,10 +87,12 @@ internal sealed class SchedulerResourceMinister : IDisposable {
 		// These handlers are anonymous, so Dispose cannot detach them; they stay attached to the
 		// collection.
 		LCDBMinister.CollLCResourceSetting.Saved += delegate(object s) {
+			if (_Storage == null) return;
 			pApplyResVisible(s as LCResourceSetting);
 			ApplySorting();
 		};
 		LCDBMinister.CollLCResourceSetting.CollectionChanged += delegate (object s, DevExpress.Xpo.XPCollectionChangedEventArgs e) {
+			if (_Storage == null) return;
 			ApplySorting();
 		};
 	}
