@@ -702,6 +702,7 @@ namespace drametro.scheduler.desktop {
 			_ResourceComboBox.Size = new Size( 161, 22 );
 			_ResourceComboBox.TabIndex = 71;
 			_ResourceComboBox.EditValueChanged += pResourceComboBoxChanged;
+			_ResourceComboBox.ButtonClick += pResourceComboBoxButtonClick;
 			// 
 			// _ColorResource
 			// 

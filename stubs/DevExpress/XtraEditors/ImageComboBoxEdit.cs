@@ -1,6 +1,8 @@
 // Stand-in for DevExpress (not served by any registry): a combo box of Properties.Items; it shows the description
-// of the item whose value is the edit value, and its popup lists the items to pick from.
+// of the item whose value is the edit value, and its popup lists the items to pick from. Buttons other than the combo
+// button show at its right edge; a click on one raises ButtonClick.
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -35,6 +37,26 @@ namespace DevExpress.XtraEditors
         {
             get { return Properties.Items.IndexOf(SelectedItem as ImageComboBoxItem); }
             set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+        }
+
+        public event ButtonPressedEventHandler ButtonClick;
+
+        /// <summary>Raises ButtonClick as a click on the button does.</summary>
+        public void PerformClick(EditorButton button)
+        {
+            ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (EditorButton button in Properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo).Reverse())
+            {
+                var shown = new Button { Dock = DockStyle.Right, Width = Height, Text = button.Caption, Cursor = Cursors.Default, TabStop = false,
+                                         Image = button.ImageOptions.SvgImage?.Render(button.ImageOptions.SvgImageSize.IsEmpty ? new Size(16, 16) : button.ImageOptions.SvgImageSize, null) };
+                shown.Click += (s, a) => PerformClick(button);
+                Controls.Add(shown);
+            }
         }
 
         protected override string GetDisplayText(object value)
