@@ -51,6 +51,11 @@ namespace drametro.scheduler.desktop {
         /// </summary>
         private bool _ShowSelection = false;
 
+        /// <summary>
+        /// Flag if cached edits exist that are neither saved nor undone
+        /// </summary>
+        private bool _HasPendingEdits = false;
+
         #endregion
 
         #region Set / Get
@@ -246,10 +251,13 @@ namespace drametro.scheduler.desktop {
             _BtnMakeWorkTime.Enabled = !_ActualWorkTimes.IsDefault;
 
             if (_ActualWorkTimes.IsDefault) {
+                _HasPendingEdits = _HasPendingEdits || _ButtonSave.Enabled;
                 _ButtonUndo.Enabled = _ButtonSave.Enabled = false;
                 _NotePanel.Text = _DefaultText;
                 _NotePanel.ChangeForeColor(Repository.Shared.Color[DefaultAppColors.WarningColor]);
             } else {
+                if (_HasPendingEdits)
+                    _ButtonUndo.Enabled = _ButtonSave.Enabled = true;
                 _NotePanel.Text = _InfoText;
                 _NotePanel.ChangeForeColor(Repository.Shared.Color[DefaultAppColors.FontColor]);
             }
@@ -447,7 +455,12 @@ namespace drametro.scheduler.desktop {
                     pListTimeTableForThisResource(CurrentResource);
                 }
                 catch (Exception ex) {
-
+                    pListTimeTableForThisResource(CurrentResource);
+                    _WarningPanel.Text = "Der Zeitplan konnte nicht gelöscht werden.\n" + ex.Message;
+                    _WarningPanel.Visible = true;
+                    OneTickTimer hideWarningTimer = new OneTickTimer(12000, () => {
+                        _WarningPanel.Visible = false;
+                    });
                 }
             };
 
@@ -479,6 +492,7 @@ namespace drametro.scheduler.desktop {
 
             LCDBMinister.CommitChanges();
 
+            _HasPendingEdits = false;
             _ButtonSave.Enabled = _ButtonUndo.Enabled = false;
         }
 
@@ -492,6 +506,7 @@ namespace drametro.scheduler.desktop {
 
             _Scheduler.Refresh();
 
+            _HasPendingEdits = false;
             _ButtonSave.Enabled = _ButtonUndo.Enabled = false;
         }
 
