@@ -75,6 +75,8 @@ namespace drametro.scheduler.desktop
 
             // The controller must exist before pInitializeResourcen, which calls it directly.
             pCreateController(Appointment);
+            if (_Controller == null)
+                return;
 
             pInitializeResourcen();
             _PatientList.LoadAndRefreshDataView(_Controller?.GetTherapist()?.Guid);
