@@ -32,12 +32,12 @@ namespace drametro.scheduler.desktop
         }
 
         /// <summary>
-        /// Adds a resource for each therapist in LCTherapists that Contains does not match. It
+        /// Adds a resource for each stored therapist that Contains does not match. It
         /// commits only if at least one was added, so an unchanged set causes no commit.
         /// </summary>
         public void ReOrganizeLCTherapistResource()
         {
-            List<LCTherapist> aLCTherapists = LCTherapists; //Therapeuten, die zu einem Resource gehören
+            List<LCTherapist> aLCTherapists = new List<LCTherapist>(new XPCollection<LCTherapist>(base.Session)); //Alle Therapeuten
             bool bSaveNow = false;
             foreach (LCTherapist aLCTherapist in aLCTherapists)
             {
