@@ -21,6 +21,7 @@ namespace devx.ctrl
 
     static CYRIVORepositoryItemImageComboBox()
     {
+      Register();
     }
 
     public CYRIVORepositoryItemImageComboBox()
@@ -34,8 +35,8 @@ namespace devx.ctrl
     internal const string EditorName = "CYRIVOImageComboBoxEdit";
 
     /// <summary>
-    /// Called from CYRIVOImageComboBoxEdit's static constructor, so registration runs before the first
-    /// edit instance exists.
+    /// Called from this class's and CYRIVOImageComboBoxEdit's static constructors, so registration runs
+    /// before the first repository item or edit instance exists.
     /// </summary>
     public static void Register()
     {
