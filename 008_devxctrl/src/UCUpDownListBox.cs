@@ -426,6 +426,7 @@ namespace devx.ctrl
             set
             {
                 _SelectionMode = value;
+                _UpDownListBoxControl.SelectionMode = value;
             }
         }
         #endregion
