@@ -28,6 +28,9 @@ namespace devx.ctrl {
 				if (this._CommandList == value) { return; }
 				if (this._CommandList != null) {
 					this._CommandList.CommandListExecuting -= CommandList_CommandListExecuting;
+					if (this._LabelArray != null) {
+						foreach (LabelControl label in this._LabelArray) { label.Dispose(); }
+					}
 					this._LabelArray = null;
 				}
 				this._CommandList = value;
