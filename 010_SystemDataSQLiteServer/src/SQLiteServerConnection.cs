@@ -226,13 +226,13 @@ namespace System.Data.SQLiteServer {
             var parameters = new List<object>();
 
             foreach (var parameter in commandParameters) {
-                // If it is a collection, but not a string add all elements as parameters. Strings are specially treated, as they're commonly used.
-                if (parameter is System.Collections.IEnumerable && !(parameter is string)) {
+                // If it is a collection, but not a string or a byte array (a blob), add all elements as parameters. Strings are specially treated, as they're commonly used.
+                if (parameter is System.Collections.IEnumerable && !(parameter is string) && !(parameter is byte[])) {
                     foreach (var element in (System.Collections.IEnumerable)parameter) {
-                        var elementType = element.GetType();
+                        var elementType = element == null ? null : element.GetType();
 
                         // Unwrap key-value pairs.
-                        if (elementType.IsGenericType && (elementType.GetGenericTypeDefinition() == typeof(KeyValuePair<,>))) {
+                        if (elementType != null && elementType.IsGenericType && (elementType.GetGenericTypeDefinition() == typeof(KeyValuePair<,>))) {
                             parameters.Add(elementType.GetProperty("Value").GetValue(element));
                         }
                         else {
@@ -576,6 +576,8 @@ namespace System.Data.SQLiteServer {
                 // Clearing the field makes State report Closed.
                 _apiConnection = null;
             }
+
+            _transaction = null;
         }
 
         /// <summary>
@@ -612,7 +614,7 @@ namespace System.Data.SQLiteServer {
                 isolationLevel = DefaultIsolationLevel;
             }
 
-            // The connection holds on to the transaction until TransactionClosed releases it.
+            // The connection holds on to the transaction until TransactionClosed or Close releases it.
             _transaction = new SQLiteServerTransaction(this, isolationLevel);
 
             return _transaction;
