@@ -210,7 +210,7 @@ namespace cyrivo.app.core
 
         public AssessmentItem AddNewAssessmentItem(int order)
         {
-            return AddNewAssessmentItem((IKtgAssmItem)null, Coll_AssessmentItem.Count);
+            return AddNewAssessmentItem((IKtgAssmItem)null, order);
         }
 
         public AssessmentItem AddNewAssessmentItem(IKtgAssmItem ktgAssmItem)
@@ -305,7 +305,7 @@ namespace cyrivo.app.core
             {
                 AssessmentItem assmItem = (AssessmentItem)Coll_AssessmentItem[e.NewIndex];
                 foreach (AssessmentItem item in Coll_AssessmentItem)
-                    if (item.Order > assmItem.Order)
+                    if (item != assmItem && item.Order >= assmItem.Order)
                         item.Order = item.Order + 1;
 
                 return;
