@@ -290,10 +290,10 @@ namespace cyrivo.app.core
             if (!IsDeleted)
             {
                 // Non-range kinds never persist range text. Range kinds rewrite it from the cache
-                // before saving.
+                // before saving, when a cache has been built.
                 if (!AssessmentItemKtg.IsRange)
                     PunkteWerte = _PunkteWerte = null;
-                else
+                else if (_ValueRange != null)
                     pWritePunkteWerte();
             }
             base.OnSaving();
