@@ -186,13 +186,13 @@ namespace cyrivo.app.core
 
             if (valuerange == null) return true;
 
-            // Pairwise comparison, O(n²); a pair is skipped against itself via Equals, then any
+            // Pairwise comparison, O(n²); a pair is skipped against itself by reference, then any
             // equal value among the others fails.
             foreach (IAssmItemValueRangePair p in valuerange)
             {
                 foreach (IAssmItemValueRangePair q in valuerange)
                 {
-                    if (p.Equals(q)) continue;
+                    if (object.ReferenceEquals(p, q)) continue;
                     if (p.Value.CompareTo(q.Value) == 0)
                     {
                         ErrorText = "Es dürfen keine doppelten Werte vorkommen.";
