@@ -56,6 +56,7 @@ namespace cyrivo.app.core
                         {
                             // Copies the series' patient key at once so the persisted FK_Patient
                             // matches the new parent before saving.
+                            _Patient = null;
                             FK_Patient = value.Patient.Oid;
                         }
                         else
