@@ -225,7 +225,7 @@ namespace cyrivo.app.core
             _OrderedBefunde.TryGetValue(assessment, out tmpSortedBefunde);
             // Only refills a group that was already built; unbuilt groups are left alone.
             if (tmpSortedBefunde != null && tmpSortedBefunde.Count == 0 && Parent is Serie)
-                tmpSortedBefunde.Add(AddNewBefund(assessment));
+                AddNewBefund(assessment);
         }
 
         Abonnements IMsgListener.MsgSubscription
