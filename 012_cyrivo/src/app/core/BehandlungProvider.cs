@@ -265,9 +265,8 @@ namespace cyrivo.app.core
             //
             foreach (Leistung l in template.LeistungProvider)
             {
-                // A second service with a Schein stops the method, even when both refer to the
-                // same Schein.
-                if (l.Schein != null && zugehoerigerSchein != null)
+                // A service with a Schein other than the one found first stops the method.
+                if (l.Schein != null && zugehoerigerSchein != null && l.Schein != zugehoerigerSchein)
                 {
                     return;
                 }
