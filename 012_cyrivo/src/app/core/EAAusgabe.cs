@@ -89,7 +89,7 @@ namespace cyrivo.app.core
 				// The plan date is not persisted, so its dirty state is tracked by hand and its
 				// loaded value is kept for undo.
 				if (!IsLoading)
-					_IsDirty = (value != _BezahltdatumPlan);
+					_IsDirty = (value != _BezahltdatumPlanOriginal);
 				SetPropertyValue("BezahltdatumPlan", ref _BezahltdatumPlan, value);
 				if (IsLoading)
 					_BezahltdatumPlanOriginal = value;
