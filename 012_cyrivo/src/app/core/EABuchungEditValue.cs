@@ -48,10 +48,10 @@ namespace cyrivo.app.core
 			var other = obj as EABuchungEditValue;
 			if (other != null)
 			{
-				// An entry with no booking date always sorts first, even when compared with
-				// itself. The other entry's null date is compared as a nullable.
+				// An entry with no booking date sorts before a booked one; two such entries
+				// are equal. The other entry's null date is compared as a nullable.
 				if (!EABuchung.GebuchtAm.HasValue)
-					return -1;
+					return other.EABuchung.GebuchtAm.HasValue ? -1 : 0;
 
 				return EABuchung.GebuchtAm.Value.CompareTo(other.EABuchung.GebuchtAm);
 			}
