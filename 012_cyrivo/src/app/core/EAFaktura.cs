@@ -95,9 +95,9 @@ namespace cyrivo.app.core
                 this.SetValue<Betrag>(value);
                 this.pCalculateGesamtBetrag();//setzt den GesamtBetrag
 
-                // value.Value throws if Betrag is set to null on a new position.
+                // A Betrag set to null on a new position is reported as 0.
                 if (this.BetragChanged != null)
-                    this.BetragChanged(this, value.Value);
+                    this.BetragChanged(this, value.GetValueOrDefault());
             }
         }
         private void pCalculateGesamtBetrag()
@@ -305,7 +305,7 @@ namespace cyrivo.app.core
                 }
 
                 //am letzten Schritt, nach den Datum sortieren
-                fakturen.Sort((beh1, beh2) => beh1.Datum.GetValueOrDefault().CompareTo(beh2.Datum.Value));
+                fakturen.Sort((beh1, beh2) => beh1.Datum.GetValueOrDefault().CompareTo(beh2.Datum.GetValueOrDefault()));
                 return fakturen;
             }
         }
