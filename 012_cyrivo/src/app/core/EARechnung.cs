@@ -233,12 +233,11 @@ namespace cyrivo.app.core {
                     // discounts are editable only before the first save.
                     if( !IsNew )return;
                     _IsRabattWriting = true;
-                    if( (value ?? 0) == decimal.Zero ) {
+                    if( (value ?? 0) == decimal.Zero || (Betrag ?? 0) == decimal.Zero ) {
                         Rabattsatz = null;
                     } else {
                         // The rate is derived from the amount, e.g. Rabatt 20 on Betrag 80 gives
-                        // 20 / 80 * 100 = 25. A zero Betrag with a nonzero Rabatt makes the
-                        // division throw.
+                        // 20 / 80 * 100 = 25. Without a Betrag no rate is derived.
                         Rabattsatz = decimal.Divide(value ?? 0, Betrag ?? 0) * 100;
                     }
                 }
