@@ -631,9 +631,9 @@ namespace cyrivo.app.core
 
             int[] gg = IntArray;
             // If nothing valid is stored yet, a new array is started. The other two levels are
-            // then stored as 0, not their defaults.
+            // then stored with their defaults.
             if (gg.Length != 3)
-                gg = new int[3];
+                gg = new[] { Convert.ToInt32(GetValue(1) * 100), Convert.ToInt32(GetValue(2) * 100), Convert.ToInt32(GetValue(3) * 100) };
             // Convert.ToInt32 rounds to the nearest even number at a midpoint. For example, 12.345
             // gives 1234.5, which is stored as 1234.
             int res = Convert.ToInt32(value.Value * 100);
@@ -703,15 +703,17 @@ namespace cyrivo.app.core
         public void SetValue(int mahnstufe, string value = null)
         {
             pCheckInputValues(mahnstufe);
+            if (value == null)
+                value = GetDefaultMahntext(mahnstufe);
 
             var ss = StringArray;
             // Setting the default text while nothing is stored writes nothing. Any other value
-            // starts a new array, and the other levels in it are null.
+            // starts a new array, and the other levels in it hold their default texts.
             if (ss.Length != 3)
             {
                 if (GetDefaultMahntext(mahnstufe).Equals(value))
                     return;
-                ss = new string[3];
+                ss = new[] { GetDefaultMahntext(1), GetDefaultMahntext(2), GetDefaultMahntext(3) };
             }
 
             ss[mahnstufe - 1] = value;
