@@ -31,13 +31,14 @@ namespace cyrivo.app.core {
 		}
 
 		/// <summary>
-		/// A null katID leaves every property at its default, so ID is 0. Otherwise it copies the
+		/// A null katID, or one not in the list, leaves every property at its default, so ID is 0. Otherwise it copies the
 		/// fields of the listed KAT, which makes a separate object equal to it by ID.
 		/// </summary>
 		internal KAT(int? katID) {
 			if (!katID.HasValue) return;
 			
 			var kat = KATList.GetKAT(katID.Value);
+			if (kat == null) return;
 			this.ID = kat.ID;
 			this.KtgKAT = kat.KtgKAT;
 			this.Bezeichnung = kat.Bezeichnung;
