@@ -50,7 +50,7 @@ namespace cyrivo.app.core
 							}
 						}
 					}
-					catch (ExternListDataException)
+					catch (System.Exception)
 					{
 						// Reset to empty before rethrowing so a failed load leaves no partial
 						// list.
