@@ -30,9 +30,9 @@ namespace cyrivo.app.core
 
                 if (x.GetType() != y.GetType()) throw new ArgumentException("Ungültiger Vergleich");
 
-                // A slip without AbgabeDatum takes the default DateTime value on the left side, so
+                // A slip without AbgabeDatum takes the default DateTime value on either side, so
                 // it sorts as the earliest.
-                return ((Schein)x).AbgabeDatum.GetValueOrDefault().CompareTo(((Schein)y).AbgabeDatum);
+                return ((Schein)x).AbgabeDatum.GetValueOrDefault().CompareTo(((Schein)y).AbgabeDatum.GetValueOrDefault());
             }
 
         }
@@ -1310,7 +1310,7 @@ namespace cyrivo.app.core
             DateTime result = new DateTime(2500, 12, 12);
             foreach (Leistung l in Coll_Leistung)
             {
-                if (l.Behandlung.Datum != null && l.Behandlung.Datum < result) result = l.Behandlung.Datum.Value;
+                if (l.Behandlung != null && l.Behandlung.Datum != null && l.Behandlung.Datum < result) result = l.Behandlung.Datum.Value;
             }
 
 
