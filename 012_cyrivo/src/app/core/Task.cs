@@ -325,6 +325,8 @@ namespace cyrivo.app.core
                             {
                                 newDate = newDate.AddHours(8);
                             }
+
+                            this.Datum = newDate;
                         }
 
                         newValue = newDate;
