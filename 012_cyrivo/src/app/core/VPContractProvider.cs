@@ -73,7 +73,7 @@ public class VPContractProvider:CYRIVOCollection
             // Both Beginn and Ende are inclusive; svtID below 1 matches every SVT, otherwise SVTID
             // must be set.
             if ((vpc.Ende is null && vpc.Beginn <= pointOfTime) || (vpc.Ende != null && vpc.Beginn <= pointOfTime && vpc.Ende >= pointOfTime) )
-                if (svtID < 1 || vpc.SVTID.Value == svtID)
+                if (svtID < 1 || vpc.SVTID == svtID)
                     result.Add(vpc);
         }
         return result;
@@ -103,7 +103,7 @@ public class VPContractProvider:CYRIVOCollection
                 else if (vp.Ende >= pointOfTime)
                     return vp;
                 else
-                    return null;
+                    continue;
         }
         return null;
     }
