@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using DevExpress.Xpo;
 using cyrivo.helper;
@@ -12,6 +13,7 @@ namespace cyrivo.app.core
     public class XPCollBehInfo : XPCollection<BehInfo>
     {
         private Boolean _Disposed = false;
+        private readonly Dictionary<int, Behandlung> _Observed = new Dictionary<int, Behandlung>();
 
         // CTORS
         // internal, da das Assessment zurückverfolgt werden muss! (auch bereits am Serie Modul tauglich)
@@ -70,6 +72,12 @@ namespace cyrivo.app.core
                     // once, even if disposing an item throws.
                     if (disposing)
                     {
+                        foreach (var beh in _Observed.Values)
+                        {
+                            beh.PropertyChanged -= pBehandlung_PropertyChanged;
+                        }
+                        _Observed.Clear();
+
                         Serie = null;
                         BehandlungProvider = null;
                         Assessment = null;
@@ -102,7 +110,13 @@ namespace cyrivo.app.core
             Add(behDokInfo);
 
             // Änderungen der Behandlung an die Liste zurückmelden
-            behandlung.PropertyChanged += (s, e) => InvokeListChanged(ListChangedType.ItemChanged, pGetIndexOf(s as Behandlung));
+            behandlung.PropertyChanged += pBehandlung_PropertyChanged;
+            _Observed[behandlung.Oid] = behandlung;
+        }
+
+        private void pBehandlung_PropertyChanged(object s, PropertyChangedEventArgs e)
+        {
+            InvokeListChanged(ListChangedType.ItemChanged, pGetIndexOf(s as Behandlung));
         }
 
         private int pGetIndexOf(Behandlung behandlung)
@@ -138,6 +152,13 @@ namespace cyrivo.app.core
 
         private void pRemoveBehandlung(int behandlungOid)
         {
+            Behandlung observed;
+            if (_Observed.TryGetValue(behandlungOid, out observed))
+            {
+                observed.PropertyChanged -= pBehandlung_PropertyChanged;
+                _Observed.Remove(behandlungOid);
+            }
+
             // Does not step back after Remove, so an entry right after a removed one is skipped.
             for (int i = 0; i < Count; i++)
             {
