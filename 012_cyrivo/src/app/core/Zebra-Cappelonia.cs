@@ -480,7 +480,7 @@ public class FahrtProvider : CYRIVOCollection
 			line.Add(fahrt.Ende.Value.ToShortTimeString());
 			// Allowance and total are exported as negative numbers because the rows are expenses;
 			// the gross amount equals the net amount because trips carry no tax.
-			line.Add(Numeric.FormatDecimalAT(decimal.Negate(fahrt.Tagesgeld.Value), 2, MidpointRounding.AwayFromZero));
+			line.Add(Numeric.FormatDecimalAT(decimal.Negate(fahrt.Tagesgeld.GetValueOrDefault()), 2, MidpointRounding.AwayFromZero));
 			string gesamptBetrag = Numeric.FormatDecimalAT(decimal.Negate(fahrt.GesamtBetrag.Value), 2, MidpointRounding.AwayFromZero);
 			line.Add(gesamptBetrag);
 			line.Add("0,00"); // Steuer
