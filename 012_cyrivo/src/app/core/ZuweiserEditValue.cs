@@ -77,7 +77,7 @@ namespace cyrivo.app.core
 
         public override int GetHashCode()
         {
-            return (unchecked(17 * 29) + Oid.GetHashCode())*29 + ToString().GetHashCode();
+            return unchecked(17 * 29) + Oid.GetHashCode();
         }
         
         public override string ToString()
