@@ -100,6 +100,7 @@ namespace cyrivo.app.core
         bool _Disposed = false;
         TaskAlertEventHandler _TaskAlertEventHandler;
         System.Timers.Timer _AlertTimer;
+        System.Threading.SynchronizationContext _SyncContext;
 
         internal TaskList(Guid owner)
             : base(PinBoard.Task.Session, new GroupOperator(GroupOperatorType.Or, new BinaryOperator("Owner", owner), new BinaryOperator("Zustaendig", owner), new BinaryOperator("Zustaendig", CommonUserT2T.CommonUserT2TGuid)))
@@ -155,6 +156,7 @@ namespace cyrivo.app.core
                 }
                 if (_AlertTimer == null)
                 {
+                    _SyncContext = System.Threading.SynchronizationContext.Current;
                     _AlertTimer = new Timer(17000);
                     _AlertTimer.Elapsed += pAlertTimer_Elapsed;
                     _AlertTimer.Start();
@@ -178,7 +180,14 @@ namespace cyrivo.app.core
                 if (_TaskAlertEventHandler != null)
                 {
                     _AlertTimer.Enabled = false;        //Timer stoppen bis die EventHandling-Methode wieder beendet ist
-                    pCheckTaskListAlerts();
+                    if (_SyncContext != null)
+                    {
+                        _SyncContext.Send(delegate { pCheckTaskListAlerts(); }, null);
+                    }
+                    else
+                    {
+                        pCheckTaskListAlerts();
+                    }
                 }
             }
             finally
