@@ -73,7 +73,7 @@ namespace cyrivo.security
 				return (xo is IOffice);
 
 			// Reached when an authenticated user has none of these four roles.
-			throw new NotImplementedException("Unbekannte Rollenberechtigung");
+			return false;
 		}
 
 		public ReadOnlyCollection<IRole> RoleColl()
@@ -109,6 +109,8 @@ namespace cyrivo.security
 						throw new UserMinisterException("Das Office kann nur vom Administrator eingerichtet werden!");
 					break;
 				case "Accountancy":
+					if (!pCheckIfMasterPrincipalIsAdministrator())
+						throw new UserMinisterException("Die Buchhaltung kann nur vom Administrator eingerichtet werden!");
 					role = new Accountancy(_User.Session);
 					break;
 				default:
