@@ -300,7 +300,7 @@ namespace cyrivo.security
         /// </summary>
         public static System.Collections.ObjectModel.ReadOnlyCollection<UserIdentity> ListOfAllUsers()
         {
-            if (_UserIdentities.Count == 0)//beim ersten Aufruf müssen sie ja ausgelesen werden
+            _UserIdentities = new List<UserIdentity>();//bei jedem Aufruf müssen sie neu ausgelesen werden
             {
                 using (XPCollection<User> users = new XPCollection<User>(Session))
                 {
