@@ -676,7 +676,12 @@ namespace cyrivo.xpo
                     return null;
                 }
                 NullText = "";
-                return Convert.ToDouble(Parent.PeekPropertyValueNumeric(this.PropertyName));
+                var numericValue = Parent.PeekPropertyValueNumeric(this.PropertyName);
+                if (numericValue == null)
+                {
+                    return null;
+                }
+                return Convert.ToDouble(numericValue);
             }
             set
             {
