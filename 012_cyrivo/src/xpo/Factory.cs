@@ -499,7 +499,16 @@ namespace cyrivo.xpo
 					if (assembly == null)
 						continue;
 
-					Type[] types = assembly.GetTypes();
+					Type[] types;
+					try
+					{
+						types = assembly.GetTypes();
+					}
+					catch (ReflectionTypeLoadException ex)
+					{
+						pWriteLoadExceptionProtokoll(ex, ffi.FullPath);
+						types = ex.Types;
+					}
 					pScanThisAssemblyTypes(types);
 				}
 			}

@@ -298,7 +298,7 @@ namespace cyrivo.app
             Type myInterface = scanThis.GetInterface(typeof(IAppInterface).Name);
             if (myInterface != null)
             {
-                _IAppInterfaceBase.Add(scanThis.Name, scanThis);
+                if (!_IAppInterfaceBase.ContainsKey(scanThis.Name)) { _IAppInterfaceBase.Add(scanThis.Name, scanThis); }
             }
         }
 
