@@ -374,6 +374,16 @@ namespace cyrivo.fso
             }
         }
 
+        private bool pStartsWithFolder(string folder)
+        {
+            if (!Path.StartsWith(folder, true, null)) return false;
+            if (Path.Length == folder.Length) return true;
+            char last = folder[folder.Length - 1];
+            if (last == System.IO.Path.DirectorySeparatorChar || last == System.IO.Path.AltDirectorySeparatorChar) return true;
+            char next = Path[folder.Length];
+            return next == System.IO.Path.DirectorySeparatorChar || next == System.IO.Path.AltDirectorySeparatorChar;
+        }
+
         public override bool IsSubFolderOf(FileFolderObject filefolderobject)
         {
             if (IsValidPathString < 0) return false;
@@ -386,7 +396,7 @@ namespace cyrivo.fso
             // full path. Both comparisons ignore case.
             if (filefolderobject is File)
             {
-                if (Path.StartsWith(filefolderobject.Path, true, null))
+                if (pStartsWithFolder(filefolderobject.Path))
                 {
                     return true;
                 }
@@ -396,7 +406,7 @@ namespace cyrivo.fso
 
             if (filefolderobject is Folder)
             {
-                if (Path.StartsWith(filefolderobject.FullPath, true, null))
+                if (pStartsWithFolder(filefolderobject.FullPath))
                 {
                     return true;
                 }
