@@ -535,6 +535,8 @@ public static class String
         int i = 0;
         int j = 0;
         int findLen = find.Length;
+        if (findLen == 0)
+            return source;
         string src;
         string result = string.Empty;
         if (ignorecase)
@@ -547,8 +549,8 @@ public static class String
         else
             src = source;
 
-        // IndexOf(string) without a comparison argument compares using the current culture.
-        j = src.IndexOf(find); //initial search position
+        // IndexOf compares ordinally, so match lengths always equal findLen.
+        j = src.IndexOf(find, System.StringComparison.Ordinal); //initial search position
         // loops is the zero-based number of the match, so start counts occurrences, not character
         // positions. Example: ("a-b-c-d", "-", "+", false, 1, 1) gives "a-b+c-d".
         int loops = -1;
@@ -560,7 +562,7 @@ public static class String
             {
                 result = result + source.Substring(i, j - i) + replacement; //add up to the start, and then the replacement
                 i = j + findLen; //start right after the end
-                j = src.IndexOf(find, i); //get the next one
+                j = src.IndexOf(find, i, System.StringComparison.Ordinal); //get the next one
                 numberOfReplacements++;
                 if (count > -1 && numberOfReplacements >= count)
                 {
@@ -571,7 +573,7 @@ public static class String
             { //just add the skipped replacement
                 result = result + source.Substring(i, j - i + findLen);
                 i = j + findLen; //start right after the end
-                j = src.IndexOf(find, i); //get the next one
+                j = src.IndexOf(find, i, System.StringComparison.Ordinal); //get the next one
             }
         }
         // Append whatever follows the last handled match, including everything after an early
