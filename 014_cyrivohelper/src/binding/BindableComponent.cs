@@ -26,6 +26,7 @@ namespace cyrivo.helper.binding
             // With OnPropertyChanged, bound sources are written whenever the bound property
             // changes, not only on validation.
             _DataBindings.DefaultDataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
+            this.Disposed += (sender, e) => pReleaseBindings(true);
         }
 
         #region IBindableComponent Members
@@ -126,6 +127,14 @@ namespace cyrivo.helper.binding
             if (this.IsDisposed)
                 return;
             
+            pReleaseBindings(disposing);
+            base.Dispose(disposing);
+        }
+        private void pReleaseBindings(bool disposing)
+        {
+            if (this.IsDisposed)
+                return;
+
             if (disposing)
             {
                 _DataBindings.Clear();
@@ -136,7 +145,6 @@ namespace cyrivo.helper.binding
             // This is raised after the fields are cleared, so a handler that touches DataBindings
             // or BindingContext now gets ObjectDisposedException.
             PublishPropertyChangedEvent("IsDisposed");
-            base.Dispose(disposing);
         }
         private void pEnsureNotDisposed()
         {
