@@ -58,9 +58,9 @@ namespace cyrivo.helper.list
             else
                 pAddNew(newItemsToExcept);
 
-            // This keeps a reference to the caller's sequence, not a copy. The next call compares
-            // against whatever that sequence yields then.
-            _LinkedChainBefore = newItemsToExcept;
+            // This keeps a copy of the caller's sequence. The next call compares
+            // against the items as they were at this call.
+            _LinkedChainBefore = newItemsToExcept.ToList<T>();
         }
 
 
