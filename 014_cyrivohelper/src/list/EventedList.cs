@@ -360,10 +360,11 @@ namespace cyrivo.helper.list
             if (IsReadOnly)
                 throw new NotSupportedException("Liste ist read only!");
 
-            // The sequence is enumerated here and again by any Added handler, so a lazy sequence
-            // runs twice. An empty sequence still raises Added and Changed.
-            Inner.AddRange(stuff);
-            OnAdded(stuff);
+            // The sequence is enumerated once here, and Added handlers receive the stored items.
+            // An empty sequence still raises Added and Changed.
+            T[] added = new List<T>(stuff).ToArray();
+            Inner.AddRange(added);
+            OnAdded((IEnumerable<T>)added);
         }
 
 
