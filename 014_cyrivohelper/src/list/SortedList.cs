@@ -286,9 +286,9 @@ namespace drametro.helper.list
 
         public int Add(object value)
         {
-            // The match is on exact type, so an instance of a type derived from T goes to the
-            // collection branch or throws. A null value throws on GetType.
-            if (typeof(T).Equals(value.GetType()))
+            // Any instance of T, including a type derived from T, is added as one item.
+            // A null value throws on GetType.
+            if (value is T)
             {
                 this.Add((T)value);
             }
