@@ -152,6 +152,11 @@ namespace cyrivo.app.list {
           // Recursion depth is bounded by the counter check above.
           return Insert(values); // WIEDERHOLEN
         }
+        // Any other error: drop the unsaved row and pass the error on.
+        DataTable.Rows.Remove(_NewRow);
+        _NewRow = null;
+        _RepeatCounter = 0;
+        throw;
       } finally {
         if (_ConnectionProvider.Connection.State != ConnectionState.Closed) {
           _ConnectionProvider.Connection.Close();
@@ -182,7 +187,7 @@ namespace cyrivo.app.list {
         // {null, "1010", "Wien"} filters on columns 1 and 2 only. An all-empty array gives an
         // empty filter, which selects every row. "O'Brien" becomes 'O''Brien'.
         if (String.IfNull(values[i]) != "") {
-          instring.Add(string.Format("{0} = '{1}'", DataTable.Columns[i].ColumnName, Convert.ToString(values[i]).Replace("'", "''")));
+          instring.Add(string.Format("[{0}] = '{1}'", DataTable.Columns[i].ColumnName.Replace("\\", "\\\\").Replace("]", "\\]"), Convert.ToString(values[i]).Replace("'", "''")));
         }
       }
       return DataTable.Select(instring.Join(" AND "));
