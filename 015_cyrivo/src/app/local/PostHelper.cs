@@ -23,7 +23,7 @@ namespace cyrivo.app.local {
         case "DEU": return 5;
         case "CHE": return 4; case "LIE": return 4;
         case "ITA": return 5; case "FRA": return 5; case "SWE": return 5;
-        case "DNK": return 4; case "NLD": return 4; case "GBR": return 4; case "HUN": return 4;
+        case "DNK": return 4; case "NLD": return MaxPLZLength; case "GBR": return MaxPLZLength; case "HUN": return 4;
         case "TUR": return 5; case "SVN": return 4; 
         default: return MaxPLZLength;
       }; 
@@ -37,7 +37,7 @@ namespace cyrivo.app.local {
     }
     public static bool GetPLZIsConst( string isoA3 ) {
       return String.Among(isoA3, new[] 
-        { "AUT", "DEU", "CHE", "LIE", "ITA", "FRA", "SWE", "NLD", "HUN", "SVN" });
+        { "AUT", "DEU", "CHE", "LIE", "ITA", "FRA", "SWE", "HUN", "SVN" });
     }
 
     /// <summary>
