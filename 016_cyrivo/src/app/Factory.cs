@@ -93,12 +93,14 @@ namespace cyrivo.app
         {
             // A null or empty name gives null instead of throwing.
             if (string.IsNullOrEmpty(xoTypeName)) { return null; }
+            pScanAndRegisterExtensions();
             Type myReturn;
             _XOBase.TryGetValue(xoTypeName, out myReturn);
             return myReturn;
         }
         public System.Collections.Generic.List<Type> FilterXO(Type isSubTypeOf)
         {
+            pScanAndRegisterExtensions();
             System.Collections.Generic.List<Type> myReturn = new System.Collections.Generic.List<Type>();
             foreach (var myPair in _XOBase)
             {
@@ -208,8 +210,8 @@ namespace cyrivo.app
 
         private void pScanAndRegisterExtensions()
         {
-            // _XOBase doubles as the "already scanned" flag. It is assigned before the scan runs,
-            // so every later call returns here at once, even if an earlier scan stopped partway.
+            // _XOBase doubles as the "already scanned" flag. It is assigned before the scan runs
+            // and reset if registering the scanned types fails, so the next call scans again.
             if (_XOBase != null) { return; }
             _XOBase = new System.Collections.Generic.Dictionary<string, Type>();
             _WinFormBookBase = new System.Collections.Generic.Dictionary<string, Type>();
@@ -233,7 +235,8 @@ namespace cyrivo.app
                     if (assemblyToScan == null) { continue; }
                     // Only public types take part in registration.
                     Type[] myTypesToScan = assemblyToScan.GetExportedTypes();
-                    pScanThisAssemblyTypes(myTypesToScan);
+                    try { pScanThisAssemblyTypes(myTypesToScan); }
+                    catch { _XOBase = null; throw; }
                 }
             }
         }
@@ -284,8 +287,8 @@ namespace cyrivo.app
             if (myInterface != null)
             {
                 // The key is Type.Name without namespace. A second registered type with the same
-                // short name makes Add throw, and the rest of the scan is abandoned.
-                dictionary.Add(scanThis.Name, scanThis);
+                // short name is not added; the first one found keeps the key.
+                if (!dictionary.ContainsKey(scanThis.Name)) { dictionary.Add(scanThis.Name, scanThis); }
                 return true;
             }
             return false;
