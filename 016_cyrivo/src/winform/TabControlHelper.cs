@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using System.Windows.Forms;
@@ -24,6 +25,7 @@ namespace cyrivo.winform
       private XtraTabControl _TabControl;
       private int _TabPageHeaderContentMarginsTopBottom = 0;
       private XtraTabPage _SelectedTabPage;
+      private readonly Dictionary<XtraTabPage, IExtension> _PageExtensions = new Dictionary<XtraTabPage, IExtension>();
 
       /// <summary>
       /// This is set while the code itself changes pages, so the Selected and Deselecting handlers
@@ -286,6 +288,7 @@ namespace cyrivo.winform
          page.Appearance.Header.BackColor = page.Appearance.HeaderActive.BackColor = xo.TabBackColor;
 
          xo.ExtensionChanged += new ExtensionChangedEventHandler(pXO_ExtensionChanged);
+         _PageExtensions[page] = xo;
 
          Control xoControl = (Control)xo.Control;
          xoControl.Dock = DockStyle.Fill;
@@ -349,9 +352,12 @@ namespace cyrivo.winform
       }
       private void pUnSubscribeXOEvents(XtraTabPage tabPageToRemove)
       {
-         // The extension is taken from the first control on the page, which CreateTabPage added as
-         // xo.Control. The cast only finds it if that control is the extension itself.
-         IExtension xo = tabPageToRemove.Controls[0] as IExtension;
+         // The extension is taken from the map filled by CreateTabPage. Otherwise it is taken from
+         // the first control on the page, which only works if that control is the extension itself.
+         IExtension xo;
+         if (!_PageExtensions.TryGetValue(tabPageToRemove, out xo))
+            xo = tabPageToRemove.Controls[0] as IExtension;
+         _PageExtensions.Remove(tabPageToRemove);
          if (xo != null)
             xo.ExtensionChanged -= new ExtensionChangedEventHandler(pXO_ExtensionChanged);
       }
