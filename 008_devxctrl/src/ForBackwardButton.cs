@@ -94,7 +94,7 @@ namespace devx.ctrl {
 			Rectangle r;
 			System.Drawing.StringFormat sf;
 			// BackColor at both edges and BackColor2 in the middle.
-			using (System.Drawing.Drawing2D.LinearGradientBrush myBrush = new System.Drawing.Drawing2D.LinearGradientBrush(e.ClipRectangle, this.Appearance.BackColor, this.Appearance.BackColor2, System.Drawing.Drawing2D.LinearGradientMode.Horizontal)) {
+			using (System.Drawing.Drawing2D.LinearGradientBrush myBrush = new System.Drawing.Drawing2D.LinearGradientBrush(ClientRectangle, this.Appearance.BackColor, this.Appearance.BackColor2, System.Drawing.Drawing2D.LinearGradientMode.Horizontal)) {
 				// Standard Verlauf:
 				myBrush.InterpolationColors = new System.Drawing.Drawing2D.ColorBlend(3) { Colors = new Color[] { this.Appearance.BackColor, this.Appearance.BackColor2, this.Appearance.BackColor }, Positions = new float[] { 0, 0.5f, 1 } };
 				e.Graphics.FillRectangle(myBrush, e.ClipRectangle);
@@ -107,15 +107,15 @@ namespace devx.ctrl {
 			using (System.Drawing.Brush myBrush = new System.Drawing.SolidBrush(this.Appearance.ForeColor)) {
 				// Left text is inset 5 px from the left edge. Right text is inset by shrinking the
 				// width by 5.
-				r = new Rectangle(e.ClipRectangle.Left + 5, e.ClipRectangle.Top, e.ClipRectangle.Width, e.ClipRectangle.Height);
+				r = new Rectangle(ClientRectangle.Left + 5, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
 				e.Graphics.DrawString(this._TextLeft, this.Appearance.Font, myBrush, r, sf);
 				sf.Alignment = System.Drawing.StringAlignment.Far;
-				r = new Rectangle(e.ClipRectangle.Left, e.ClipRectangle.Top, e.ClipRectangle.Width - 5, e.ClipRectangle.Height);
+				r = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width - 5, ClientRectangle.Height);
 				e.Graphics.DrawString(this._TextRight, this.Appearance.Font, myBrush, r, sf);
 			}
 			sf.Alignment = System.Drawing.StringAlignment.Center;
 			using (System.Drawing.Brush myBrush = new System.Drawing.SolidBrush(this.AppearanceCaption.ForeColor)) {
-				e.Graphics.DrawString(this._Caption, this.AppearanceCaption.Font, myBrush, e.ClipRectangle, sf);
+				e.Graphics.DrawString(this._Caption, this.AppearanceCaption.Font, myBrush, ClientRectangle, sf);
 			}
 			// ◁ Links ▷ Rechts
 			System.Drawing.Font font = new Font(new FontFamily("Symbol"), this.FontSizeArrows);
@@ -147,7 +147,7 @@ namespace devx.ctrl {
 				sf.Alignment = StringAlignment.Far;
 				// Mirror of the left arrow: the rectangle ends w + 10 px before the right edge,
 				// and the arrow is drawn far-aligned.
-				r = new Rectangle(0, 0, e.ClipRectangle.Width - w - 10, this.Height - 8);
+				r = new Rectangle(0, 0, ClientRectangle.Width - w - 10, this.Height - 8);
 				using (System.Drawing.Brush myBrush = new System.Drawing.SolidBrush(Color.Black)) {
 					e.Graphics.DrawString("®", font, myBrush, r, sf);
 				}
