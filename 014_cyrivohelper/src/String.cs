@@ -335,7 +335,7 @@ public static class String
             a = src;
 
         // The last occurrence is used, so "a=b=c" with "=" gives "c".
-        pos = a.LastIndexOf(trennstring);
+        pos = a.LastIndexOf(trennstring, System.StringComparison.Ordinal);
 
         if (pos == -1)
         {
@@ -405,7 +405,7 @@ public static class String
         else
             a = src;
 
-        pos = a.LastIndexOf(trennstring);
+        pos = a.LastIndexOf(trennstring, System.StringComparison.Ordinal);
 
         if (pos == -1)
             return;
@@ -762,7 +762,7 @@ public static class String
         var h = new string(c, 2);
         var _h = new string(c, 1);
 
-        while (source.IndexOf(h) > -1)
+        while (source.IndexOf(h, System.StringComparison.Ordinal) > -1)
         {
             source = source.Replace(h, _h); //aus "  " mach " " bzw. aus "++" mach ein "+"
         }
