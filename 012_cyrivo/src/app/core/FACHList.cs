@@ -20,7 +20,7 @@ namespace cyrivo.app.core
 			{
 				if (_FACHList == null)
 				{
-					// The cache is set before loading, so later calls see a partial or empty list
+					// The cache is set before loading, so later calls see an empty list
 					// rather than reloading if the table is unavailable.
 					_FACHList = new FACHList();
 					try
@@ -51,7 +51,7 @@ namespace cyrivo.app.core
 							}
 						}
 					}
-					catch (ExternListDataException)
+					catch (System.Exception)
 					{
 						// On a load failure the partial list is replaced by an empty one before
 						// rethrowing, so callers never see half a table.

@@ -50,7 +50,7 @@ namespace cyrivo.app.core
 							}
 						}
 					}
-					catch (ExternListDataException)
+					catch (System.Exception)
 					{
 						// Reset to empty before rethrowing so the cache never holds a partially
 						// read table.
