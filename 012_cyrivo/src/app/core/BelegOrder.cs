@@ -19,7 +19,7 @@ namespace cyrivo.app.core
 			public int Compare(IBelegOrder x, IBelegOrder y)
 			{
 				// Entries are ordered by paid date; a missing date sorts as the earliest value.
-				return x.BezahltAm.GetValueOrDefault().CompareTo(y.BezahltAm);
+				return x.BezahltAm.GetValueOrDefault().CompareTo(y.BezahltAm.GetValueOrDefault());
 			}
 		}
 		#endregion
