@@ -119,7 +119,7 @@ namespace cyrivo.app.core
 			{
 				// Not part of the stored state, so its dirty flag and original value are kept here
 				// for UnDoAll.
-				if( !IsLoading) _IsDirty= (value!= _BezahltdatumPlan);
+				if( !IsLoading) _IsDirty= (value!= _BezahltdatumPlanOriginal);
 				SetPropertyValue( "BezahltdatumPlan", ref _BezahltdatumPlan, value);
 				if( IsLoading) _BezahltdatumPlanOriginal= value;
 			}
