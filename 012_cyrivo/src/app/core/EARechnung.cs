@@ -385,7 +385,7 @@ namespace cyrivo.app.core {
                             bl.Add(l.Behandlung);
                     }
                     //ASC bitte!
-                    bl.Sort((beh1, beh2) => beh1.Datum.GetValueOrDefault().CompareTo(beh2.Datum.Value));
+                    bl.Sort((beh1, beh2) => beh1.Datum.GetValueOrDefault().CompareTo(beh2.Datum.GetValueOrDefault()));
                     return bl;
                 }
             }
