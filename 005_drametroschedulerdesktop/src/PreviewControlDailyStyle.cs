@@ -587,7 +587,7 @@ namespace drametro.scheduler.desktop
 
                         _DateTime _StartTime = (( DateEdit ) sender).DateTime;
                         // EndDate is already exclusive, so a start equal to the shown end day
-                        // still passes; only a start after the exclusive end moves the end editor
+                        // still passes; a start on or after the exclusive end moves the end editor
                         // to the start day.
                         if  ( !pIsValidInterval(_StartTime, EndDate) )
                             _BarEditItemDateBis.EditValue = _StartTime;
@@ -677,9 +677,9 @@ namespace drametro.scheduler.desktop
                 }
 
             /// <summary>
-            /// Equal start and end count as valid.
+            /// The end is exclusive, so equal start and end make an empty interval.
             /// </summary>
-            bool pIsValidInterval(_DateTime start, _DateTime end) => start <= end;
+            bool pIsValidInterval(_DateTime start, _DateTime end) => start < end;
 
             internal _DateTime StartDate
                 {
