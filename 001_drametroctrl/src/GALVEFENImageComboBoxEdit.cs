@@ -15,6 +15,7 @@ namespace drametro.ctrl
 
         static GALVEFENRepositoryItemImageComboBox()
         {
+            Register();
         }
 
         public GALVEFENRepositoryItemImageComboBox()
