@@ -67,6 +67,14 @@ namespace Scheduler.Tests {
             var id = Device.UpdateOrInsert(deviceGuid, "PC1").ID.Value;
             Assert.Equal(id, Device.UpdateOrInsert(deviceGuid, "PC2").ID);
             Assert.Equal("PC2", NonRevisionBase.Select<Device>(id, true).HardwareName);
+
+            // an update whose data row can't be written leaves the saved revision current
+            var kept = Save(new Room("Raum 4"));
+            Database.ExecuteNonQuery("CREATE TEMP TRIGGER refuse BEFORE INSERT ON room BEGIN SELECT RAISE(ABORT, 'refused'); END;");
+            kept.DisplayName = "Raum 5";
+            Assert.ThrowsAny<Exception>(() => kept.Save());
+            Database.ExecuteNonQuery("DROP TRIGGER refuse;");
+            Assert.Equal("Raum 4", Database.ExecuteScalar("SELECT t.display_name FROM revision r JOIN room t ON t.revision_id = r.id WHERE r.guid = ? AND r.status = 0;", kept.Guid));
         }
 
         [Fact]
