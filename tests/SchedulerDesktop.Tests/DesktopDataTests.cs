@@ -135,6 +135,11 @@ namespace SchedulerDesktop.Tests {
         public void Permissions_MatrixSavesAndUndoes_AndResourceRightsFollow() {
             Assert.False(_Bert.Resource.IsWritableByCurrentUser);
             Assert.Equal(PermissionType.BlockedTimes, User.GetPermissionType(_Bert.Guid));
+            LCAppointment bertsOwn = Appt(_Bert.Resource, _Room1, Tuesday, 9, 10);   // Anna may not move it to herself
+            ResourceIdCollection annaOnly = new ResourceIdCollection();
+            annaOnly.Add(_Anna.Resource.Oid);
+            bertsOwn.ResourceId = new AppointmentResourceIdCollectionXmlPersistenceHelper(annaOnly).ToXml();
+            Assert.Equal(_Bert.Oid, bertsOwn.TherapistOid);
 
             Login(CalendarUserRole.Therapist, _UserBert);
             LCPermissionMatrix matrix = User.PermissionMatrix;
@@ -251,6 +256,7 @@ namespace SchedulerDesktop.Tests {
             Assert.Equal(new[] { "Therapeut nicht verfügbar", "Außerhalb der Arbeitszeit" }, info.Take(2));
             Assert.Equal(ValidationSeverity.InValid, info.Severity);
             Assert.Equal(ValidationSeverity.Warning, AppointmentCheckInfo.GetSeverity(AppointmentCheckResults.OutOfRoomSchedule));
+            Assert.Equal(ValidationSeverity.InValid, new AppointmentCheckInfo(AppointmentCheckResults.AllDayNotAllowed, wanted).Severity);
 
             bert.DefaultLCResource = _Room1.Oid;
             DefaultOrAvailableResource choice = new DefaultOrAvailableResource(bert, wanted, storage);
