@@ -98,6 +98,9 @@ namespace SQLiteServer.Tests {
                 // Collections expand into positional parameters, key-value pairs give their values.
                 Assert.Equal(2, c.ExecuteNonQuery("UPDATE t SET score = score + ? WHERE id IN (?, ?)", new Dictionary<string, int> { { "add", 1 } }, new[] { 1, 2 }));
                 Assert.Equal(-1, c.ExecuteNonQuery("SELECT * FROM t"));
+                c.ExecuteNonQuery("CREATE TABLE b(x BLOB)");
+                c.ExecuteNonQuery("INSERT INTO b VALUES(?)", new byte[] { 1, 2, 3 });   // a byte array is one blob
+                Assert.Equal(new byte[] { 1, 2, 3 }, c.ExecuteScalar("SELECT x FROM b"));
 
                 var command = (SQLiteServerCommand)c.CreateCommand("DELETE FROM t WHERE id = @id");
                 command.Parameters.Add(P("@id", 1));
@@ -187,6 +190,11 @@ namespace SQLiteServer.Tests {
                 Assert.Equal(2L, c.ExecuteScalar("SELECT sum(a) FROM t"));
                 Assert.Null(c.Transaction);
                 Assert.Throws<ArgumentException>(() => c.BeginTransaction(IsolationLevel.Snapshot));
+
+                c.BeginTransaction();
+                c.Close();                                  // closing ends the open transaction
+                c.Open();
+                Assert.NotNull(c.BeginTransaction());
             }
         }
 
