@@ -276,6 +276,14 @@ namespace CyrivoCore.Tests
             Assert.Contains(leer.ErrorInfoList, e => e.ErrorText == "Es gibt weder Leistungen zu verrechnen noch Teilrechnungen anzurechnen.");
             leer.Persistable = false;
             serie.Save();
+
+            // an ended contract does not hide another insurer's running one
+            Assert.True(vertrag.Dismiss(Heute.AddDays(-1)));
+            VPContract wien = _Anw.VPContractProvider.AddNewVPContract();
+            wien.SVTA = SVT.WGKK; wien.Beginn = Heute.AddDays(-30); wien.Bezeichnung = "WGKK Physiotherapie";
+            wien.ABZR = (int)DVPABRZeitraum.Quartal; wien.ABRArt = (int)DVPABRArt.Datentraeger;
+            _Anw.Save();
+            Assert.Equal(wien.Oid, Factory.XPO.GetEOByKey<Anwender>(new CYRIVOSession(), _Anw.Oid).VPContractProvider.GetContract(0, Heute)?.Oid);
         }
 
         [Fact]
@@ -372,6 +380,7 @@ namespace CyrivoCore.Tests
         {
             // cash only today: a back-dated fee (in a session of its own) is refused, nothing of it is stored
             EASonstHonorar rueckdatiert = FinanzMinister.Finanz.NewHonorar(Factory.XPO.GetEOByKey<Anwender>(new CYRIVOSession(), _Anw.Oid));
+            rueckdatiert.Rabatt = 10m;   // a discount typed before the amount
             rueckdatiert.Bezeichnung = "Kurs"; rueckdatiert.Betrag = 240m; rueckdatiert.Buchungskreis = (int)Zahlart.Bar;
             rueckdatiert.Einnahme.BezahltdatumPlan = Heute.AddDays(-2);
             Assert.ThrowsAny<Exception>(() => rueckdatiert.Einnahme.BringToBook());
@@ -491,13 +500,18 @@ namespace CyrivoCore.Tests
             zweiter.ProfessionName = "Physiotherapie";
             zweiter.Save();
             Assert.NotEqual(person.Oid, zweiter.Oid);
+            Assert.Single(UserMinister.ListOfAllUsers());
             UserMinister.CreateIdentity(person, zweiter, "lang", "Geheim2").AddRole("Owner");
+            Assert.Equal(2, UserMinister.ListOfAllUsers().Count);
 
             pSerieMitBehandlung(pPos(Anwender.GetPrivatePreisliste(_Anw.Oid), "KG", 40m), out _);
             UserMinister.Login("lang", "Geheim2");
             Anwender lang = UserMinister.CurrentAnwender;
             Assert.Equal(zweiter.Oid, lang.Oid);
             Assert.Equal("Physiotherapie", UserMinister.CurrentUserIdentity.ProfessionName);
+            // only the administrator gives a user the finance role
+            UserIdentity buchhaltung = UserMinister.CreateIdentity(person, zweiter, "buch", "Geheim3");
+            Assert.Throws<UserMinisterException>(() => buchhaltung.AddRole("Accountancy"));
             var s2 = new CYRIVOSession();
             lang = Factory.XPO.GetEOByKey<Anwender>(s2, lang.Oid);
             pSerieMitBehandlung(pPos(Anwender.GetPrivatePreisliste(lang.Oid), "ET", 50m), out _);
