@@ -102,6 +102,8 @@ namespace CyrivoBase.Tests
             Assert.Equal((4, 5, PostHelper.MaxPLZLength), (PostHelper.GetPLZLengthByISOA3("AUT"), PostHelper.GetPLZLengthByISOA3("DEU"), PostHelper.GetPLZLengthByISOA3("USA")));
             Assert.Equal((true, false), (PostHelper.GetPLZIsAlfaNumeric("GBR"), PostHelper.GetPLZIsAlfaNumeric("AUT")));
             Assert.Equal((true, false), (PostHelper.GetPLZIsConst("DEU"), PostHelper.GetPLZIsConst("USA")));
+            // British and Dutch codes hold letters and a space: "SW1A 1AA", "1234 AB"
+            Assert.Equal((PostHelper.MaxPLZLength, PostHelper.MaxPLZLength, false), (PostHelper.GetPLZLengthByISOA3("GBR"), PostHelper.GetPLZLengthByISOA3("NLD"), PostHelper.GetPLZIsConst("NLD")));
 
             pMakeList("Post_XXX.sqlite");
             pMakeList("Post_AUT.sqlite", "1010|Wien");
