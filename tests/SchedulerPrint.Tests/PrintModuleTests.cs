@@ -118,6 +118,10 @@ namespace SchedulerPrint.Tests {
             // an end before the start runs over midnight
             Enter("_BarEditItemTimeTo", new DateTime(1, 1, 1, 9, 0, 0));
             Assert.Equal(TimeSpan.FromHours(33), ((ReportDailyStyle)_F.Preview.Report).VisibleTime.End);
+            // a cleared end prints to midnight
+            Enter("_BarEditItemTimeTo", null);
+            Enter("_BarEditItemTimeFrom", new DateTime(1, 1, 1, 8, 0, 0));
+            Assert.Equal(TimeSpan.FromHours(24), ((ReportDailyStyle)_F.Preview.Report).VisibleTime.End);
 
             // room 1 from Monday to Friday, two days a page
             Enter("_BarEditItemDateVon", _F.Monday);
@@ -128,6 +132,11 @@ namespace SchedulerPrint.Tests {
             Assert.Equal(3, Pages.Count);
             Assert.Equal(new[] { "Raum 1", Day(0), Day(1) }, Pages[0].Texts.Where(t => t == "Raum 1" || t.Contains(", ")));
             Assert.Contains("KLEIN Eva (1) 10:00-10:50", Pages[0].Texts);
+            // a start on the day after the end takes the end along
+            Enter("_BarEditItemDateVon", _F.Monday.AddDays(5));
+            Assert.Equal(_F.Monday.AddDays(5), _F.Edit("_BarEditItemDateBis").EditValue);
+            Enter("_BarEditItemDateVon", _F.Monday);
+            Enter("_BarEditItemDateBis", _F.Monday.AddDays(4));
         }
 
         [Fact]
@@ -148,6 +157,10 @@ namespace SchedulerPrint.Tests {
             resources.SelectedIndex = resources.Properties.Items.FindIndex(i => i.Description == "Huber");
             Assert.Contains("GRUBER Paul (1) 8:00-8:50", Pages[0].Texts);
             Assert.DoesNotContain(Pages.SelectMany(p => p.Texts), t => t.StartsWith("MUSTER"));
+            // a start on the day after the end takes the end along
+            Enter("_BarEditItemDateVon", _F.Monday.AddDays(14));
+            Assert.Equal(_F.Monday.AddDays(14), _F.Edit("_BarEditItemDateBis").EditValue);
+            Enter("_BarEditItemDateVon", _F.Monday);
             Enter("_BarEditItemDateBis", _F.Monday.AddDays(6));
         }
 
