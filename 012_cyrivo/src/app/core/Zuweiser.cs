@@ -1,147 +1,50 @@
-using System;
 using DevExpress.Xpo;
 using cyrivo.xpo;
 
 namespace cyrivo.app.core
 {
 	/// <summary>
-	/// Doctor wrapping a Person; name fields and providers are delegated to that person.
+	/// Ein Zuweiser eines Anwenders: ein Arzt oder eine Krankenanstalt, deren Angaben er weitergibt.
 	/// </summary>
-	public class Arzt : PersonDekorierer, IZuweiser, IAdressProvider, IKontaktProvider
+	public class Zuweiser : CYRIVOObject
 	{
-		protected Arzt(Session session)
-			: base(session)
+		protected Zuweiser(Session session) : base(session) { }
+
+		[Association, Persistent("FK_Anwender")]
+		public Anwender Anwender
 		{
+			get { return GetParent<Anwender>(); }
+			set { SetParent<Anwender>(value); }
 		}
 
-		#region properties
-
-		[Size(6)]
-		public string VPNr
+		[Association, Persistent("FK_Arzt")]
+		public Arzt Arzt
 		{
-			get { return GetValue<string, VPNr>(); }
-			set { SetValue<VPNr>(value); }
+			get { return GetParent<Arzt>(); }
+			set { SetParent<Arzt>(value); }
 		}
 
-		public int? FACHID
+		[Association, Persistent("FK_KrankenAnstalt")]
+		public KrankenAnstalt KrankenAnstalt
 		{
-			get { return GetValue<int?, FACHID>(); }
-			set { SetValue<FACHID>(value); }
+			get { return GetParent<KrankenAnstalt>(); }
+			set { SetParent<KrankenAnstalt>(value); }
 		}
 
-		#region IAdressProvider Members
-
-		[NonPersistent]
-		public string Adresse
+		private IZuweiser pZuweiser
 		{
-			get
-			{
-				if (Person == null) return "";
-				// The practice address is preferred; the home address is the fallback when it is
-				// empty.
-				Adresse myAdresse = Person.AdressProvider.GetAdresseOrNew(typeof(Praxisadresse).Name);
-				if (myAdresse.IsEmpty == false) return myAdresse.FullAdresse;
-				return Person.WohnAdresse.FullAdresse;
-			}
+			get { return (IZuweiser)Arzt ?? KrankenAnstalt; }
 		}
 
-		#endregion
+		public string FullName => pZuweiser?.FullName ?? "";
+		public string Adresse => pZuweiser?.Adresse ?? "";
+		public string Telefon => pZuweiser?.Telefon ?? "";
+		public string VPNr => pZuweiser?.VPNr;
+		public FACH FACH => pZuweiser?.FACH;
 
-
-
-		#region IKontaktProvider Members
-
-		[NonPersistent]
-		public string Telefon
+		public override string ToString()
 		{
-			get
-			{
-				if (Person == null) return "";
-				// A missing phone entry becomes an empty string.
-				return helper.String.IfNull(Person.KontaktProvider.GetKontaktOrNew(typeof(Telefon).Name));
-			}
-		}
-		#endregion
-
-		[NonPersistent]
-		public FACH FACH
-		{
-			get
-			{
-				// A null FACHID compares false here, so both null and non-positive IDs return
-				// null.
-				if (FACHID > 0)
-				{
-					return FACHList.GetFACHbyID((int)FACHID);
-				}
-				else
-				{
-					return null;
-				}
-			}
-			set
-			{
-				// Assigning null clears the stored ID.
-				if (value != null)
-				{
-					FACHID = value.ID;
-				}
-				else
-				{
-					FACHID = null;
-				}
-			}
-		}
-
-		protected override IPerson IPerson { get { return Person; } }
-		#endregion
-
-		#region associations
-
-		#region IZuweiser Members
-
-		int IZuweiser.Oid { get { return Oid; } }
-
-		#endregion
-
-		[Association, Persistent("FK_Person")]
-		public Person Person { get { return GetParent<Person>(); } set { if (IsLoading == false && Person != null) throw new CYRIVOObjectException("Bereits zugeordnet!"); SetParent<Person>(value); } }
-		[Association(typeof(Zuweiser))]
-		private CYRIVOCollection Coll_Zuweiser { get { return GetChildren(typeof(Zuweiser)); } }
-
-		#endregion associations
-	}
-
-
-	public class VPNr : PropertyBaseStringNumeric
-	{
-		protected VPNr()
-		{
-			AddValidation(typeof(ValidationVPNr).Name);
-		}
-
-		/// <summary>
-		/// Fixed placeholder numbers for doctors with no or an unknown number; any other enum value
-		/// throws.
-		/// </summary>
-		public static string GetDefaultVPNr(DefaultVPNr defaultVPNr)
-		{
-			switch (defaultVPNr)
-			{
-				case DefaultVPNr.WahlarztOhneVPNr:
-					return "401988";
-				case DefaultVPNr.UnbekannteVPNr:
-					return "402000";
-				default:
-					throw new ArgumentOutOfRangeException("defaultVPNr");
-			}
-		}
-	}
-
-	public class FACHID : PropertyBaseInt
-	{
-		public FACHID()
-		{
+			return FullName;
 		}
 	}
 }
