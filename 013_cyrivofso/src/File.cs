@@ -596,17 +596,17 @@ namespace cyrivo.fso
             {
                 // Asked only when a target already exists. A fresh destination is copied or moved
                 // without consulting the handler.
-                var eNE_N = pRaiseOnCopyMoveReplace(destfilefolder.Path);
+                var replaceMode = pRaiseOnCopyMoveReplace(destfilefolder.Path);
 
                 //donot overwrite
-                if (eNE_N == enFileFolderReplaceMode.Never)
+                if (replaceMode == enFileFolderReplaceMode.Never)
                 {
                     pRaiseOnCopyMoveComplete(destfilefolder.Path, enFileFolderCopyMoveResult.Skipped);
                     return enFileFolderOperationSucceed.AbortedOperation;
                 }
 
                 //select only newer
-                if (eNE_N == enFileFolderReplaceMode.New)
+                if (replaceMode == enFileFolderReplaceMode.New)
                 {
                     //propably recalc FileInformation
 

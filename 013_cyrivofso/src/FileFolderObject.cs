@@ -893,31 +893,31 @@ namespace cyrivo.fso
 					p.Start();
 					successed = enFileFolderOperationSucceed.Succeeded;
 				}
-				catch (Win32Exception themessage)
+				catch (Win32Exception ex)
 				{
 					// Maps the native Win32 error code to a result; codes not listed here are
 					// reported as COMException.
-					if (themessage.NativeErrorCode == 2 || themessage.NativeErrorCode == 3)
+					if (ex.NativeErrorCode == 2 || ex.NativeErrorCode == 3)
 					{
 						successed = enFileFolderOperationSucceed.FileOrDirNotFound;
 					}
-					else if (themessage.NativeErrorCode == 5)
+					else if (ex.NativeErrorCode == 5)
 					{
 						successed = enFileFolderOperationSucceed.UnauthorizedAccess;
 					}
-					else if (themessage.NativeErrorCode == 8)
+					else if (ex.NativeErrorCode == 8)
 					{
 						successed = enFileFolderOperationSucceed.OutOfMemory;
 					}
-					else if (themessage.NativeErrorCode == 11)
+					else if (ex.NativeErrorCode == 11)
 					{
 						successed = enFileFolderOperationSucceed.BadFormat;
 					}
-					else if (themessage.NativeErrorCode == 26)
+					else if (ex.NativeErrorCode == 26)
 					{
 						successed = enFileFolderOperationSucceed.SharingViolation;
 					}
-					else if (themessage.NativeErrorCode == 27 || themessage.NativeErrorCode == 31)
+					else if (ex.NativeErrorCode == 27 || ex.NativeErrorCode == 31)
 					{
 						successed = enFileFolderOperationSucceed.InvalidFileAssociation;
 					}

@@ -423,7 +423,7 @@ namespace cyrivo.fso
         {
           ffos = cyrivo.fso.File.fDelete(item.FullPath, false);
         }
-        if (0 != ffos)
+        if (ffos != enFileFolderOperationSucceed.Succeeded)
           _return = ffos;
       }
       return _return;
@@ -754,7 +754,7 @@ namespace cyrivo.fso
           destFolderNew = new Folder(destfolder + System.IO.Path.DirectorySeparatorChar.ToString() + fileItem.Name);
           _ffos = destFolderNew.Create();
           // A folder that could not be created is reported, and its subtree is not copied.
-          if (0 != _ffos)
+          if (_ffos != enFileFolderOperationSucceed.Succeeded)
           {
             OnCopyMoveError(new CopyMoveErrorEventArgs(fileItem.Path, destFolderNew.Path, fileItem.Name, fileItem.Size, fileItem.Index, _ffos, enFileFolderItemType.Folder));
           }
@@ -792,7 +792,7 @@ namespace cyrivo.fso
               // item's tree index.
               _CopyMoveIndex = fileItem.Index;
               _ffos = file.Copy(destfolder);
-              if (0 != _ffos)
+              if (_ffos != enFileFolderOperationSucceed.Succeeded)
               {
                 OnCopyMoveError(new CopyMoveErrorEventArgs(file.Path, destfolder.Path, file.Name, fileItem.Size, fileItem.Index, _ffos, enFileFolderItemType.File));
               }

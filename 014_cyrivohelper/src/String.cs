@@ -633,10 +633,9 @@ public static class String
         }
         int i = 0;
         int j = 0;
-        string src = source; ;
         string result = string.Empty;
 
-        j = src.IndexOf(find);
+        j = source.IndexOf(find);
         int loops = -1;
         int numberOfReplacements = 0;
         while (j != -1)
@@ -646,7 +645,7 @@ public static class String
             {
                 result = result + source.Substring(i, j - i) + replacement;
                 i = j + 1; //start right after the end
-                j = src.IndexOf(find, i);
+                j = source.IndexOf(find, i);
                 numberOfReplacements++;
                 if (count > -1 && numberOfReplacements >= count)
                 {
@@ -657,7 +656,7 @@ public static class String
             { //just add the skipped replacement
                 result = result + source.Substring(i, j - i + 1);
                 i = j + 1; //start right after the end
-                j = src.IndexOf(find, i);
+                j = source.IndexOf(find, i);
             }
         }
         if (i < source.Length)
@@ -811,11 +810,10 @@ public static class String
     public static int CharCount(string src, char find)
     {
         int res = 0;
-        string s = src;
-        for (int i = 0; i < s.Length; i++)
+        for (int i = 0; i < src.Length; i++)
         {
             // Exact, case-sensitive char comparison.
-            if (s[i] == find)
+            if (src[i] == find)
                 res = res + 1;
         }
         return res;

@@ -418,8 +418,6 @@ namespace cyrivo.helper.list
         {
             if (this.Removed != null)
             {
-                T[] removedObjects = new T[removed.Count];
-                removed.CopyTo((T[])removedObjects, 0);
                 // Handlers receive the list object that was passed in.
                 Removed(this, new EventArgs<IEnumerable<T>>(removed));
             }

@@ -31,13 +31,13 @@ namespace cyrivo.app.list {
     public IDbConnection Connection => _Connection;
 
     public IDataAdapter DataAdapterSelect {
-      get { return new SQLiteDataAdapter($"SELECT * FROM Daten", (SQLiteConnection)_Connection); }
+      get { return new SQLiteDataAdapter($"SELECT * FROM Daten", _Connection); }
     }
 
     public IDataAdapter DataAdapterInsert( string[] columns) {
       // Column names are double-quoted so names with spaces or reserved words still work; the
       // command builder derives the INSERT from this SELECT.
-      SQLiteDataAdapter sqlDA = new SQLiteDataAdapter($"SELECT \"{string.Join("\", \"", columns)}\" FROM Daten", (SQLiteConnection)_Connection);
+      SQLiteDataAdapter sqlDA = new SQLiteDataAdapter($"SELECT \"{string.Join("\", \"", columns)}\" FROM Daten", _Connection);
       SQLiteCommandBuilder sqlCB = new SQLiteCommandBuilder(sqlDA);
       // true names the insert parameters after the columns.
       sqlDA.InsertCommand = sqlCB.GetInsertCommand(true);
