@@ -317,7 +317,7 @@ namespace cyrivo.winform
       // Interface-Methoden von CYRIVOBook
       //
       //-----------------------------------------------------------------
-      #region IWWWWinBook interface
+      #region IWinFormBook members
       void IWinFormBook.Activate()
       {
          OnBookActivating();
@@ -353,7 +353,7 @@ namespace cyrivo.winform
       //
       // Interface-Methoden von CYRIVOWinXO
       //
-      #region IWWWWinXO interface
+      #region IWinFormBook members
       //-----------------------------------------------------------------
       public bool Save()
       {

@@ -215,7 +215,7 @@ namespace cyrivo.winform
             }
             // Dock is set only after all panels are added.
             ahc.Dock = (DockStyle)ahc.Tag;
-            ahc.Name = (string)"hideContainer"+ ahc.Tag.ToString();
+            ahc.Name = "hideContainer"+ ahc.Tag.ToString();
         }
 
         public void ReStoreAllRootPanels()

@@ -16,7 +16,7 @@ namespace cyrivo.winform {
       get {
         // The nested holder's static constructor means the instance is only created the first time
         // this property is read.
-        return NestedUser._Instance;
+        return Nested._Instance;
       }
     }
 
@@ -113,8 +113,8 @@ namespace cyrivo.winform {
       return xoStrings;
     }
 
-    private class NestedUser {
-      static NestedUser() { }
+    private class Nested {
+      static Nested() { }
 
       internal static readonly XOSelector _Instance = new XOSelector();
     }

@@ -203,7 +203,7 @@ namespace cyrivo.xo
             }
         }
 
-        #region MindControl - Eigenschaft
+        #region FindControl - Eigenschaft
         public Control this[string propertyName]
         {
             // Searches by control Name through nested containers, depth first, returning the first
@@ -749,10 +749,10 @@ namespace cyrivo.xo
             {
                 foreach (Control ctrl in controlCollection)
                 {
-                    GridControl GC = ctrl as GridControl;
-                    if (GC != null)
+                    GridControl grid = ctrl as GridControl;
+                    if (grid != null)
                     {
-                        GC.MenuManager = manager;
+                        grid.MenuManager = manager;
                         // The walk ends at the first grid or editor found, so only that one
                         // control gets the ribbon's menu manager.
                         return;
