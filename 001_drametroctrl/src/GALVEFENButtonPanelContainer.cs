@@ -257,7 +257,7 @@ namespace drametro.ctrl
                 StopHelpGuide();
             else if (keyData == Keys.F1)
             {
-                OneTickTimer t = new OneTickTimer(() =>
+                new OneTickTimer(() =>
                 {
                     StartHelpGuide();
                 });

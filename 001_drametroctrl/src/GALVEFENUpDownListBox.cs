@@ -409,7 +409,7 @@ namespace drametro.ctrl
 
         #endregion
 
-        #region AlleMÃ¶glichenEvents
+        #region AlleMöglichenEvents
 
         #region Up-/ Down-Functions
 
@@ -752,7 +752,7 @@ namespace drametro.ctrl
         }
 
         /// <summary>
-        /// Gibt bei sichtbarem Item true zurĂĽck
+        /// Gibt bei sichtbarem Item true zurück
         /// </summary>
         private bool pIsItemVisible(int itemIndex)
         {

@@ -19,7 +19,7 @@ namespace drametro.ctrl
         #region Declarations
 
 
-        private int _CurentLessonIdCore = 0;
+        private int _CurrentLessonIndex = 0;
         private IAdornerUIManagerProvider _AdornerUIManagerProvider;
         private List<Tuple<object, string, GuideFlyoutLocation>> _Tutorial;
         private bool _FirstStartDone = false;
@@ -36,12 +36,12 @@ namespace drametro.ctrl
 
         #endregion Declarations
 
-        public GuideFlyoutPanel(IAdornerUIManagerProvider am, List<Tuple<object, string, GuideFlyoutLocation>> tutorial)
+        public GuideFlyoutPanel(IAdornerUIManagerProvider adornerUIManagerProvider, List<Tuple<object, string, GuideFlyoutLocation>> tutorial)
         {
 
             InitializeComponent();
 
-            _AdornerUIManagerProvider = am;
+            _AdornerUIManagerProvider = adornerUIManagerProvider;
             _Tutorial = tutorial;
 
             pInitializeNavigator(tutorial.Count);
@@ -79,7 +79,7 @@ namespace drametro.ctrl
         {
             get
             {
-                return _CurentLessonIdCore;
+                return _CurrentLessonIndex;
             }
         }
 
@@ -94,7 +94,7 @@ namespace drametro.ctrl
             for (int i = 0; i < count; i++)
             {
                 _Navigator.Buttons.Add(new WindowsUIButton("Button", ButtonImages.NavigationButton_10x10, 0,
-     ImageLocation.Default, ButtonStyle.CheckButton, "", false, -1, true, null, true, i == _CurentLessonIdCore, true, null,
+     ImageLocation.Default, ButtonStyle.CheckButton, "", false, -1, true, null, true, i == _CurrentLessonIndex, true, null,
      null, 1, false, false));
 
             }
@@ -117,7 +117,7 @@ namespace drametro.ctrl
             _AdornerUIManagerProvider.AdornerUIManager.ShowGuides = DefaultBoolean.True;
 
             // Resumes at the last shown step. An empty tutorial list leaves no step to show.
-            pSetLesson(_CurentLessonIdCore);
+            pSetLesson(_CurrentLessonIndex);
 
         }
         
@@ -129,17 +129,17 @@ namespace drametro.ctrl
         private void pSetLesson(int index)
         {
 
-            _CurentLessonIdCore = index;
+            _CurrentLessonIndex = index;
             // Expects the manager's first element to be a Guide, and an index within the tutorial
             // list.
             Guide guide = _AdornerUIManagerProvider.AdornerUIManager.Elements[0] as Guide;
 
-            guide.TargetElement = _Tutorial[_CurentLessonIdCore].Item1;
+            guide.TargetElement = _Tutorial[_CurrentLessonIndex].Item1;
 
             _AdornerUIManagerProvider.HelpGuideSelectedElementChanging(guide.TargetElement);
 
-            guide.Properties.FlyoutLocation = _Tutorial[_CurentLessonIdCore].Item3;
-            LabelText = _Tutorial[_CurentLessonIdCore].Item2;
+            guide.Properties.FlyoutLocation = _Tutorial[_CurrentLessonIndex].Item3;
+            LabelText = _Tutorial[_CurrentLessonIndex].Item2;
 
         }
 
@@ -165,15 +165,15 @@ namespace drametro.ctrl
             if (_AdornerUIManagerProvider.AdornerUIManager.ShowGuides != DefaultBoolean.True)
                 return;
 
-            _CurentLessonIdCore--;
+            _CurrentLessonIndex--;
             // Wraps from the first step to the last.
-            if (_CurentLessonIdCore < 0)
-                _CurentLessonIdCore = _Navigator.Buttons.Count - 1;
+            if (_CurrentLessonIndex < 0)
+                _CurrentLessonIndex = _Navigator.Buttons.Count - 1;
 
             // Checking the dot raises ButtonChecked, and that handler calls pSetLesson, which
             // moves the guide and text. The index is set first, so the handler sees the same
             // value.
-            _Navigator.Buttons[_CurentLessonIdCore].Properties.Checked = true;
+            _Navigator.Buttons[_CurrentLessonIndex].Properties.Checked = true;
 
         }
 
@@ -189,13 +189,13 @@ namespace drametro.ctrl
             if (_AdornerUIManagerProvider.AdornerUIManager.ShowGuides != DefaultBoolean.True)
                 return;
 
-            _CurentLessonIdCore++;
+            _CurrentLessonIndex++;
 
             // Wraps from the last step back to the first.
-            if (_CurentLessonIdCore > _Navigator.Buttons.Count - 1)
-                _CurentLessonIdCore = 0;
+            if (_CurrentLessonIndex > _Navigator.Buttons.Count - 1)
+                _CurrentLessonIndex = 0;
 
-            _Navigator.Buttons[_CurentLessonIdCore].Properties.Checked = true;
+            _Navigator.Buttons[_CurrentLessonIndex].Properties.Checked = true;
 
         }
 

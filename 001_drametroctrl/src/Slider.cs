@@ -110,7 +110,7 @@ namespace drametro.ctrl {
     }
 
     public override string EditorTypeName {
-      get { return "BottomSlider"; }
+      get { return RepositoryItemSlider.EditorName; }
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -123,9 +123,7 @@ namespace drametro.ctrl {
     /// pointer.
     /// </summary>
     protected override void OnMouseDown(MouseEventArgs e) {
-      //https://cyrivo.devexpress.com/Support/Center/Question/Q229201/25-1-3-set-editvalue-in-slider-editor-seems-not-to-work
       Int32 value = this.pGetValueUnderPoint(e.X);
-      //https://cyrivo.devexpress.com/Support/Center/Question/Q230465/resetting-editvalue
       if (value != this.Value)
         this.Value = value;
       base.OnMouseDown(e);
@@ -137,9 +135,7 @@ namespace drametro.ctrl {
       int width = this.Width;
 
       int position = MouseX - 10;
-      Int32 ret = (Int32)System.Math.Round(((Double)position / (width - 20)) * this.Properties.Range + this.Properties.Minimum);
-
-      return ret;
+      return (Int32)System.Math.Round(((Double)position / (width - 20)) * this.Properties.Range + this.Properties.Minimum);
     }
   }
   #endregion

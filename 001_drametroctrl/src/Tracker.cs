@@ -69,7 +69,7 @@ namespace drametro.ctrl {
     }
 
     public override string EditorTypeName {
-      get { return "BottomTracker"; }
+      get { return RepositoryItemTracker.EditorName; }
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -104,7 +104,7 @@ namespace drametro.ctrl {
         using (Pen pen = new Pen(Color.FromArgb(50, 88, 134), 2f)) {
           // The blend replaces the constructor's red-to-green pair. The cast throws if the
           // ViewInfo is not a TrackerViewInfo.
-          linearGradientBrush.InterpolationColors = ((TrackerViewInfo)(object)e.ViewInfo).Item.The3Colors;
+          linearGradientBrush.InterpolationColors = ((TrackerViewInfo)e.ViewInfo).Item.The3Colors;
           e.Graphics.FillRectangle(linearGradientBrush, rect);
           e.Graphics.DrawRectangle(pen, rect);
         }

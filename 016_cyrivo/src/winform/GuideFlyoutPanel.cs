@@ -19,7 +19,7 @@ namespace cyrivo.winform
     {
         private ExtensionBase _ExtensionBase;
         private List<Tuple<object, string, GuideFlyoutLocation>> _Tutorial;
-        private int _CurentLessonIdCore;
+        private int _CurrentLessonIndex;
 
         private IContainer components;
         private WindowsUIButtonPanel _Navigator;
@@ -52,15 +52,15 @@ namespace cyrivo.winform
 
         public int CurrentLessonIndex
         {
-            get { return _CurentLessonIdCore; }
+            get { return _CurrentLessonIndex; }
         }
 
         private void pInitializeNavigator(int count)
         {
             for (int index = 0; index < count; index++)
             {
-                // _CurentLessonIdCore is still 0 here, so only the first marker starts checked.
-                this._Navigator.Buttons.Add(new WindowsUIButton("Button", ButtonImages.NavigationButton_10x10, 0, ImageLocation.Default, ButtonStyle.CheckButton, "", false, -1, true, null, true, index == _CurentLessonIdCore, true, null, null,1,false,false));
+                // _CurrentLessonIndex is still 0 here, so only the first marker starts checked.
+                this._Navigator.Buttons.Add(new WindowsUIButton("Button", ButtonImages.NavigationButton_10x10, 0, ImageLocation.Default, ButtonStyle.CheckButton, "", false, -1, true, null, true, index == _CurrentLessonIndex, true, null, null,1,false,false));
             }
         }
         private bool __FirstStartDone;
@@ -75,7 +75,7 @@ namespace cyrivo.winform
             _ExtensionBase.AdornerUIManager.ShowGuides = DevExpress.Utils.DefaultBoolean.True;
             // Resumes at the current step, because Stop does not reset it. The tutorial must hold
             // at least one step, or _Tutorial[0] is out of range.
-            pSetLesson(_CurentLessonIdCore);
+            pSetLesson(_CurrentLessonIndex);
         }
         private void pOnNavigatorButtonChecked(object sender, ButtonEventArgs e)
         {
@@ -83,12 +83,12 @@ namespace cyrivo.winform
         }
         private void pSetLesson(int index)
         {
-            _CurentLessonIdCore = index;
+            _CurrentLessonIndex = index;
             // Expects the first adorner element to be a Guide.
             var g = _ExtensionBase.AdornerUIManager.Elements[0] as Guide;
-            g.TargetElement = _Tutorial[_CurentLessonIdCore].Item1;
-            g.Properties.FlyoutLocation = _Tutorial[_CurentLessonIdCore].Item3;
-            LabelText = _Tutorial[_CurentLessonIdCore].Item2;
+            g.TargetElement = _Tutorial[_CurrentLessonIndex].Item1;
+            g.Properties.FlyoutLocation = _Tutorial[_CurrentLessonIndex].Item3;
+            LabelText = _Tutorial[_CurrentLessonIndex].Item2;
         }
         private void pOnSkipButtonClick(object sender, EventArgs e)
         {
@@ -109,14 +109,14 @@ namespace cyrivo.winform
             {
                 return;
             }
-            _CurentLessonIdCore--;
-            if (_CurentLessonIdCore < 0)
+            _CurrentLessonIndex--;
+            if (_CurrentLessonIndex < 0)
             {
-                _CurentLessonIdCore = _Navigator.Buttons.Count - 1;
+                _CurrentLessonIndex = _Navigator.Buttons.Count - 1;
             }
             // Checking the marker raises the navigator's ButtonChecked event, whose handler calls
             // pSetLesson to move the guide and change the text.
-            _Navigator.Buttons[_CurentLessonIdCore].Properties.Checked = true;
+            _Navigator.Buttons[_CurrentLessonIndex].Properties.Checked = true;
         }
         private void pOnNextButtonClick(object sender, EventArgs e)
         {
@@ -128,13 +128,13 @@ namespace cyrivo.winform
             {
                 return;
             }
-            _CurentLessonIdCore++;
+            _CurrentLessonIndex++;
             // Wraps around: with four steps, Next from step 3 returns to step 0.
-            if (_CurentLessonIdCore > _Navigator.Buttons.Count - 1)
+            if (_CurrentLessonIndex > _Navigator.Buttons.Count - 1)
             {
-                _CurentLessonIdCore = 0;
+                _CurrentLessonIndex = 0;
             }
-            _Navigator.Buttons[_CurentLessonIdCore].Properties.Checked = true;
+            _Navigator.Buttons[_CurrentLessonIndex].Properties.Checked = true;
         }
 
         protected override void Dispose(bool disposing)
