@@ -24,8 +24,8 @@ namespace drametro.helper
     public static CalendarWeek CalendarWeekEU(DateTime date)
     {
       int year = date.Year;
-      DateTime firstMonday = CalenderWeekFirstMondayEU(year);
-      DateTime firstMondayOfNextYear = CalenderWeekFirstMondayEU(year + 1);
+      DateTime firstMonday = CalendarWeekFirstMondayEU(year);
+      DateTime firstMondayOfNextYear = CalendarWeekFirstMondayEU(year + 1);
 
       // check to see if it belongs to next year
       if (date >= firstMondayOfNextYear)
@@ -37,14 +37,14 @@ namespace drametro.helper
 
       // Early January before the first Monday belongs to the last week of the previous year.
       // Example: 1 January 2021 is week 53 of 2020.
-      return new CalendarWeek(CalenderWeekCountEU(year - 1), year - 1);
+      return new CalendarWeek(CalendarWeekCountEU(year - 1), year - 1);
     }
 
     /// <summary>
     /// Week 1 is the week containing 4 January. For 2020, 4 January is a Saturday (6), so the week
     /// starts on Monday 30 December 2019.
     /// </summary>
-    public static DateTime CalenderWeekFirstMondayEU(int year)
+    public static DateTime CalendarWeekFirstMondayEU(int year)
     {
       DateTime date = new DateTime(year, 1, 4);
       int dayOfWeek = DayOfWeekEU(date);
@@ -55,7 +55,7 @@ namespace drametro.helper
 
     public static DateTime CalendarWeekStartEU(int year, int calendarWeek)
     {
-      DateTime firstMonday = CalenderWeekFirstMondayEU(year);
+      DateTime firstMonday = CalendarWeekFirstMondayEU(year);
       // calendarWeek is not checked. Values past the year's count roll into the next year.
       DateTime weekStart = firstMonday.AddDays((calendarWeek - 1) * 7);
       return weekStart;
@@ -66,10 +66,10 @@ namespace drametro.helper
       return CalendarWeekStartEU(calendarWeek.Year, calendarWeek.Week);
     }
 
-    public static int CalenderWeekCountEU(int year)
+    public static int CalendarWeekCountEU(int year)
     {
-      DateTime firstMonday = CalenderWeekFirstMondayEU(year);
-      DateTime firstMondayOfNextYear = CalenderWeekFirstMondayEU(year + 1);
+      DateTime firstMonday = CalendarWeekFirstMondayEU(year);
+      DateTime firstMondayOfNextYear = CalendarWeekFirstMondayEU(year + 1);
       var days = firstMondayOfNextYear.Subtract(firstMonday);
       // The span between two first Mondays is always a multiple of 7, giving 52 or 53.
       return days.Days / 7;
@@ -126,7 +126,7 @@ namespace drametro.helper
 
     public static bool IsBeginOfHour( DateTime time )
     {
-      return time.Ticks % new TimeSpan(1, 0, 0).Ticks == 0;
+      return time.Ticks % TimeSpan.TicksPerHour == 0;
     }
 
     public static DateTime Min( DateTime date1, DateTime date2 )

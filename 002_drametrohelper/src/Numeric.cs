@@ -309,8 +309,6 @@ namespace drametro.helper
         {
             if (!value1.HasValue || !value2.HasValue) return false;
 
-            if (!value1.HasValue || !value2.HasValue) return false;
-
             // The test is inclusive: 1.0 and 1.000001 differ by exactly the tolerance and count as
             // equal.
             return (Math.Abs(value1.Value - value2.Value) <= epsilon);
@@ -412,8 +410,6 @@ namespace drametro.helper
 
         public static bool IsEqual(float? value1, float? value2, float epsilon)
         {
-            if (!value1.HasValue || !value2.HasValue) return false;
-
             if (!value1.HasValue || !value2.HasValue) return false;
 
             // Inclusive like the double version. 2.0f and 2.0005f count as equal.

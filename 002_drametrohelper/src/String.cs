@@ -256,7 +256,7 @@ namespace drametro.helper
 
             index += trennstring.Length;
 
-            return src.Substring(index); ;
+            return src.Substring(index);
         }
 
         /// <summary>
@@ -670,9 +670,7 @@ namespace drametro.helper
         {
             int count = 0;
 
-            string source = src;
-
-            foreach (char c in source)
+            foreach (char c in src)
             {
                 if (c == find)
                     count++;
@@ -703,11 +701,11 @@ namespace drametro.helper
         /// </summary>
         public static bool CharIsAtoZ(char c)
         {
-            // The result is upper case despite the variable name. Letters are folded with the
-            // invariant culture, and only the ASCII range A to Z passes, so umlauts return false.
-            char lowerCasedChar = Char.ToUpper(c, CultureInfo.InvariantCulture);
+            // Letters are folded to upper case with the invariant culture, and only the ASCII range
+            // A to Z passes, so umlauts return false.
+            char upperCasedChar = Char.ToUpper(c, CultureInfo.InvariantCulture);
 
-            if (lowerCasedChar >= 'A' && lowerCasedChar <= 'Z')
+            if (upperCasedChar >= 'A' && upperCasedChar <= 'Z')
                 return true;
 
             return false;

@@ -264,7 +264,7 @@ namespace drametro.helper.list
 				pShrinkMapKeyToIndex(vValueStrip, vValueStripNew);
 				// Popped strips go to the redo stack in order, so Redo replays the latest undone
 				// edit first.
-				_ReDoStack.Push((List<Object>)vValueStrip);
+				_ReDoStack.Push(vValueStrip);
 			}
 			pRaiseUnDoEvents(vUndoEventsCollection);
 			return vUndoEventsCollection.Count>0;
@@ -279,9 +279,9 @@ namespace drametro.helper.list
 			int vChangedIndex = pCompareValueStrips(out isdifferentlength, oldValueStrip, redoValueStrip);
 			Object vOldValue = isdifferentlength?null:oldValueStrip[vChangedIndex];
 			Object vReDoValue = redoValueStrip[vChangedIndex];
-			string gCChangedValueKey = _MapKeyToIndex[vChangedIndex];
+			string vChangedValueKey = _MapKeyToIndex[vChangedIndex];
 			// bei Redo anders rum als beim Undo verkehrt herum
-			pCollectUnDoEventsOnlyOnce(redoEventsCollection, gCChangedValueKey, vReDoValue, vOldValue);
+			pCollectUnDoEventsOnlyOnce(redoEventsCollection, vChangedValueKey, vReDoValue, vOldValue);
 
 		}
 
@@ -302,7 +302,7 @@ namespace drametro.helper.list
 
 			for (int vi=0;vi<steps;vi++) {
 				if (_ReDoStack.Count==0) break;
-				List<Object> vReDoValueStrip = (List<Object>) _ReDoStack.Pop();
+				List<Object> vReDoValueStrip = _ReDoStack.Pop();
 				List<Object> vOldValueStrip = (List<Object>) Peek();
 				pCollectReDoEvent(vRedoEventsCollection, vReDoValueStrip, vOldValueStrip);
 				pGrowMapKeyToIndex(vReDoValueStrip, vOldValueStrip);
