@@ -19,14 +19,14 @@ namespace drametro.db.backupwriter
         static byte[] ReliablyReadAllBytes(string path)
         {
             byte[] bytes = ReadAllBytes(path);
-            byte[] nextBytes;
+            byte[] previousBytes;
             do
             {
-                nextBytes = bytes;
+                previousBytes = bytes;
                 System.Threading.Thread.Sleep(TimeSpan.FromMilliseconds(250));
                 bytes = ReadAllBytes(path);
             }
-            while (!bytes.SequenceEqual(nextBytes));
+            while (!bytes.SequenceEqual(previousBytes));
             return bytes;
         }
 

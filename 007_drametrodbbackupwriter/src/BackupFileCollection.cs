@@ -23,9 +23,9 @@ namespace drametro.db.backupwriter
                 // A file counts as a backup only if its name starts with the timestamp and carries
                 // at least one bracketed interval in minutes, e.g. "2024-01-02-03-04-05-[0][15]"
                 // has intervals 0 and 15 minutes.
-                Match dateString = (new Regex(@"^(\d{4}-\d{2}-\d{2}-\d{2}-\d{2}-\d{2})")).Match(Path.GetFileName(file));
-                MatchCollection intervalLengths = (new Regex(@"\[(\d+)\]")).Matches(Path.GetFileName(file));
-                if (dateString.Success && intervalLengths.Count > 0)
+                Match dateMatch = (new Regex(@"^(\d{4}-\d{2}-\d{2}-\d{2}-\d{2}-\d{2})")).Match(Path.GetFileName(file));
+                MatchCollection intervalMatches = (new Regex(@"\[(\d+)\]")).Matches(Path.GetFileName(file));
+                if (dateMatch.Success && intervalMatches.Count > 0)
                 {
                     // Names that match the pattern but fail to parse or read are skipped instead
                     // of aborting the scan.
@@ -35,8 +35,8 @@ namespace drametro.db.backupwriter
                         {
                             FilePath = file,
                             FileSize = new FileInfo(file).Length,
-                            CreationTime = DateTime.ParseExact(dateString.Groups[1].Value, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture),
-                            IntervalLengths = intervalLengths.Cast<Match>().Select(match => TimeSpan.FromMinutes(long.Parse(match.Groups[1].Value))).ToList()
+                            CreationTime = DateTime.ParseExact(dateMatch.Groups[1].Value, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture),
+                            IntervalLengths = intervalMatches.Cast<Match>().Select(match => TimeSpan.FromMinutes(long.Parse(match.Groups[1].Value))).ToList()
                         });
                     }
                     catch

@@ -18,7 +18,7 @@ namespace drametro.db.backupwriter
         public BackupIntervalCollection()
         {
             // Length 0 marks forced backups; its limit caps how many of those survive pruning.
-            Intervals.Add(new BackupInterval() { Length = new TimeSpan(0), Limit = 10 });
+            Intervals.Add(new BackupInterval() { Length = TimeSpan.Zero, Limit = 10 });
             Intervals.Add(new BackupInterval() { Length = TimeSpan.FromMinutes(15), Limit = 4});
             Intervals.Add(new BackupInterval() { Length = TimeSpan.FromMinutes(30), Limit = 4 });
             Intervals.Add(new BackupInterval() { Length = TimeSpan.FromHours(1), Limit = 4 });
