@@ -28,7 +28,7 @@ namespace devx.ctrl {
 		public ExternListEdit() : base() {
 			this.PreviewKeyDown += this.ExternListEdit_PreviewKeyDown;
 		}
-		public override string EditorTypeName { get { return "ExternListEdit"; } }
+		public override string EditorTypeName { get { return RepositoryItemExternListEdit.EditorName; } }
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public new RepositoryItemExternListEdit Properties { get { return base.Properties as RepositoryItemExternListEdit; } }
 		[Description("Legt die Datei mit den Listendaten fest.")]
@@ -38,9 +38,9 @@ namespace devx.ctrl {
 				// Reloads only when a non-empty file is replaced by a non-null one and a list
 				// exists. The first assignment loads nothing; LoadExternListSource builds the
 				// list.
-				string tmpp = this._DataSourceFile;
+				string oldDataSourceFile = this._DataSourceFile;
 				this._DataSourceFile = value;
-				if (!(String.IsNullOrEmpty(tmpp))) {
+				if (!(String.IsNullOrEmpty(oldDataSourceFile))) {
 					if (this.ExternList != null) {
 						if (value != null) {
 							this.ExternList.ReLoad();

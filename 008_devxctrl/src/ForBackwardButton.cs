@@ -127,7 +127,7 @@ namespace devx.ctrl {
 				// The left arrow sits 10 px past the left text's width. Without text it uses a
 				// seventh of the width: width 607 gives 86, so x = 96.
 				if (w == 0) {
-					w = (int)(this.Width / 7);
+					w = this.Width / 7;
 				}
 				sf.Alignment = StringAlignment.Near;
 				// A height of Height - 8 centers the arrow 4 px above the middle.
@@ -142,7 +142,7 @@ namespace devx.ctrl {
 					w = (int)e.Graphics.MeasureString(this._TextRight, this.Appearance.Font).Width;
 				}
 				if (w == 0) {
-					w = (int)(this.Width / 7);
+					w = this.Width / 7;
 				}
 				sf.Alignment = StringAlignment.Far;
 				// Mirror of the left arrow: the rectangle ends w + 10 px before the right edge,

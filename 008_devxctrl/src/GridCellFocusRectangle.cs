@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -58,7 +59,7 @@ namespace devx.ctrl
 
         private void pInvalidateFocusedCell()
         {
-            if (_GridView == null || _GridView.FocusedRowHandle == int.MinValue || _GridView.FocusedColumn == null) return;
+            if (_GridView == null || _GridView.FocusedRowHandle == GridControl.InvalidRowHandle || _GridView.FocusedColumn == null) return;
             GridCellInfo cell = ((GridViewInfo)_GridView.GetViewInfo()).GetGridCellInfo(_GridView.FocusedRowHandle, _GridView.FocusedColumn);
             if (cell != null) _GridView.GridControl.Invalidate(Rectangle.Inflate(cell.Bounds, 1, 1));
         }

@@ -231,12 +231,12 @@ namespace devx.ctrl
 
     private Rectangle pCalcButtonRect(GridColumnInfoArgs columnArgs, System.Drawing.Graphics gr)
     {
-      var ei = columnArgs.Bounds;
+      var bounds = columnArgs.Bounds;
       int innerElementsMinWidth = pCalcInnerElementsMinWidth(columnArgs, gr);
       // The button sits left of the header's inner elements with a 2px gap and is centred
       // vertically. Example: Right 200, inner width 20, 14x14 button, Y 0, Height 24 gives X =
       // 200-20-14-2 = 164 and Y = 0+12-7 = 5.
-      return new Rectangle(ei.Right - innerElementsMinWidth - _ButtonSize.Width - 2, ei.Y + ei.Height / 2 - _ButtonSize.Height / 2, _ButtonSize.Width, _ButtonSize.Height);
+      return new Rectangle(bounds.Right - innerElementsMinWidth - _ButtonSize.Width - 2, bounds.Y + bounds.Height / 2 - _ButtonSize.Height / 2, _ButtonSize.Width, _ButtonSize.Height);
     }
 
     private int pCalcInnerElementsMinWidth(GridColumnInfoArgs columnArgs, System.Drawing.Graphics gr)

@@ -119,8 +119,7 @@ namespace devx.ctrl
 
     private RepositoryItem pGetCellEditor(int rowHandle, GridColumn column)
     {
-      var ginfo = pGetGridCellInfo(rowHandle, column);
-      return ginfo?.Editor;
+      return pGetGridCellInfo(rowHandle, column)?.Editor;
     }
 
     private GridCellInfo pGetGridCellInfo(int rowHandle, GridColumn column)

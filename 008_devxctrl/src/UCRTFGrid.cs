@@ -40,7 +40,7 @@ namespace devx.ctrl
         /// <summary>
         /// int.MinValue marks "no row", as the grid's invalid row handle does.
         /// </summary>
-        int                                     _LastFocusedRow = int.MinValue;
+        int                                     _LastFocusedRow = GridControl.InvalidRowHandle;
         RTFGridUpdateUICmdAdapter               _RTFGridUpdateUICmdAdapter;
 
         IContainer                              components;
@@ -223,11 +223,10 @@ namespace devx.ctrl
         public int GetRowHeight(int rowHandle)
         {
             // -1 means no rows or no valid row handle.
-            if (_GridView.RowCount == 0 || rowHandle == int.MinValue) return -1;
+            if (_GridView.RowCount == 0 || rowHandle == GridControl.InvalidRowHandle) return -1;
             // Columns[1] is the first added column, so at least one AddColumn call must precede
             // this; all cells in a row share its height under RowAutoHeight.
-            Rectangle r = pGetCellRect(rowHandle, _GridView.Columns[1]);
-            return r.Height;
+            return pGetCellRect(rowHandle, _GridView.Columns[1]).Height;
         }
 
         public int RowCount
@@ -476,7 +475,7 @@ namespace devx.ctrl
             {
                 // The flag is raised while pSetPlainOrRTFText loads a cell into the editor, so
                 // loading text is not written straight back as an edit.
-                if (_Disposed || _DoNotResponseRtfText || _GridView.FocusedRowHandle == int.MinValue ||
+                if (_Disposed || _DoNotResponseRtfText || _GridView.FocusedRowHandle == GridControl.InvalidRowHandle ||
                     _GridView.FocusedColumn == null || !pIsRTFCell()) return;
                 _GridView.SetRowCellValue(_GridView.FocusedRowHandle, _GridView.FocusedColumn, pGetPlainOrRtfText());
                 // Editing can change the row height under RowAutoHeight, so the overlay and this
@@ -497,7 +496,7 @@ namespace devx.ctrl
 
         bool pIsRTFCell()
         {
-            if (_GridView.FocusedColumn == null || _GridView.FocusedRowHandle == int.MinValue) return false;
+            if (_GridView.FocusedColumn == null || _GridView.FocusedRowHandle == GridControl.InvalidRowHandle) return false;
             var repository = pGetFocusedCellRepository();
             if (repository == null) return false;
             // Exact type match: a repository derived from RepositoryItemRichTextEdit does not get
@@ -602,7 +601,7 @@ namespace devx.ctrl
         {
             _RichEditControl.MouseWheel += (sender, e) =>
             {
-                if (_Disposed || _GridView.RowCount == 0 || _GridView.FocusedRowHandle == int.MinValue) return;
+                if (_Disposed || _GridView.RowCount == 0 || _GridView.FocusedRowHandle == GridControl.InvalidRowHandle) return;
                 pOverlayRTFControl();
             };
         }
@@ -610,7 +609,7 @@ namespace devx.ctrl
         void pGridViewEndSorting(object s, EventArgs e)
         {
             // The overlay follows the focused cell, whose bounds change when rows are reordered.
-            var oneTickTimer = new OneTickTimer(pOverlayRTFControl);
+            new OneTickTimer(pOverlayRTFControl);
         }
 
         void pOverlayRTFControl()
@@ -633,7 +632,7 @@ namespace devx.ctrl
 
         Rectangle pGetCellRect(int rowHandle, GridColumn column)
         {
-            if (rowHandle == int.MinValue || column == null) return Rectangle.Empty;
+            if (rowHandle == GridControl.InvalidRowHandle || column == null) return Rectangle.Empty;
             var cellInfo = GetGridCellInfo(rowHandle, column);
             return cellInfo == null ? Rectangle.Empty : cellInfo.Bounds;
         }

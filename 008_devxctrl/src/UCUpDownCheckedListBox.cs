@@ -128,14 +128,14 @@ namespace devx.ctrl {
             // Items already moved are recorded so that a later item never swaps with one of them.
             // At the top edge this keeps a block together: with 0 and 1 selected, item 0 clamps to
             // 0 and stays, and item 1 targets 0, which is already recorded, so it stays too.
-            List<CheckedListBoxItem> AlreadyUpDownedItems = new List<CheckedListBoxItem>();
+            List<CheckedListBoxItem> workedItems = new List<CheckedListBoxItem>();
             foreach ( CheckedListBoxItem item in baseObjects ) {
-                AlreadyUpDownedItems.Add( item );
+                workedItems.Add( item );
                 int curIndex = _UpDownListBoxControl.Items.IndexOf( item );
                 // The target is clamped to 0..Count-1, so an item at either end is moved onto its
                 // own slot and keeps its position.
                 int nextIndex = pCaptureIndex( getNextIndex( curIndex ), 0, _UpDownListBoxControl.Items.Count - 1 );
-                if ( !AlreadyUpDownedItems.Contains( _UpDownListBoxControl.Items[nextIndex] ) ) {
+                if ( !workedItems.Contains( _UpDownListBoxControl.Items[nextIndex] ) ) {
                     _UpDownListBoxControl.Items.RemoveAt( curIndex );
                     _UpDownListBoxControl.Items.Insert( nextIndex, item );
                     _UpDownListBoxControl.SelectedIndex = nextIndex;
@@ -372,8 +372,7 @@ namespace devx.ctrl {
         private void pSetEditorVisible() {
             _TextEdit.Visible = (_Editable && 
                 _UpDownListBoxControl.SelectedIndices.Count > 0 && 
-                !pProtectedIndex( _UpDownListBoxControl.SelectedIndices[0] ) )
-                ? true : false;
+                !pProtectedIndex( _UpDownListBoxControl.SelectedIndices[0] ) );
         }
         private void pOverlayTextEdit( int selIndex ) {
             Rectangle rect = _UpDownListBoxControl.GetItemRectangle( selIndex );

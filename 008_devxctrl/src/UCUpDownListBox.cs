@@ -91,7 +91,7 @@ namespace devx.ctrl
         /// </summary>
         protected override bool ProcessTabKey(bool forward)
         {
-            int aOldValue = _UpDownListBoxControl.SelectedIndex;
+            int selIndex = _UpDownListBoxControl.SelectedIndex;
 
             if (forward) SelectNext();
             else
@@ -100,7 +100,7 @@ namespace devx.ctrl
             }
 
             // Fokus im UserControl halten.
-            return aOldValue != _UpDownListBoxControl.SelectedIndex;
+            return selIndex != _UpDownListBoxControl.SelectedIndex;
         }
         #endregion
 
@@ -151,12 +151,12 @@ namespace devx.ctrl
         {
             get
             {
-                var aesul_Result = new string[_UpDownListBoxControl.Items.Count];
+                var items = new string[_UpDownListBoxControl.Items.Count];
                 for (int i = 0; i < _UpDownListBoxControl.Items.Count; i++)
                 {
-                    aesul_Result[i] = _UpDownListBoxControl.Items[i].ToString();
+                    items[i] = _UpDownListBoxControl.Items[i].ToString();
                 }
-                return aesul_Result;
+                return items;
             }
             set
             {
@@ -181,12 +181,12 @@ namespace devx.ctrl
         {
             get
             {
-                var aesul_Result = new IUpDownListBoxItem[_UpDownListBoxControl.Items.Count];
+                var items = new IUpDownListBoxItem[_UpDownListBoxControl.Items.Count];
                 for (int i = 0; i < _UpDownListBoxControl.Items.Count; i++)
                 {
-                    aesul_Result[i] = _UpDownListBoxControl.Items[i] as IUpDownListBoxItem;
+                    items[i] = _UpDownListBoxControl.Items[i] as IUpDownListBoxItem;
                 }
-                return aesul_Result;
+                return items;
             }
             set
             {
@@ -220,9 +220,9 @@ namespace devx.ctrl
                 {
                     if (pNoItemIsNull(value))
                     {
-                        var charray = new object[value.Count];
-                        value.CopyTo(charray, 0);
-                        _UpDownListBoxControl.Items.AddRange(charray);
+                        var items = new object[value.Count];
+                        value.CopyTo(items, 0);
+                        _UpDownListBoxControl.Items.AddRange(items);
                     }
                 }
                 Editable = false;
@@ -235,9 +235,9 @@ namespace devx.ctrl
         /// </summary>
         private bool pNoItemIsNull(System.Collections.IEnumerable list)
         {
-            foreach (object aoo_Temp in list)
+            foreach (object o in list)
             {
-                if (aoo_Temp == null)
+                if (o == null)
                 {
                     return false;
                 }
@@ -487,7 +487,7 @@ namespace devx.ctrl
             // Indexes must arrive in the order of movement (ascending for up, descending for
             // down). Otherwise an entry collides with a selected neighbour that has not moved yet,
             // and the block reorders itself.
-            var slow = new List<Object>();
+            var selItems = new List<Object>();
             try
             {
                 // While _Moving is set, the SelectionChanging and SelectedIndexChanged handlers
@@ -496,7 +496,7 @@ namespace devx.ctrl
                 // Selektierte Items holen
                 foreach (var selectedIndex in indexes)
                 {
-                    slow.Add(_UpDownListBoxControl.Items[selectedIndex]);
+                    selItems.Add(_UpDownListBoxControl.Items[selectedIndex]);
                 }
 
                 // Holds the entries handled so far. A move is skipped when the target row holds
@@ -504,22 +504,22 @@ namespace devx.ctrl
                 // moving rows 2 and 3 up lands them on rows 1 and 2. With rows 0 and 1 selected,
                 // row 0 clamps onto itself, row 1 targets the already handled row 0, and nothing
                 // moves.
-                var laoo_Temp = new List<object>();
-                foreach (var lsel in slow)
+                var workedItems = new List<object>();
+                foreach (var selItem in selItems)
                 {
-                    laoo_Temp.Add(lsel);
+                    workedItems.Add(selItem);
 
                     // Aktueller Index des Items
-                    var index = _UpDownListBoxControl.Items.IndexOf(lsel);
+                    var index = _UpDownListBoxControl.Items.IndexOf(selItem);
 
                     // Zielposition auf den Bereich der Liste begrenzen
-                    var lastOrFutureIndex = pCaptureIndex(getNextIndex(index), 0, _UpDownListBoxControl.Items.Count - 1);
+                    var nextIndex = pCaptureIndex(getNextIndex(index), 0, _UpDownListBoxControl.Items.Count - 1);
 
-                    if (!laoo_Temp.Contains(_UpDownListBoxControl.Items[lastOrFutureIndex]))
+                    if (!workedItems.Contains(_UpDownListBoxControl.Items[nextIndex]))
                     {
                         _UpDownListBoxControl.Items.RemoveAt(index);
-                        _UpDownListBoxControl.Items.Insert(lastOrFutureIndex, lsel);
-                        _UpDownListBoxControl.SelectedIndex = lastOrFutureIndex;
+                        _UpDownListBoxControl.Items.Insert(nextIndex, selItem);
+                        _UpDownListBoxControl.SelectedIndex = nextIndex;
                     }
                 }
                 _UpDownListBoxControl.UnSelectAll();
@@ -531,9 +531,9 @@ namespace devx.ctrl
 
             // The selection is rebuilt by object after _Moving is cleared, so these final changes
             // go through the normal selection handlers.
-            foreach (var ss in slow)
+            foreach (var selectedItem in selItems)
             {
-                _UpDownListBoxControl.SetSelected(_UpDownListBoxControl.Items.IndexOf(ss), true);
+                _UpDownListBoxControl.SetSelected(_UpDownListBoxControl.Items.IndexOf(selectedItem), true);
             }
 
             pSetBarButtonUpBehavior();
@@ -542,8 +542,8 @@ namespace devx.ctrl
             // Textfeld neu positionieren
             if (_UpDownListBoxControl.SelectedIndices.Count == 0) return;
             // The editor follows the first selected row.
-            var aesi_Selects = _UpDownListBoxControl.SelectedIndices[0];
-            pOverlayTextEdit(aesi_Selects);
+            var selIndex2 = _UpDownListBoxControl.SelectedIndices[0];
+            pOverlayTextEdit(selIndex2);
             pSetEditorVisible();
         }
 
@@ -633,14 +633,14 @@ namespace devx.ctrl
         /// </summary>
         private void pBarButtonAddItemClick(object sender, ItemClickEventArgs e)
         {
-            var adodea_Temp = new UpDownListBoxButtonEventArgs(UpDownListBoxButton.Add);
+            var args = new UpDownListBoxButtonEventArgs(UpDownListBoxButton.Add);
             if (ButtonAction != null)
             {
                 // es können nun neue Einträge abgefragt oder hinzugefügt werden
-                ButtonAction(sender, adodea_Temp);
+                ButtonAction(sender, args);
             }
-            if (adodea_Temp.Cancel || adodea_Temp.NewItem == null) return;
-            AddItem(adodea_Temp.NewItem);
+            if (args.Cancel || args.NewItem == null) return;
+            AddItem(args.NewItem);
         }
 
         /// <summary>
@@ -706,26 +706,26 @@ namespace devx.ctrl
         private void pBarButtonDelItemClick(object sender, ItemClickEventArgs e)
         {
             // ButtonAction handlers may cancel the removal before anything is touched.
-            var adodea_Temp = new UpDownListBoxButtonEventArgs(UpDownListBoxButton.Remove);
+            var args = new UpDownListBoxButtonEventArgs(UpDownListBoxButton.Remove);
             if (ButtonAction != null)
             {
                 // das Löschen kann nun abgefragt oder abgebrochen werden
-                ButtonAction(sender, adodea_Temp);
+                ButtonAction(sender, args);
             }
-            if (adodea_Temp.Cancel) return;
+            if (args.Cancel) return;
 
             // Selected entries are copied first, because removing entries changes the selected
             // collection while it is being walked.
-            var laoo_Temp = new object[_UpDownListBoxControl.SelectedItems.Count];
+            var selItems = new object[_UpDownListBoxControl.SelectedItems.Count];
 
             for (Int32 i = 0; i < _UpDownListBoxControl.SelectedItems.Count; i++)
             {
-                laoo_Temp[i] = _UpDownListBoxControl.SelectedItems[i];
+                selItems[i] = _UpDownListBoxControl.SelectedItems[i];
             }
 
-            foreach (var ss in laoo_Temp)
+            foreach (var selectedItem in selItems)
             {
-                _UpDownListBoxControl.Items.Remove(ss);
+                _UpDownListBoxControl.Items.Remove(selectedItem);
             }
         }
 
@@ -844,9 +844,9 @@ namespace devx.ctrl
                     if (!_Disposing && SelectedIndexChanging != null)
                     {
                         if (_Moving) return;
-                        var adodea_Temp = new UpDownListBoxItemEventArgs(e.CurrentIndex, _UpDownListBoxControl.SelectedValue);
-                        SelectedIndexChanging(this, adodea_Temp);
-                        e.Cancel = adodea_Temp.Cancel;
+                        var args = new UpDownListBoxItemEventArgs(e.CurrentIndex, _UpDownListBoxControl.SelectedValue);
+                        SelectedIndexChanging(this, args);
+                        e.Cancel = args.Cancel;
                     }
                 };
         }
@@ -991,8 +991,7 @@ namespace devx.ctrl
                 // the editor's own handler then scrolls and repositions.
                 if (_TextEdit.Visible)
                 {
-                    var textEdit = _TextEdit;
-                    textEdit.Focus();
+                    _TextEdit.Focus();
                     return ;
                 }
                 
@@ -1173,16 +1172,14 @@ namespace devx.ctrl
         /// </summary>
         public void SelectNext()
         {
-            var aint_Selindex = _UpDownListBoxControl.SelectedIndex + 1;
-            SelectRow(aint_Selindex);
+            SelectRow(_UpDownListBoxControl.SelectedIndex + 1);
         }
         #endregion
 
         #region SelectPrevious
         public void SelectPrevious()
         {
-            var aesi_Selects = _UpDownListBoxControl.SelectedIndex - 1;
-            SelectRow(aesi_Selects);
+            SelectRow(_UpDownListBoxControl.SelectedIndex - 1);
         }
         #endregion
 
