@@ -24,7 +24,7 @@ namespace System.Data.SQLiteServer {
         /// Milliseconds. Matches the connection's DEFAULT_COMMAND_TIMEOUT for commands built
         /// without a connection.
         /// </summary>
-        int _commandTimeout = 5000;
+        int _commandTimeout = SQLiteServerConnection.DEFAULT_COMMAND_TIMEOUT;
         SQLiteServerConnection _connection;
         SQLiteServerParameterCollection _parameters;
         TcpApiCallResult _result;

@@ -358,7 +358,7 @@ namespace System.Data.SQLiteServer {
                 CheckDisposed();
 
                 // 33901 is used when Port is absent or not an integer.
-                return GetIntParameter(PARAM_PORT, 33901);
+                return GetIntParameter(PARAM_PORT, Admin.SQLiteServerAdmin.DEFAULT_TCP_PORT);
             }
         }
 

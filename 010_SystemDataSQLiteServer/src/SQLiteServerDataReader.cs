@@ -29,7 +29,7 @@ namespace System.Data.SQLiteServer {
                 string typename = block.GetString("typename", string.Empty);
                 int type = block.GetInt32("type", -1);
 
-                SQLiteTypeAffinity affinity = (SQLiteTypeAffinity)(type != -1 ? type : -1);
+                SQLiteTypeAffinity affinity = (SQLiteTypeAffinity)type;
 
                 _columns.Add(new Column(name, typename, affinity));
             }
@@ -452,7 +452,7 @@ namespace System.Data.SQLiteServer {
             if (buffer == null) return value.Length;
 
             if (fieldOffset + length > value.Length) length = value.Length - (int)fieldOffset;
-            if (bufferOffset + length > buffer.Length) length = buffer.Length - (int)bufferOffset;
+            if (bufferOffset + length > buffer.Length) length = buffer.Length - bufferOffset;
 
             if (length > 0) {
                 Array.Copy(value, fieldOffset, buffer, bufferOffset, length);
@@ -493,7 +493,7 @@ namespace System.Data.SQLiteServer {
             if (buffer == null) return value.Length;
 
             if (fieldOffset + length > value.Length) length = value.Length - (int)fieldOffset;
-            if (bufferOffset + length > buffer.Length) length = buffer.Length - (int)bufferOffset;
+            if (bufferOffset + length > buffer.Length) length = buffer.Length - bufferOffset;
 
             if (length > 0) {
                 value.CopyTo((int)fieldOffset, buffer, bufferOffset, length);

@@ -48,7 +48,7 @@ namespace System.Data.SQLiteServer {
                     ));
                 }
 
-                _parameters[index] = (SQLiteServerParameter)value;
+                _parameters[index] = parameter;
             }
         }
 

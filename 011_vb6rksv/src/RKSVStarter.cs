@@ -292,7 +292,7 @@ namespace vb6.rksv
             {
                 if (DevExpress.Xpo.XpoDefault.DataLayer == null) { return false; }
                 if (DevExpress.Xpo.XpoDefault.DataLayer.Connection == null) { return false; }
-                return (DevExpress.Xpo.XpoDefault.DataLayer.Connection.State == ConnectionState.Open) ? true : false;
+                return (DevExpress.Xpo.XpoDefault.DataLayer.Connection.State == ConnectionState.Open);
             }
         }
 

@@ -35,12 +35,12 @@ namespace System.Data.SQLiteServer.Admin
         /// <summary>
         /// Connection timeout in milliseconds.
         /// </summary>
-        private int _connectionTimeout = 2500;
+        private int _connectionTimeout = SQLiteServerConnection.DEFAULT_CONNECTION_TIMEOUT;
 
         /// <summary>
         /// Command execution timeout in milliseconds.
         /// </summary>
-        private int _commandTimeout = 5000;
+        private int _commandTimeout = SQLiteServerConnection.DEFAULT_COMMAND_TIMEOUT;
 
         /// <summary>
         /// Indicates if the instance has been disposed.
@@ -910,7 +910,7 @@ namespace System.Data.SQLiteServer.Admin
 
             TcpApiCallResult result = _apiConnection.Execute(apiCall);
 
-            List<SQLiteServerConnectionInfo> backups = new List<SQLiteServerConnectionInfo>();
+            List<SQLiteServerConnectionInfo> connections = new List<SQLiteServerConnectionInfo>();
 
             // A struct reused across iterations; each Add stores a copy of its current values.
             SQLiteServerConnectionInfo connectionInfo = new SQLiteServerConnectionInfo();
@@ -924,10 +924,10 @@ namespace System.Data.SQLiteServer.Admin
                 connectionInfo.clientPort = connection.GetInt32("clientPort", 0);
                 connectionInfo.databaseId = connection.GetString("databaseId", string.Empty);
 
-                backups.Add(connectionInfo);
+                connections.Add(connectionInfo);
             }
 
-            return backups;
+            return connections;
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace System.Data.SQLiteServer.DataTypes
 
         private static void pWriteBytes(ExtBinaryWriter writer, byte[] bytes)
         {
-            writer.Write((Int32)bytes.Length);
+            writer.Write(bytes.Length);
             writer.Write(bytes);
         }
 
