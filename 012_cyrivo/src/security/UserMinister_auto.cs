@@ -94,7 +94,7 @@ namespace cyrivo.security
         {
             if (IsAuthenticated)
             {
-                ((CYRIVOSession)(object)Session).Save();
+                ((CYRIVOSession)Session).Save();
             }
         }
         #endregion
@@ -181,15 +181,13 @@ namespace cyrivo.security
         internal static User LoadUser(string username)
         {
             CriteriaOperator crit = new BinaryOperator("Name", username, BinaryOperatorType.Equal);
-            User u = Session.FindObject<User>(crit);
-            return u;
+            return Session.FindObject<User>(crit);
         }
 
         internal static User LoadUser(int userID)
         {
             CriteriaOperator crit = new BinaryOperator("UserID", userID, BinaryOperatorType.Equal);
-            User u = Session.FindObject<User>(crit);
-            return u;
+            return Session.FindObject<User>(crit);
         }
 
         /// <summary>

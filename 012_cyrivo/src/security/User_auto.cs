@@ -98,7 +98,7 @@ namespace cyrivo.security
         {
             get
             {
-                return Person.Coll_Mandant.Lookup((object)Person.Oid) as Mandant;
+                return Person.Coll_Mandant.Lookup(Person.Oid) as Mandant;
             }
         }
         /// <summary>
@@ -108,7 +108,7 @@ namespace cyrivo.security
         {
             get
             {
-                return Person.Coll_Anwender.Lookup((object)Anwender.Oid) as Anwender;
+                return Person.Coll_Anwender.Lookup(Anwender.Oid) as Anwender;
             }
         }
         /// <summary>
@@ -358,7 +358,7 @@ namespace cyrivo.security
         }
         #endregion
 
-        #region CYRIVOBaby<T> Members
+        #region IWWWRepositoryProvider members
         [NonPersistent()]
         internal RepositoryUser Repository
         {

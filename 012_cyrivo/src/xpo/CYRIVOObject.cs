@@ -126,9 +126,9 @@ namespace cyrivo.xpo
                 {
                     pResetUnDoStack();
                     CYRIVOMsgDirektor.XPO.UnSubscribeThis(this);
-                    foreach (KeyValuePair<string, PropertyBase> profile in _POTable)
+                    foreach (KeyValuePair<string, PropertyBase> pair in _POTable)
                     {
-                        profile.Value.Dispose();
+                        pair.Value.Dispose();
                     }
                     _POTable.Clear();
                 }
@@ -246,8 +246,6 @@ namespace cyrivo.xpo
 				Type valueType = pair.Value.ValueType;
 				if (valueType.Equals(typeof(string)))
 				{
-					string orgValue = GetPropertyValue<string>(pair.Value.PropertyName);
-					string test = (string) GetPropertyValue(pair.Value.PropertyName);
 					// A new record pushes null originals, so any value assigned later counts as a
 					// change against "nothing".
 					_UnDoStack.PushOriginalString(pair.Value.PropertyName,(IsNew) ? null : GetPropertyValue<string>(pair.Value.PropertyName));

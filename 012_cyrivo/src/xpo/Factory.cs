@@ -48,7 +48,7 @@ namespace cyrivo.xpo
 
 		#endregion nested class
 
-		#region nested veritables
+		#region nested types
 
 		/// <summary>
 		/// Registry entry for a scanned property or validation type: the type itself plus the type
@@ -77,7 +77,7 @@ namespace cyrivo.xpo
 			ManyEOWithCriteria,
 		}
 
-		#endregion nested veritables
+		#endregion nested types
 
 		#region fields
 
@@ -310,8 +310,7 @@ namespace cyrivo.xpo
 		/// </summary>
 		public T GetLoadedEOByKey<T>(Session session, int oid) where T : CYRIVOObject
 		{
-			T o = session.GetLoadedObjectByKey<T>(oid);
-			return o;
+			return session.GetLoadedObjectByKey<T>(oid);
 		}
 
 		#endregion XPOBusinessObject

@@ -560,7 +560,7 @@ namespace cyrivo.xpo
         {
             get
             {
-                return (decimal?)Parent.PeekPropertyValueDecimal(this.PropertyName);
+                return Parent.PeekPropertyValueDecimal(this.PropertyName);
             }
             set
             {
@@ -597,7 +597,7 @@ namespace cyrivo.xpo
                 {
                     return null;
                 }
-                return (decimal?)Parent.PeekOriginalPropertyValueDecimal(this.PropertyName);
+                return Parent.PeekOriginalPropertyValueDecimal(this.PropertyName);
             }
         }
         public override bool IsDirty
@@ -708,9 +708,7 @@ namespace cyrivo.xpo
                     return null;
                 }
 
-                double? myReturn;
-                myReturn = (double?)Parent.PeekOriginalPropertyValueNumeric(this.PropertyName);
-                return myReturn;
+                return (double?)Parent.PeekOriginalPropertyValueNumeric(this.PropertyName);
             }
         }
         public override bool IsDirty

@@ -105,14 +105,13 @@ namespace cyrivo.app.core {
 		}
 		public string ToString(DevExpress.Data.Filtering.CriteriaOperator criteria, string separation = ";") {
 
-			string ssep = separation;
 			XPCollection<EAAusgabe> ausgaben = new XPCollection<EAAusgabe>(this, criteria);
 			ausgaben.Sorting = new SortingCollection(new SortProperty[] { new SortProperty("BezahltAm", DevExpress.Xpo.DB.SortingDirection.Ascending) });
 
 			helper.list.JoinList<string> theResult = new helper.list.JoinList<string>();
 			// The header is written with ";" and then rewritten to the chosen separator, so its
 			// columns match the data lines.
-			theResult.Add("BezahltAm;StorniertAm;Beleg;Konto;Text;Typ;Betrag;Steuer;Steuer (in Prozent);Betrag (Brutto);Zahlungsart".Replace(";", ssep));
+			theResult.Add("BezahltAm;StorniertAm;Beleg;Konto;Text;Typ;Betrag;Steuer;Steuer (in Prozent);Betrag (Brutto);Zahlungsart".Replace(";", separation));
 
 			for (int n = 0; n < ausgaben.Count; n++) {
 				EAAusgabe a = ausgaben[n];
@@ -124,9 +123,9 @@ namespace cyrivo.app.core {
 					theLine.Add("");
 				// The separator inside free text is replaced by a blank so that no row gains extra
 				// columns; Kontierung is not treated this way.
-				theLine.Add(helper.String.IfNull(a.BelegNr).Replace(ssep, " "));
+				theLine.Add(helper.String.IfNull(a.BelegNr).Replace(separation, " "));
 				theLine.Add(helper.String.IfNull(a.Kontierung));
-				theLine.Add(helper.String.IfNull(a.Bezeichnung).Replace(ssep, " "));
+				theLine.Add(helper.String.IfNull(a.Bezeichnung).Replace(separation, " "));
 				theLine.Add("Ausgabe");
 				// Expenses are shown negative with two decimals, e.g. Betrag 12.345 becomes
 				// "-12,35"; tax columns are always zero, so net and gross are equal.
@@ -136,7 +135,7 @@ namespace cyrivo.app.core {
 				theLine.Add("0,00");
 				theLine.Add(szAmount);
 				theLine.Add(((Zahlart)a.Buchungskreis.Value).ToString());
-				theResult.Add(theLine.Join(ssep));
+				theResult.Add(theLine.Join(separation));
 			}
 			if (ausgaben.Count == 0)
 				theResult.Add("Keine Ausgaben vorhanden!");

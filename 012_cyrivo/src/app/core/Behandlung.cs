@@ -143,7 +143,7 @@ namespace cyrivo.app.core
             get
             {
                 // Valid only because CreateCollection returns a LeistungProvider for this member.
-                return (LeistungProvider)(object)Coll_Leistung;
+                return (LeistungProvider)Coll_Leistung;
             }
         }
 
@@ -344,7 +344,7 @@ namespace cyrivo.app.core
                 }
 
                 // OriginalValue muss Null beachten.
-                return ((PropertyBaseDateTime)(object)ParentPO).OriginalValue == value;
+                return ((PropertyBaseDateTime)ParentPO).OriginalValue == value;
             }
 
             public override Type ValueType

@@ -127,7 +127,7 @@ namespace cyrivo.app.core
         {
             // Starts as Alle_Leistungen_ungueltig and drops to OK once one service passes. A slip
             // with no services at all therefore also gets this flag.
-            var gt = VPScheinInvalid.Alle_Leistungen_ungueltig;
+            var scheinValidity = VPScheinInvalid.Alle_Leistungen_ungueltig;
 
             foreach (var l in sev.Leistungen)
             {
@@ -147,11 +147,11 @@ namespace cyrivo.app.core
                 if (l.Validity == VPLeistungInvalid.NotChecked)
                 {
                     l.Validity = VPLeistungInvalid.OK;
-                    gt = VPScheinInvalid.OK;
+                    scheinValidity = VPScheinInvalid.OK;
                 }
             }
 
-            if (gt == VPScheinInvalid.Alle_Leistungen_ungueltig)
+            if (scheinValidity == VPScheinInvalid.Alle_Leistungen_ungueltig)
             {
                 sev.Validity |= VPScheinInvalid.Alle_Leistungen_ungueltig;
             }

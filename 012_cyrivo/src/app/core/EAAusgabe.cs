@@ -29,7 +29,7 @@ namespace cyrivo.app.core
 			{ 
 				// Default-Werte
 				Kontierung = "5000";
-				Buchungskreis = 1;
+				Buchungskreis = (int)Zahlart.Bank;
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace cyrivo.app.core
 				if(!Buchungskreis.HasValue)
 					return false;
 				// Booking circle 0 means cash; a null circle counts as not cash.
-				return Buchungskreis.Value == 0; 
+				return Buchungskreis.Value == (int)Zahlart.Bar; 
 			}
 		}
 

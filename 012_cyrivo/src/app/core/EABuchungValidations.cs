@@ -23,9 +23,9 @@ namespace cyrivo.app.core
 			// needs a circle.
 			if (value == null || value == DateTime.MinValue)
 			{
-				if (bkkey == 1)
+				if (bkkey == (int)Zahlart.Bank)
 					return true;
-				else if (bkkey == 0)
+				else if (bkkey == (int)Zahlart.Bar)
 				{ /* Kassen-Fall => Kein Datum - Der Einkauf ist bereits bei Erfassung BezahltAm - also kann die Rechnung nicht in die Kasse gebucht werden!	*/
 					_ErrorText = "Ein Bezahlt-Datum muss angegeben werden.";
 					return false;
@@ -43,7 +43,7 @@ namespace cyrivo.app.core
 			// Barzahlungen dürfen nicht in die Vergangenheit verlegt werden.
 			// Nach SpeicherFreigabe können sie aber geändert werden.
 			if (bezahlung.IsNew) // Beim Speichern
-				if (bkkey == 0)
+				if (bkkey == (int)Zahlart.Bar)
 				{
 					_ErrorText = "Barzahlungen sind nur mit heutigem Datum möglich.";
 					return value == DateTime.Today;

@@ -435,10 +435,10 @@ namespace cyrivo.app.core
                 // Every row needs the same properties, so accounts that appear in other years but
                 // not in this one are collected and later added as zero columns.
                 JahresKontenliste myKontenliste = this.Kontenliste[year - this.MinYear];
-                List<string> nonExiToProperties = new List<string>();
+                List<string> missingKonten = new List<string>();
                 foreach (string konto in this.Konten)
                 {
-                    if (!myKontenliste.Konten.Contains(konto)) nonExiToProperties.Add(konto);
+                    if (!myKontenliste.Konten.Contains(konto)) missingKonten.Add(konto);
                 }
 
                 for (int mon = 0; mon < 12; mon++)
@@ -470,7 +470,7 @@ namespace cyrivo.app.core
                     myObj.Add("Summe", mySumme);
 
                     //Konten die in diesem Jahr nicht vorhanden sind
-                    nonExiToProperties.ForEach(col => myObj.Add(col, decimal.Zero));
+                    missingKonten.ForEach(col => myObj.Add(col, decimal.Zero));
                     
                     //Zeile hinzufügen
                     this._AusgabenTable.Add(myRow);

@@ -197,7 +197,7 @@ namespace cyrivo.app.core
 		public bool Bar
 		{
 			// Only booking circle 0 means cash; no value means not cash.
-			get { return Buchungskreis.HasValue? Buchungskreis.Value==0: false;}
+			get { return Buchungskreis.HasValue? Buchungskreis.Value==(int)Zahlart.Bar: false;}
 		}
 
 		public bool Bezahlt

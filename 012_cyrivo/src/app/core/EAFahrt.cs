@@ -133,7 +133,7 @@ class FakturaJournal : IEABusiness
 				return "Faktura: Storno-Gutschrift";
 			// The Storno checks come first, so a cancelled reminder is reported as a Storno and
 			// not as a Mahnung.
-			if (((object)_EARechnung).GetType().Equals(typeof(EAMahnung)))
+			if (_EARechnung.GetType().Equals(typeof(EAMahnung)))
 				return "Mahnung";
 			// Rest
 			return ("Faktura: " + (_EARechnung.Einnahme.Bezahlt ? "Bar" : "OP"));
@@ -464,7 +464,7 @@ public class FahrtProvider : CYRIVOCollection
 
 		for (int i = 0; i < filteredFahrten.Count; i++)
 		{
-			EAFahrt fahrt = filteredFahrten[i] as EAFahrt;
+			EAFahrt fahrt = filteredFahrten[i];
 			JoinList<string> line = new JoinList<string>();
 			line.Add("Ausgabe (Fahrtkosten)");
 			line.Add(fahrt.Beginn.Value.ToShortDateString());

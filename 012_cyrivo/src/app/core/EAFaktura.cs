@@ -215,7 +215,7 @@ namespace cyrivo.app.core
 
         private void pSortedListChanged(EventArgs e)
         {
-            var args = ((SortedListChangedEventArgs<EAFaktura>)(object)e);
+            var args = ((SortedListChangedEventArgs<EAFaktura>)e);
             if (args.ChangedType == SortedListChangedType.ItemAdded)
             {
                 args.Item.ShowFakturaChanged += pShowFakturaChanged;

@@ -21,7 +21,7 @@ namespace cyrivo.app.core {
         protected override void OnUnDoStackCreated() {
             base.OnUnDoStackCreated();
             // A new invoice starts with Belegerteilung 1.
-            if( IsNew )Belegerteilung = 1;
+            if( IsNew )Belegerteilung = (int)Belegart.Ja;
         }
 
         protected override void Dispose(bool disposing) {
@@ -255,10 +255,10 @@ namespace cyrivo.app.core {
             set {
                 if( _IsRabattSatzWriting )return;
                 // The rate is clamped to 0..100; null passes through and clears Rabatt below.
-                if( value is decimal rabas ) {
-                    if( rabas < decimal.Zero ) {
+                if( value is decimal satz ) {
+                    if( satz < decimal.Zero ) {
                         value = decimal.Zero;
-                    } else if( rabas > 100 ) {
+                    } else if( satz > 100 ) {
                         value = 100;
                     }
                 }
@@ -509,7 +509,7 @@ namespace cyrivo.app.core {
                 pParseCollLeistung(ListeOffenerLeistungen, dicLeistung);
             }
             // Read once before the loop so every line item of this build gets the same setting.
-            Boolean pNonstatic = AllowShowFakturaChanging; //vor der Schleife
+            Boolean allowShowFakturaChanging = AllowShowFakturaChanging; //vor der Schleife
             foreach( var key in dicLeistung ) {
                 LeistungList ll = key.Value;
                 // Groups whose total is zero or negative produce no line item.
@@ -522,7 +522,7 @@ namespace cyrivo.app.core {
                     eaF.Anzahl = ll.Anzahl;
                     eaF.Betrag = ll.Betrag;
                     eaF.Dauer = ll.Dauer;
-                    eaF.AllowShowFakturaChanging = pNonstatic;
+                    eaF.AllowShowFakturaChanging = allowShowFakturaChanging;
                     eaF.ShowDauer = eaF.ShowFaktura = true;
                     slf.Add(eaF);
                 }

@@ -51,7 +51,7 @@ namespace cyrivo.app.core
                 }
                 if (IsNew)
                 {
-                    SetValue<Buchungskreis>(0); 
+                    SetValue<Buchungskreis>((int)Zahlart.Bar); 
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace cyrivo.app.core
         private void pInitializeEinnahme(Behandlung beh)
         {
             var einnahme = Einnahme;
-            einnahme.Buchungskreis = Buchungskreis = 0;
+            einnahme.Buchungskreis = Buchungskreis = (int)Zahlart.Bar;
             einnahme.Betrag = GesamtBetrag;
             einnahme.BezahltdatumPlan = Belegdatum;
             einnahme.GebuchtAm = Belegdatum;

@@ -309,8 +309,7 @@ namespace cyrivo.app.core
             BinaryOperator anwenderCrit = new BinaryOperator("Anwender", anwender.Oid, BinaryOperatorType.Equal);
             BinaryOperator stornCrit = new BinaryOperator("Storniert", false, BinaryOperatorType.Equal);
 
-            XPCollection<EARechnung> cctn = Factory.XPO.GetEOCollByOperator<EARechnung>(session, new GroupOperator(GroupOperatorType.And, anwenderCrit, stornCrit));
-            return cctn;
+            return Factory.XPO.GetEOCollByOperator<EARechnung>(session, new GroupOperator(GroupOperatorType.And, anwenderCrit, stornCrit));
         }
 
         public XPCollection<EARechnung> GetPatHNStorno(Anwender anwender)
@@ -319,8 +318,7 @@ namespace cyrivo.app.core
             BinaryOperator anwenderCrit = new BinaryOperator("Anwender", anwender.Oid, BinaryOperatorType.Equal);
             BinaryOperator stornCrit = new BinaryOperator("Storniert", true, BinaryOperatorType.Equal);
 
-            XPCollection<EARechnung> cctn = Factory.XPO.GetEOCollByOperator<EARechnung>(session, new GroupOperator(GroupOperatorType.And, anwenderCrit, stornCrit));
-            return cctn;
+            return Factory.XPO.GetEOCollByOperator<EARechnung>(session, new GroupOperator(GroupOperatorType.And, anwenderCrit, stornCrit));
         }
 
         public string GetPatHN(Anwender anwender, int year, string separation = ";")

@@ -120,7 +120,7 @@ namespace  cyrivo.app.core
         {
             // The cast through object is needed because the property is typed as the base
             // collection.
-            get { return (AdressProvider)(object)Coll_Adresse; }
+            get { return (AdressProvider)Coll_Adresse; }
         }
 
         public Adresse Anschrift
@@ -132,7 +132,7 @@ namespace  cyrivo.app.core
 
         public KontaktProvider KontaktProvider
         {
-            get { return (KontaktProvider)(object)Coll_Kontakt; }
+            get { return (KontaktProvider)Coll_Kontakt; }
         }
         #endregion
 

@@ -225,7 +225,7 @@ namespace  cyrivo.app.core
         public string Alter
         {
             // Age comes from the property object for Geburtsdatum, not from the raw date value.
-            get { return ((Geburtsdatum)(object)this[typeof(Geburtsdatum).Name]).Alter; }
+            get { return ((Geburtsdatum)this[typeof(Geburtsdatum).Name]).Alter; }
         }
 
 
@@ -265,7 +265,7 @@ namespace  cyrivo.app.core
 
         public AdressProvider AdressProvider
         {
-            get { return (AdressProvider)(object)Coll_Adresse; }
+            get { return (AdressProvider)Coll_Adresse; }
         }
 
         public Adresse WohnAdresse
@@ -276,12 +276,12 @@ namespace  cyrivo.app.core
      
         public KontaktProvider KontaktProvider
         {
-            get { return (KontaktProvider)(object)Coll_Kontakt; }
+            get { return (KontaktProvider)Coll_Kontakt; }
         }
 
         public RelationshipProvider RelationshipProvider
         {
-            get { return (RelationshipProvider)(object)Coll_Relationship; }
+            get { return (RelationshipProvider)Coll_Relationship; }
         }
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace cyrivo.app.core
         /// <summary>
         /// Empty for zero; otherwise adds the German plural "e", e.g. 2 gives "2 Monate".
         /// </summary>
-        private string pTage(int anzahl, string einheit)
+        private string pAnzahlMitEinheit(int anzahl, string einheit)
         {
             if (anzahl == 0)
             {
@@ -201,16 +201,16 @@ namespace cyrivo.app.core
                     }
                     if (_MonthDiff == 1)
                     {
-                        return ("1 Monat " + pTage(_DayDiff, "Tag")).Trim();
+                        return ("1 Monat " + pAnzahlMitEinheit(_DayDiff, "Tag")).Trim();
                     }
-                    return (_MonthDiff + " Monate " + pTage(_DayDiff, "Tag")).Trim();
+                    return (_MonthDiff + " Monate " + pAnzahlMitEinheit(_DayDiff, "Tag")).Trim();
                 case 1:
-                    return ("1 Jahr " + pTage(_MonthDiff, "Monat")).Trim();
+                    return ("1 Jahr " + pAnzahlMitEinheit(_MonthDiff, "Monat")).Trim();
                 case 2:
                 case 3:
                 case 4:
                 case 5:
-                    return (_YearDiff + " Jahre " + pTage(_MonthDiff, "Monat")).Trim();
+                    return (_YearDiff + " Jahre " + pAnzahlMitEinheit(_MonthDiff, "Monat")).Trim();
                 default:
                     return _YearDiff + " Jahre";
             }
@@ -268,26 +268,26 @@ namespace cyrivo.app.core
             if (vpNr.Length != 6)
                 return false;
 
-            char[] ByteArray = vpNr.ToCharArray();
+            char[] digits = vpNr.ToCharArray();
 
-            foreach (char Zeichen in ByteArray)
+            foreach (char Zeichen in digits)
             {
                 if (!Char.IsNumber(Zeichen))
                     return false;
             }
 
-            Modulo = (Convert.ToInt32(ByteArray[0].ToString()) * 3 +
-                       Convert.ToInt32(ByteArray[1].ToString()) * 7 +
-                       Convert.ToInt32(ByteArray[2].ToString()) * 5 +
-                       Convert.ToInt32(ByteArray[3].ToString()) +
-                       Convert.ToInt32(ByteArray[4].ToString()) * 6) % 11;
+            Modulo = (Convert.ToInt32(digits[0].ToString()) * 3 +
+                       Convert.ToInt32(digits[1].ToString()) * 7 +
+                       Convert.ToInt32(digits[2].ToString()) * 5 +
+                       Convert.ToInt32(digits[3].ToString()) +
+                       Convert.ToInt32(digits[4].ToString()) * 6) % 11;
 
             //Wenn Modulo 10 ist, ist die Nummer nicht gültig.
             if (Modulo == 10)
                 return false;
 
             //Entspricht der Rest der Prüfziffer gibt es die Versichertennummer.
-            if (Modulo.Equals(Convert.ToInt32(ByteArray[5].ToString())))
+            if (Modulo.Equals(Convert.ToInt32(digits[5].ToString())))
                 return true;
 
             //Ermitteln des Differenzmoduls (Rest – 5 + 10).
@@ -297,7 +297,7 @@ namespace cyrivo.app.core
             if (Modulo >= 10)
                 Modulo -= 10;
 
-            return Modulo.Equals(Convert.ToInt32(ByteArray[5].ToString()));
+            return Modulo.Equals(Convert.ToInt32(digits[5].ToString()));
         }
         public override Type ValueType
         {
@@ -346,26 +346,26 @@ namespace cyrivo.app.core
             if (sozVersNr.Length != 10)
                 return false;
 
-            char[] ByteArray = sozVersNr.ToCharArray();
+            char[] digits = sozVersNr.ToCharArray();
 
-            foreach (char Zeichen in ByteArray)
+            foreach (char Zeichen in digits)
             {
                 if (!char.IsNumber(Zeichen))
                     return false;
             }
 
             Modulo =
-                (Convert.ToInt32(ByteArray[0].ToString()) * 3 +
-                Convert.ToInt32(ByteArray[1].ToString()) * 7 +
-                Convert.ToInt32(ByteArray[2].ToString()) * 9 +
-                Convert.ToInt32(ByteArray[4].ToString()) * 5 +
-                Convert.ToInt32(ByteArray[5].ToString()) * 8 +
-                Convert.ToInt32(ByteArray[6].ToString()) * 4 +
-                Convert.ToInt32(ByteArray[7].ToString()) * 2 +
-                Convert.ToInt32(ByteArray[8].ToString()) +
-                Convert.ToInt32(ByteArray[9].ToString()) * 6) % 11;
+                (Convert.ToInt32(digits[0].ToString()) * 3 +
+                Convert.ToInt32(digits[1].ToString()) * 7 +
+                Convert.ToInt32(digits[2].ToString()) * 9 +
+                Convert.ToInt32(digits[4].ToString()) * 5 +
+                Convert.ToInt32(digits[5].ToString()) * 8 +
+                Convert.ToInt32(digits[6].ToString()) * 4 +
+                Convert.ToInt32(digits[7].ToString()) * 2 +
+                Convert.ToInt32(digits[8].ToString()) +
+                Convert.ToInt32(digits[9].ToString()) * 6) % 11;
 
-            return Modulo.Equals(Convert.ToInt32(ByteArray[3].ToString()));
+            return Modulo.Equals(Convert.ToInt32(digits[3].ToString()));
         }
         public override Type ValueType { get { return typeof(string); } }
     }

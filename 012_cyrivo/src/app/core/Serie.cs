@@ -200,12 +200,12 @@ namespace  cyrivo.app.core
 
         public BehandlungProvider BehandlungProvider
         {
-            get { return (BehandlungProvider)(object)Coll_Behandlung; }
+            get { return (BehandlungProvider)Coll_Behandlung; }
         }
 
         internal ScheinProvider ScheinProvider
         {
-            get { return (ScheinProvider)(object)Coll_Schein; }
+            get { return (ScheinProvider)Coll_Schein; }
         }
 
         public Schein AddNewSchein(DateTime verordnungDatum)
@@ -220,7 +220,7 @@ namespace  cyrivo.app.core
 
         public BefundProvider BefundProvider
         {
-            get { return (BefundProvider) (object) Coll_Befund; }
+            get { return (BefundProvider) Coll_Befund; }
         }
 
         public bool HideEmptyBefund

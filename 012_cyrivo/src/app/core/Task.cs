@@ -30,9 +30,9 @@ namespace cyrivo.app.core
         {
             // Created in the pin board task session and linked to link when given. The link must
             // already be saved.
-            var aatask = Factory.XPO.NewEO<T>(PinBoard.Task.Session);
-            aatask.PinThis(link);
-            return aatask;
+            var task = Factory.XPO.NewEO<T>(PinBoard.Task.Session);
+            task.PinThis(link);
+            return task;
         }
 
         [Persistent]

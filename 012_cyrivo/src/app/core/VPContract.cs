@@ -83,7 +83,7 @@ namespace cyrivo.app.core
 		{
 			get
 			{
-				CYRIVOCollection collection = this.GetChildren(typeof(VPVSTRL)) as CYRIVOCollection;
+				CYRIVOCollection collection = this.GetChildren(typeof(VPVSTRL));
 				// Sorting is only set when none exists, so a sort order chosen by a caller is kept
 				// on later reads.
 				if (collection.Sorting.Count == 0)
@@ -99,12 +99,12 @@ namespace cyrivo.app.core
 		/// </summary>
 		[DevExpress.Xpo.Association(typeof(PLPos))]
 		[DevExpress.Xpo.Aggregated]
-		CYRIVOCollection Coll_PLPos => this.GetChildren(typeof(PLPos)) as CYRIVOCollection;
+		CYRIVOCollection Coll_PLPos => this.GetChildren(typeof(PLPos));
 
 		/// <summary>
 		/// The cast holds only because CreateCollection builds Coll_PLPos as a PLPosProvider.
 		/// </summary>
-		public PLPosProvider PLPosProvider => (PLPosProvider)(object)this.Coll_PLPos;
+		public PLPosProvider PLPosProvider => (PLPosProvider)this.Coll_PLPos;
 
 		/// <summary>
 		/// <para>Collection von Leistungpositionen im VP-Context.</para>
@@ -115,7 +115,7 @@ namespace cyrivo.app.core
 		{
 			get
 			{
-				CYRIVOCollection collection = this.GetChildren(typeof(PLPosKtg)) as CYRIVOCollection;
+				CYRIVOCollection collection = this.GetChildren(typeof(PLPosKtg));
 				if (collection.Sorting.Count == 0)
 				{
 					collection.Sorting = new DevExpress.Xpo.SortingCollection(new DevExpress.Xpo.SortProperty[]{new DevExpress.Xpo.SortProperty("Order", DevExpress.Xpo.DB.SortingDirection.Ascending)});
@@ -127,13 +127,13 @@ namespace cyrivo.app.core
 		/// <para>Collection von Leistungen im Abrechnung-Context.</para>
 		/// </summary>
 		[DevExpress.Xpo.Association(typeof(Leistung))]
-		CYRIVOCollection Coll_Leistung => this.GetChildren(typeof(Leistung)) as CYRIVOCollection;
+		CYRIVOCollection Coll_Leistung => this.GetChildren(typeof(Leistung));
 
 		/// <summary>
 		/// <para>Collection von Abrechnungen im Abrechnung-Context.</para>
 		/// </summary>
 		[DevExpress.Xpo.Association(typeof(VPAbrechnung))]
-		CYRIVOCollection Coll_VPAbrechnung => this.GetChildren(typeof(VPAbrechnung)) as CYRIVOCollection;
+		CYRIVOCollection Coll_VPAbrechnung => this.GetChildren(typeof(VPAbrechnung));
 
 		#endregion Association
 		#region Persistent properties

@@ -153,18 +153,18 @@ namespace cyrivo.app.ds
 
             switch (dbconfig.XpoProviderTypeString)
             {
-                case "Firebird":
+                case DBConfiguration.XpoProviderTypeFirebird:
                     return FirebirdConnectionProvider.GetConnectionString(dbconfig.ServerName, dbconfig.UserID, dbconfig.Password,
                                                                            dbconfig.DBFileFullQualifiedPath, dbconfig.FirebirdServerType, dbconfig.CharSet);
-                case "SQLite":
+                case DBConfiguration.XpoProviderTypeSQLite:
                     return SQLiteConnectionProvider.GetConnectionString(dbconfig.DBFileFullQualifiedPath, dbconfig.Password);
-                case "MySql":
+                case DBConfiguration.XpoProviderTypeMySql:
                     return MySqlConnectionProvider.GetConnectionString(dbconfig.ServerName, dbconfig.UserID, dbconfig.Password,
                                                                            dbconfig.DataBase);
-                case "MSSqlServer":
+                case DBConfiguration.XpoProviderTypeMSSqlServer:
                     return MSSqlConnectionProvider.GetConnectionString(dbconfig.ServerName, dbconfig.UserID, dbconfig.Password,
                                                                            dbconfig.DataBase);
-                case "MSAccess":
+                case DBConfiguration.XpoProviderTypeMSAccess:
                     return AccessConnectionProvider.GetConnectionString(dbconfig.DBFileFullQualifiedPath, dbconfig.UserID, dbconfig.Password);
                 default:
                     throw new DataPortalException("Nicht unterstützter Servertyp: " + dbconfig.XpoProviderTypeString);
