@@ -318,30 +318,27 @@ namespace drametro.scheduler {
             foreach (var appointment in allAppointments) {
                 allConflicts.AddRange(appointment.GetStandaloneConflicts());
             }
-            var processedAppointments = new List<Appointment>();
+            var multiDayAppointments = new List<Appointment>();
             foreach (var appointment in allAppointments) {
-                // Despite the name, processedAppointments collects the appointments spanning more
-                // than one calendar date.
                 if (appointment.StartDate.Date != appointment.EndDate.Date) {
-                    allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(processedAppointments));
-                    processedAppointments.Add(appointment);
+                    allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(multiDayAppointments));
+                    multiDayAppointments.Add(appointment);
                 }
             }
 
-            // Despite the name, this dictionary groups single-day appointments by their date.
-            var multidayAppointments = new Dictionary<DateTime, List<Appointment>>();
+            var singleDayAppointmentsByDate = new Dictionary<DateTime, List<Appointment>>();
             foreach (var appointment in allAppointments) {
                 if (appointment.StartDate.Date == appointment.EndDate.Date) {
                     var date = appointment.StartDate.Date;
-                    if (multidayAppointments.ContainsKey(date)) {
-                        allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(multidayAppointments[date]));
+                    if (singleDayAppointmentsByDate.ContainsKey(date)) {
+                        allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(singleDayAppointmentsByDate[date]));
                     } else {
                         // The first appointment of a date has nothing to compare with yet, so only
                         // an empty bucket is created.
-                        multidayAppointments.Add(date, new List<Appointment>());
+                        singleDayAppointmentsByDate.Add(date, new List<Appointment>());
                     }
-                    multidayAppointments[date].Add(appointment);
-                    allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(processedAppointments));
+                    singleDayAppointmentsByDate[date].Add(appointment);
+                    allConflicts.AddRange(appointment.GetConflictsWithOtherAppointments(multiDayAppointments));
                 }
             }
             return allConflicts;

@@ -18,11 +18,11 @@ namespace drametro.scheduler
             get
             {
                 // An all-day conflict overrides the others and is the only one reported.
-                var isAllDayConflict = Conflicts.FirstOrDefault(conflict => conflict.Type == AppointmentConflictType.IsAllDay);
+                var allDayConflict = Conflicts.FirstOrDefault(conflict => conflict.Type == AppointmentConflictType.IsAllDay);
                 // Otherwise only the first conflict of each type is kept, so duplicates of a type
                 // appear once.
-                var remindingConflicts = isAllDayConflict != null ? new[] { isAllDayConflict } : Conflicts.Where(conflict => conflict == Conflicts.FirstOrDefault(nestedConflict => nestedConflict.Type == conflict.Type));
-                return String.Join("\n", remindingConflicts);
+                var remainingConflicts = allDayConflict != null ? new[] { allDayConflict } : Conflicts.Where(conflict => conflict == Conflicts.FirstOrDefault(nestedConflict => nestedConflict.Type == conflict.Type));
+                return String.Join("\n", remainingConflicts);
             }
         }
     }

@@ -39,10 +39,10 @@ namespace drametro.scheduler
                 }
             }
             // One placeholder per patient guid, e.g. two patients give "t.patient_guid IN (?, ?)".
-            var conditions = $"t.{"patient_guid"} IN ({string.Join(", ", Enumerable.Repeat("?", patientGuids.Count))})";
+            var conditions = $"t.{DbAppointment.PatientGuidField} IN ({string.Join(", ", Enumerable.Repeat("?", patientGuids.Count))})";
             // Loads all appointments of those patients, not only the ones passed in, ordered by
             // start date so series numbering follows time.
-            var patientSeries = Appointment.Select<Appointment>("start_date", conditions, patientGuids);
+            var patientSeries = Appointment.Select<Appointment>(DbAppointment.StartDateField, conditions, patientGuids);
             // Cleared only after the query so a failing query leaves earlier series intact.
             _appointmentSeries.Clear();
             foreach (var appointment in patientSeries)

@@ -57,12 +57,11 @@ namespace drametro.scheduler
         private void pDrawNameTimeSubject(AppointmentViewInfo vi, CustomDrawObjectEventArgs e)
         {
             var apt = vi.Appointment;
-            var se = e.ObjectInfo as AppointmentViewInfo;
 
             var insideBounds = RectUtils.CutFromTop(vi.Bounds, 3);
             insideBounds = RectUtils.CutFromLeft(insideBounds, 12);
 
-            var type = (AppointmentType)se.Appointment.LabelKey;
+            var type = (AppointmentType)vi.Appointment.LabelKey;
             if (type == AppointmentType.Work)
             {
                 // Without a printable source object only the times and type are shown, centred.

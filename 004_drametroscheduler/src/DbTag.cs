@@ -6,25 +6,25 @@ namespace drametro.scheduler
     /// <summary>Provides the adapter to the DB table "tag"</summary>
     public class DbTag : NonRevisionBase
     {
-        /// <value>Local device DB table field "creator_therapist_guid"</value>
+        /// <value>Local tag DB table field "creator_therapist_guid"</value>
         public const string CreatorTherapistGuidField = "creator_therapist_guid";
 
-        /// <value>Local device DB table field "text"</value>
+        /// <value>Local tag DB table field "text"</value>
         public const string TextField = "text";
 
-        /// <value>Local device DB table field "display_name"</value>
+        /// <value>Local tag DB table field "display_name"</value>
         public const string DisplayNameField = "display_name";
 
-        /// <value>Local device DB table field "color"</value>
+        /// <value>Local tag DB table field "color"</value>
         public const string ColorField = "color";
 
-        /// <value>Local device DB table field "is_private"</value>
+        /// <value>Local tag DB table field "is_private"</value>
         public const string IsPrivateField = "is_private";
 
-        /// <value>Local device DB table name "tag"</value>
+        /// <value>Local tag DB table name "tag"</value>
         protected override string TableName { get { return "tag"; } }
 
-        /// <value>Local device table field list definition.</value>
+        /// <value>Local tag table field list definition.</value>
         protected override IEnumerable<DataField> FieldList
         {
             get

@@ -57,7 +57,7 @@ namespace drametro.scheduler
 			}
 
 			Permission permission = SelectByGrantedByGuidAndGrantedToGuid(grantedByTherapistGuid, grantedToUserGuid);
-			return ((permission == null) ? PermissionType.None : (PermissionType)permission.PermissionType);
+			return ((permission == null) ? PermissionType.None : permission.PermissionType);
 		}
 
 		public static bool IsPermissionTypeGranted(Guid grantedByTherapistGuid, Guid grantedToUserGuid, PermissionType permissionType)

@@ -17,7 +17,7 @@ namespace drametro.scheduler
 				// Lazy loading of the work times.
 				if ((_workTimes == null) && !IsNewObject)
 				{
-					_workTimes = Select<WorkTime>($"t.{"worktime_model_id"} = ?", ID);
+					_workTimes = Select<WorkTime>($"t.{DbWorkTime.WorktimeModelIdField} = ?", ID);
 				}
 
 				return new System.Collections.ObjectModel.ReadOnlyCollection<WorkTime>(_workTimes ?? new List<WorkTime>());
@@ -68,7 +68,7 @@ namespace drametro.scheduler
 				}
 			}
 			_workTimes = null;
-			List<WorkTime> workTimesToDelete = Select<WorkTime>($"t.{"worktime_model_id"} = ?", ID);
+			List<WorkTime> workTimesToDelete = Select<WorkTime>($"t.{DbWorkTime.WorktimeModelIdField} = ?", ID);
 			workTimesToDelete.FindAll(workTime => !workTimes.Contains(workTime)).ForEach(workTime => workTime.Delete());
 			foreach (WorkTime workTime in workTimes)
 			{

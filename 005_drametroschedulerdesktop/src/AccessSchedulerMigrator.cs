@@ -211,7 +211,7 @@ namespace drametro.scheduler.desktop
                 else
                 {
                     Session.CurrentSession.BeginTransaction();
-                    pMigrateSecretarytPermissions(calendarUser);
+                    pMigrateSecretaryPermissions(calendarUser);
                     Session.CurrentSession.CommitTransaction();
                 }
 
@@ -392,7 +392,7 @@ namespace drametro.scheduler.desktop
 
         }
 
-        private void pMigrateSecretarytPermissions(CalendarUser migratingUser)
+        private void pMigrateSecretaryPermissions(CalendarUser migratingUser)
         {
             // other therapist permits secretary to read and edit
             foreach (var thp in Therapist.SelectAll<Therapist>())

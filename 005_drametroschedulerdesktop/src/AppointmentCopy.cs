@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using DevExpress.Data.Filtering;
 namespace drametro.scheduler.desktop
 {
-    using Session = DevExpress.Xpo.Session;
     /// <summary>
     /// Hält die Daten eines kopierten Termins zum späteren Einfügen.
     /// </summary>
@@ -64,7 +63,7 @@ namespace drametro.scheduler.desktop
                         RoomOid = rsrc.LCRoom.Oid;
                 }
 
-                PersonenIds = ((object)appmt.CustomFields["PersonenIds"]).IfNull(false);
+                PersonenIds = appmt.CustomFields["PersonenIds"].IfNull(false);
                 Description = appmt.Description;
                 // Whole minutes only: a duration of 90.5 minutes is stored as 90.
                 Duration = (int)appmt.Duration.TotalMinutes;
@@ -94,7 +93,7 @@ namespace drametro.scheduler.desktop
                     return null;
 
                 // Only the first person of the list is looked up. Null if no patient has that Oid.
-                LCPatient patient = ((Session)LCDBConnection.GlobalSession).FindObject<LCPatient>(new BinaryOperator("Oid", PersonOids[0]));
+                LCPatient patient = LCDBConnection.GlobalSession.FindObject<LCPatient>(new BinaryOperator("Oid", PersonOids[0]));
 
                 if (patient != null)
                     return patient.NaturalPersonGuid;

@@ -291,7 +291,7 @@ namespace drametro.scheduler.desktop
                     this._Status.Status = this.Appointments.Statuses.GetById(this._Appointment.StatusKey);
 
                     this.pSetBackColor(AppointmentType.Appointment);
-                    this.pSetControlHight(AppointmentType.Appointment);
+                    this.pSetPropertiesPanelVisible(AppointmentType.Appointment);
                 }
 
                 // Termin ist eine Notiz
@@ -303,7 +303,7 @@ namespace drametro.scheduler.desktop
                     this._Status.Enabled = this._Room.Enabled = this._Therapist.Enabled = false;
 
                     this.pSetBackColor(AppointmentType.Notiz);
-                    this.pSetControlHight(AppointmentType.Notiz);
+                    this.pSetPropertiesPanelVisible(AppointmentType.Notiz);
                 }
                 // Termin ist eine Sperrung
                 else if (this._Appointment.LabelKey.Equals((int)AppointmentType.Sperre))
@@ -322,7 +322,7 @@ namespace drametro.scheduler.desktop
                     }
                     // Sperrungen nehmen die Style-Werte der Sperr-Item-Routine an !
                     pSetBackColor(AppointmentType.Sperre);
-                    pSetControlHight(AppointmentType.Sperre);
+                    pSetPropertiesPanelVisible(AppointmentType.Sperre);
                 }
 
             }
@@ -351,7 +351,7 @@ namespace drametro.scheduler.desktop
             }
         }
 
-        private void pSetControlHight(AppointmentType ttype)
+        private void pSetPropertiesPanelVisible(AppointmentType ttype)
         {
             // Only real appointments show the therapist/room/status panel. Notes and blocked slots
             // hide it.
@@ -625,8 +625,7 @@ namespace drametro.scheduler.desktop
 
         private AppointmentCheckInterval pGetAppmtListToProofAgainst(Appointment edition)
         {
-            var proofInterval = new AppointmentCheckInterval(SchedulerMinister.TK.Storage, edition);
-            return proofInterval;
+            return new AppointmentCheckInterval(SchedulerMinister.TK.Storage, edition);
         }
 
         /// <summary>

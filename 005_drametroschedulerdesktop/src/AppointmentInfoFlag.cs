@@ -86,40 +86,39 @@ namespace drametro.scheduler.desktop {
 			}
 		}
 
-		public static void PaintAppointmentCheckInfo(SchedulerControlPaintEventArgs e, SchedulerControl scheduler, AppointmentCheckInfo AppointmentCheckInfo, Rectangle selRect) {
+		public static void PaintAppointmentCheckInfo(SchedulerControlPaintEventArgs e, SchedulerControl scheduler, AppointmentCheckInfo checkInfo, Rectangle selRect) {
 			// The flag is at least 140 px wide, plus 20 px padding; e.g. messages at most 180 px
 			// wide give 200 px.
 			int totalWidth = 140;
-			foreach (string msg in AppointmentCheckInfo) {
+			foreach (string msg in checkInfo) {
 				var s = e.Cache.CalcTextSize(msg, scheduler.Font);
 				int width = (int)s.Width;
 				if (width > totalWidth) totalWidth = width;
 			}
 			totalWidth += 20;
-			var aCheckInfoList = AppointmentCheckInfo;
 			// Each message gets one line height plus 2 px; three lines of 14 px give 48 px.
-			int height = aCheckInfoList.Count * ((int)e.Cache.CalcTextSize("X", scheduler.Font).Height + 2);
-			int arrowHeigt = 10; // Let flag apear 10 pixel above appointment
+			int height = checkInfo.Count * ((int)e.Cache.CalcTextSize("X", scheduler.Font).Height + 2);
+			int arrowHeight = 10; // Let flag apear 10 pixel above appointment
 
 			Point arrowPoint = new Point(selRect.Left + selRect.Width / 2, selRect.Top);
 
 			// The flag is centred above the appointment with its bottom 10 px over the
 			// appointment's top edge.
-			var rect = new Rectangle(arrowPoint.X - totalWidth / 2, arrowPoint.Y - arrowHeigt - height, totalWidth, height);
+			var rect = new Rectangle(arrowPoint.X - totalWidth / 2, arrowPoint.Y - arrowHeight - height, totalWidth, height);
 
 			// Paint background black - as border
 			e.Cache.FillRectangle(Brushes.Black, rect);
 			// Shrinking by one pixel leaves the black fill showing as a 1 px border.
 			rect.Inflate(-1, -1);
 			// Paint flag
-			if (AppointmentCheckInfo.Severity == ValidationSeverity.InValid || AppointmentCheckInfo.Severity == ValidationSeverity.Warning)
+			if (checkInfo.Severity == ValidationSeverity.InValid || checkInfo.Severity == ValidationSeverity.Warning)
 				e.Cache.FillRectangle(Brushes.Red, rect);
 			else
 				e.Cache.FillRectangle(Brushes.LightYellow, rect);
 
 			StringFormat format = new StringFormat(StringFormat.GenericTypographic) { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
 			// Put information into flag
-			e.Cache.DrawString(AppointmentCheckInfo.Join(Environment.NewLine), scheduler.Font, Brushes.Black, rect, format);
+			e.Cache.DrawString(checkInfo.Join(Environment.NewLine), scheduler.Font, Brushes.Black, rect, format);
 		}
 
 		public override string ToString() {

@@ -451,10 +451,10 @@ namespace drametro.scheduler.desktop {
         /// <returns></returns>
         private Image pGetTherapistIcon(int therapistOid) {
             if (therapistOid > 0) {
-                LCResource ressource = LCDBMinister.LCResources.GetLCTherapistResource(therapistOid);
+                LCResource resource = LCDBMinister.LCResources.GetLCTherapistResource(therapistOid);
                 // An unknown resource still yields a transparent 10x16 bitmap, so the text offset
                 // stays the same.
-                return ressource == null ? Grafics.ColoredBitmap(10, 16, Color.Transparent) : ResourceRepository.Repository.GetImage(ressource.Oid);
+                return resource == null ? Grafics.ColoredBitmap(10, 16, Color.Transparent) : ResourceRepository.Repository.GetImage(resource.Oid);
             }
             else return Grafics.ColoredBitmap(10, 16, Color.Transparent);
         }
@@ -466,8 +466,8 @@ namespace drametro.scheduler.desktop {
         /// <returns></returns>
         private Image pGetRoomIcon(int roomOid) {
             if (roomOid > 0) {
-                LCResource ressource = LCDBMinister.LCResources.GetLCRoomResource(roomOid);
-                return ressource == null ? Grafics.ColoredBitmap(10, 16, Color.Transparent) : ResourceRepository.Repository.GetImage(ressource.Oid);
+                LCResource resource = LCDBMinister.LCResources.GetLCRoomResource(roomOid);
+                return resource == null ? Grafics.ColoredBitmap(10, 16, Color.Transparent) : ResourceRepository.Repository.GetImage(resource.Oid);
             }
             else return Grafics.ColoredBitmap(10, 16, Color.Transparent);
         }
@@ -630,7 +630,7 @@ namespace drametro.scheduler.desktop {
             using (MemoryStream stream = new MemoryStream()) {
                 // The columns are tab-separated. The same UTF-8 encoding is used to write and to
                 // read the bytes back.
-                _GridAppointmentSearch.ExportToText(stream, new TextExportOptions(char.Parse("\t").ToString(), Encoding.UTF8));
+                _GridAppointmentSearch.ExportToText(stream, new TextExportOptions("\t", Encoding.UTF8));
                 text = Encoding.UTF8.GetString(stream.ToArray());
             }
             Clipboard.SetText(text);

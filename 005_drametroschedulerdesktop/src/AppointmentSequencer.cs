@@ -60,7 +60,7 @@ namespace drametro.scheduler.desktop
             int i = Appointments.IndexOf(appmt) - 1;
             while (i >= 0)
             {
-                LCAppointment appmtPrevious = (LCAppointment)Appointments[i];
+                LCAppointment appmtPrevious = Appointments[i];
 
                 // A change of therapist ends the series even without an IsStart marker.
                 if (appmtPrevious.TherapistOid != appmt.TherapistOid)
@@ -111,7 +111,7 @@ namespace drametro.scheduler.desktop
             {
                 while (j >= 0)
                 {
-                    LCAppointment appmtBefore = (LCAppointment)Appointments[j];
+                    LCAppointment appmtBefore = Appointments[j];
 
                     if (appmtBefore.TherapistOid != appmt.TherapistOid)
                         break;

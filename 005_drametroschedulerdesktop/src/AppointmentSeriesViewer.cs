@@ -159,7 +159,7 @@ namespace drametro.scheduler.desktop
       if (_IsGridSelectionChanging)
         return;
 
-      bool readbleByCurrenUser = false;
+      bool readableByCurrentUser = false;
 
       try
       {
@@ -179,9 +179,9 @@ namespace drametro.scheduler.desktop
         else
         {
           LCAppointment lcappmt = appmt.GetSourceObject(SchedulerMinister.TK.Storage) as LCAppointment;
-          readbleByCurrenUser = lcappmt.IsReadableByCurrentUser;
+          readableByCurrentUser = lcappmt.IsReadableByCurrentUser;
 
-          Visible = readbleByCurrenUser;
+          Visible = readableByCurrentUser;
           AppointmentSeries serie = lcappmt.GetAppointmentSeries();
           // The data source is replaced only when the series differs as a set, ignoring order;
           // keeping the same object avoids resetting focus and scroll position when another
@@ -204,7 +204,7 @@ namespace drametro.scheduler.desktop
         _IsGridDataSourceChanging = false;
         // Final visibility: the panel shows only when the current user may read the appointment
         // and a row actually holds focus, so null input or a label other than 0 hides it.
-        Visible = readbleByCurrenUser && SelectedAppointment != null;
+        Visible = readableByCurrentUser && SelectedAppointment != null;
       }
     }
 

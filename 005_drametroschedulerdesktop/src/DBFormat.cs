@@ -7,7 +7,7 @@ namespace drametro.scheduler.desktop
     {
         private const string DEFAULT_DATE_TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
         private const string DEFAULT_SHORT_DATE_FORMAT = "yyyy-MM-dd";
-        private static readonly string[] DATE_TIME_FORMATS = new string[2] { "yyyy-MM-dd HH:mm:ss",
+        private static readonly string[] DATE_TIME_FORMATS = new string[2] { DEFAULT_DATE_TIME_FORMAT,
                                                                           "yyyy-MM-dd HH:mm:ss.FFFFFFF"  };
 
         /// <summary>

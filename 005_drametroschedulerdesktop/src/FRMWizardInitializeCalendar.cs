@@ -20,7 +20,7 @@ namespace drametro.scheduler.desktop {
     internal class FRMWizardInitializeCalendar : XtraForm {
         private const int MIN_NAME_LENGTH = 2;
         private const int MIN_USERPWD_LENGTH = 8;
-        private const int MIN_CALRENDARPWD_LENGTH = 12;
+        private const int MIN_CALENDARPWD_LENGTH = 12;
 
         private readonly MainUserBase _MainUser;
         private bool _ShowUserPwd;
@@ -191,7 +191,7 @@ namespace drametro.scheduler.desktop {
                     if(_MainUser.IsMainAdmin) {
                         e.Page = _PageNewCalendar;
                     } else if(_MainUser.IsMainTherapist) {
-                        e.Page = _PageJoinCalendar; ;
+                        e.Page = _PageJoinCalendar;
                     }
                 }
             } else if(e.PrevPage == _PageMigrateData) {
@@ -203,7 +203,7 @@ namespace drametro.scheduler.desktop {
                     if(_MainUser.IsMainAdmin) {
                         e.Page = _PageNewCalendar;
                     } else if(_MainUser.IsMainTherapist) {
-                        e.Page = _PageJoinCalendar; ;
+                        e.Page = _PageJoinCalendar;
                     }
                 }
             } else if(e.PrevPage == _PageSummary) {
@@ -222,7 +222,7 @@ namespace drametro.scheduler.desktop {
                         if(_MainUser.IsMainAdmin) {
                             e.Page = _PageNewCalendar;
                         } else if(_MainUser.IsMainTherapist) {
-                            e.Page = _PageJoinCalendar; ;
+                            e.Page = _PageJoinCalendar;
                         }
                     }
                 }
@@ -240,10 +240,10 @@ namespace drametro.scheduler.desktop {
             BaseWizardPage selectCalendar;
             if(_MainUser.IsMainAdmin) {
                 selectCalendar = _PageNewCalendar;
-                pInitializePage3NewCalender();
+                pInitializePage3NewCalendar();
             } else {
                 selectCalendar = _PageJoinCalendar;
-                pInitializePage4JoinCalender();
+                pInitializePage4JoinCalendar();
             }
             return selectCalendar;
         }
@@ -387,7 +387,7 @@ namespace drametro.scheduler.desktop {
             return isUnique;
         }
 
-        private void pInitializePage3NewCalender() {
+        private void pInitializePage3NewCalendar() {
 
             // This uses the same Tag guard as the user page, so the calendar handlers are attached
             // only on the first visit.
@@ -421,7 +421,7 @@ namespace drametro.scheduler.desktop {
                 pwd,
                 String.IfNull(_TextCalendarPwd2.EditValue, false),
                 _ShowCalendarPwd,
-                MIN_CALRENDARPWD_LENGTH);
+                MIN_CALENDARPWD_LENGTH);
 
             // This compares against the user password from the earlier page, and only admins see
             // the calendar page.
@@ -434,7 +434,7 @@ namespace drametro.scheduler.desktop {
             _LabelErrorInfoNewCalendar.Visible = !_PageNewCalendar.AllowNext;
         }
 
-        private void pInitializePage4JoinCalender() {
+        private void pInitializePage4JoinCalendar() {
             AccessUser currentUser = new AccessUser(1);
             // The "#CALENDAR#" and "#ADMIN#" placeholders in the resource text are filled from the
             // user created with 1.

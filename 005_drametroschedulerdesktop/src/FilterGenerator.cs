@@ -20,18 +20,18 @@ namespace drametro.scheduler.desktop
         public int TherapistOid { get; set; } = -1;
         public int RoomOid { get; set; } = -1;
 
-        private DateTime? _DatumVon;
+        private DateTime? _DateStart;
         public DateTime? DateStart
         {
-            get { return _DatumVon; }
-            set { _DatumVon = value ?? null; }
+            get { return _DateStart; }
+            set { _DateStart = value; }
         }
 
-        private DateTime? _DatumBis;
+        private DateTime? _DateEnd;
         public DateTime? DateEnd
         {
-            get { return _DatumBis; }
-            set { _DatumBis = value ?? null; }
+            get { return _DateEnd; }
+            set { _DateEnd = value; }
         }
         public string Name { get; set; }
         public string Subject { get; set; }
@@ -40,16 +40,16 @@ namespace drametro.scheduler.desktop
         {
             get
             {
-                if (_DatumVon.HasValue) return true;
-                if (_DatumBis.HasValue) return true;
+                if (_DateStart.HasValue) return true;
+                if (_DateEnd.HasValue) return true;
                 // A combined name and subject length under 2 counts as no text criterion, so a
                 // single character alone does not start a search.
-                if (!IsSeekStringToShort) return true;
+                if (!IsSearchTextTooShort) return true;
                 if (TherapistOid > 0 || RoomOid > 0) return true;
                 return false;
             }
         }
-        public bool IsSeekStringToShort
+        public bool IsSearchTextTooShort
         {
             get { return (drametro.helper.String.IfNull(Name, true).Length + drametro.helper.String.IfNull(Subject, true).Length) < 2; }
         }
@@ -64,18 +64,18 @@ namespace drametro.scheduler.desktop
                     // the result stays empty instead of listing every appointment.
                     return new BinaryOperator("TherapistOid", -10);
                 }
-                List<CriteriaOperator> crops = new List<CriteriaOperator>();
+                List<CriteriaOperator> criteria = new List<CriteriaOperator>();
 
-                if (_DatumVon.HasValue) crops.Add(new BinaryOperator("Start", _DatumVon.Value, BinaryOperatorType.GreaterOrEqual));
+                if (_DateStart.HasValue) criteria.Add(new BinaryOperator("Start", _DateStart.Value, BinaryOperatorType.GreaterOrEqual));
                 // The end date is inclusive: 2024-03-05 becomes 2024-03-05 23:59:59, any time part
                 // is dropped.
-                if (_DatumBis.HasValue) crops.Add(new BinaryOperator("End", _DatumBis.Value.Date.AddDays(1).AddSeconds(-1), BinaryOperatorType.LessOrEqual));
+                if (_DateEnd.HasValue) criteria.Add(new BinaryOperator("End", _DateEnd.Value.Date.AddDays(1).AddSeconds(-1), BinaryOperatorType.LessOrEqual));
 
-                if (TherapistOid > 0) crops.Add(new BinaryOperator("TherapistOid", TherapistOid));
-                if (RoomOid > 0) crops.Add(new BinaryOperator("RoomOid", RoomOid));
+                if (TherapistOid > 0) criteria.Add(new BinaryOperator("TherapistOid", TherapistOid));
+                if (RoomOid > 0) criteria.Add(new BinaryOperator("RoomOid", RoomOid));
 
                 string sSubject = drametro.helper.String.IfNull(Subject, true);
-                if (!sSubject.Equals("")) crops.Add(new FunctionOperator("Like", new OperandProperty("Subject"), new OperandValue("%" + sSubject + "%")));
+                if (!sSubject.Equals("")) criteria.Add(new FunctionOperator("Like", new OperandProperty("Subject"), new OperandValue("%" + sSubject + "%")));
 
                 string sName = drametro.helper.String.IfNull(Name, true);
                 if (!sName.Equals(""))
@@ -86,20 +86,20 @@ namespace drametro.scheduler.desktop
                     string[] names = sName.Split(' ');
                     foreach (string name in names)
                     {
-                        string sName4F = name.Trim();
-                        if (sName4F.Length > 0)
-                            crops.Add(CriteriaOperator.Or(
+                        string namePart = name.Trim();
+                        if (namePart.Length > 0)
+                            criteria.Add(CriteriaOperator.Or(
                                       new FunctionOperator("Like",
                                                                new OperandProperty("FirstName"),
-                                                               new OperandValue("%" + sName4F + "%")),
+                                                               new OperandValue("%" + namePart + "%")),
                                       new FunctionOperator("Like",
                                                                new OperandProperty("LastName"),
-                                                               new OperandValue("%" + sName4F + "%"))
+                                                               new OperandValue("%" + namePart + "%"))
                                      ));
                     }
                 }
 
-                return CriteriaOperator.And(crops);
+                return CriteriaOperator.And(criteria);
             }
         }
 
@@ -108,12 +108,12 @@ namespace drametro.scheduler.desktop
             JoinList<string> li = new JoinList<string>() { "Alle Termine" };
             // Equal start and end give a single "am" day; otherwise "ab dem" and "bis zum" are
             // added for whichever dates are set.
-            if (_DatumVon.HasValue && _DatumBis.HasValue && _DatumVon.Equals(_DatumBis))
-                li.Add(string.Format("am {0}", _DatumVon.Value.ToShortDateString()));
-            else if (_DatumVon.HasValue && !_DatumVon.Equals(_DatumBis))
-                li.Add(string.Format("ab dem {0}", _DatumVon.Value.ToShortDateString()));
-            if (_DatumBis.HasValue && !_DatumBis.Equals(_DatumVon))
-                li.Add(string.Format("bis zum {0}", _DatumBis.Value.ToShortDateString()));
+            if (_DateStart.HasValue && _DateEnd.HasValue && _DateStart.Equals(_DateEnd))
+                li.Add(string.Format("am {0}", _DateStart.Value.ToShortDateString()));
+            else if (_DateStart.HasValue && !_DateStart.Equals(_DateEnd))
+                li.Add(string.Format("ab dem {0}", _DateStart.Value.ToShortDateString()));
+            if (_DateEnd.HasValue && !_DateEnd.Equals(_DateStart))
+                li.Add(string.Format("bis zum {0}", _DateEnd.Value.ToShortDateString()));
 
             string sName = drametro.helper.String.IfNull(Name, true);
             if (!sName.Equals("")) li.Add(string.Format("mit '{0}' im Namen", sName));

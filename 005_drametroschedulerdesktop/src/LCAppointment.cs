@@ -365,7 +365,7 @@ namespace drametro.scheduler.desktop
         /// </summary>
         public string FullName
         {
-            get { return drametro.helper.String.IfNull((object)Patient, false); }
+            get { return drametro.helper.String.IfNull(Patient, false); }
         }
 
         /// <summary>
@@ -503,7 +503,7 @@ namespace drametro.scheduler.desktop
                 if (!IsWritableByCurrentUser)
                     return;
 
-                ResourceIdCollection resIdColl = pGenerateResourceIdsString(value);
+                ResourceIdCollection resIdColl = pParseResourceIds(value);
 
                 int cnt = resIdColl.Count;
                 if ( cnt > 0)
@@ -544,13 +544,13 @@ namespace drametro.scheduler.desktop
             return ph.ToXml();
         }
 
-        private ResourceIdCollection pGenerateResourceIdsString(string xml)
+        private ResourceIdCollection pParseResourceIds(string xml)
         {
             ResourceIdCollection resIdColl = new ResourceIdCollection();
             if (string.IsNullOrEmpty(xml))
                 return resIdColl;
 
-            return AppointmentResourceIdCollectionXmlPersistenceHelper.ObjectFromXml(resIdColl, xml); ;
+            return AppointmentResourceIdCollectionXmlPersistenceHelper.ObjectFromXml(resIdColl, xml);
         }
 
         #endregion
@@ -636,15 +636,15 @@ namespace drametro.scheduler.desktop
 
         private void pAddPatient(int oid)
         {
-            LCPatient personto = Patients.Session.GetObjectByKey<LCPatient>(oid);
-            if (personto != null)
+            LCPatient patient = Patients.Session.GetObjectByKey<LCPatient>(oid);
+            if (patient != null)
             {
                 // A person already linked is not added again, matched by natural person GUID
                 // rather than OID.
-                if (ContainsThisPatient(personto.NaturalPersonGuid))
+                if (ContainsThisPatient(patient.NaturalPersonGuid))
                     return;
 
-                Patients.Add(personto);
+                Patients.Add(patient);
             }
         }
 
@@ -658,9 +658,9 @@ namespace drametro.scheduler.desktop
 
         private void pRemovePatient(int oid)
         {
-            LCPatient fromp = Patients.Lookup(oid);
-            if (fromp != null)
-                Patients.Remove(fromp);
+            LCPatient patient = Patients.Lookup(oid);
+            if (patient != null)
+                Patients.Remove(patient);
         }
 
         #endregion

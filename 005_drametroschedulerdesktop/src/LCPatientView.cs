@@ -2,7 +2,6 @@ using drametro.helper.list;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LCDBMinister = drametro.scheduler.desktop.LCDBMinister;
 using DevExpress.Xpo.DB;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
@@ -13,8 +12,8 @@ namespace drametro.scheduler.desktop
     internal static class LCPatientView
     {
         /// <summary>
-        /// Çalışma zamanında kullanıcı değiştiğinden XPView ve içindeki veri
-        /// hazırlanıp geri gönderilir
+        /// Because the user can change at runtime, the XPView and its data are prepared anew and
+        /// returned.
         /// </summary>
         public static XPDataView NewDataView(Guid? therapistGuid = null)
         {
@@ -24,30 +23,30 @@ namespace drametro.scheduler.desktop
 
             // The columns added here must match the SQL column order and types, because LoadData
             // maps the result by position.
-            view.LoadData(pSelectedData(therapistGuid));
+            view.LoadData(pSelectData(therapistGuid));
 
             return view;
         }
 
-        private static SelectedData pSelectedData(Guid? therapistGuid = null)
+        private static SelectedData pSelectData(Guid? therapistGuid = null)
         {
             Session ses = new Session();
             SelectedData data;
-            JoinList<Guid> tempGranting;
+            JoinList<Guid> grantingTherapistGuids;
 
             try
             {
                 // With no therapist given, access follows the calendar user currently logged in.
                 if (therapistGuid == null || Guid.Empty.Equals(therapistGuid))
                 {
-                    tempGranting = LCSession.CurrentSession.CalendarUser.GetGrantingTherapistGuids(PermissionType.Read);
+                    grantingTherapistGuids = LCSession.CurrentSession.CalendarUser.GetGrantingTherapistGuids(PermissionType.Read);
                 }
                 else
                 {
-                    tempGranting = LCDBMinister.LCResources.GetLCTherapist(therapistGuid.Value).GetGrantingTherapistGuids(PermissionType.Read);
+                    grantingTherapistGuids = LCDBMinister.LCResources.GetLCTherapist(therapistGuid.Value).GetGrantingTherapistGuids(PermissionType.Read);
                 }
 
-                data = ses.ExecuteQuery(pGetSQL(tempGranting));
+                data = ses.ExecuteQuery(pGetSQL(grantingTherapistGuids));
             }
             finally
             {

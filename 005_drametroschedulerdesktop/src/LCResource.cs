@@ -205,16 +205,16 @@ namespace drametro.scheduler.desktop
 
 		public static LCResource CreateNewResource(LCRoom raum, UnitOfWork session)
 		{
-			var newResoure = new LCResource(session);
-            newResoure.pSetResource(raum);
-			return newResoure;
+			var newResource = new LCResource(session);
+            newResource.pSetResource(raum);
+			return newResource;
 		}
 
 		public static LCResource CreateNewResource(LCTherapist anwender, UnitOfWork session)
 		{
-			var newResoure = new LCResource(session);
-            newResoure.pSetResource(anwender);
-			return newResoure;
+			var newResource = new LCResource(session);
+            newResource.pSetResource(anwender);
+			return newResource;
 		}
 
         /// <summary>

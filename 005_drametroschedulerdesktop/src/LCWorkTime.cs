@@ -22,10 +22,10 @@ namespace drametro.scheduler.desktop
         /// <summary>
         /// Create a worktime object for the specified weekday and TimeOfDayInterval.
         /// </summary>
-        public LCWorkTime(Session session, int tag, TimeOfDayInterval timeOfDayInterval)
+        public LCWorkTime(Session session, int day, TimeOfDayInterval timeOfDayInterval)
 			: base(session)
 		{
-			Day = tag;
+			Day = day;
 			// Hours are stored as fractions, so 14:30 becomes 14.5.
 			Start = timeOfDayInterval.Start.TotalHours;
 			End = timeOfDayInterval.End.TotalHours;
@@ -34,10 +34,10 @@ namespace drametro.scheduler.desktop
         /// <summary>
         /// Create a worktime object for the specified weekday and hours.
         /// </summary>
-        public LCWorkTime(Session session, int tag, double beginn, double ende)
+        public LCWorkTime(Session session, int day, double beginn, double ende)
             : base(session)
         {
-            Day = tag;
+            Day = day;
             Start = beginn;
             End = ende;
         }

@@ -32,18 +32,18 @@ namespace drametro.scheduler.desktop
             {
                 // Captured before creation so that ShowModule can tell whether this is the first
                 // show.
-                var newModule = objectTag.Module == null;
+                var isFirstShow = objectTag.Module == null;
                 if (objectTag.Module == null)
                 {
                     // Instantiate and Initialize module
-                    var contructor = objectTag.ModuleType.GetConstructor(Type.EmptyTypes);
+                    var constructor = objectTag.ModuleType.GetConstructor(Type.EmptyTypes);
                     // A module type without a public parameterless constructor is never created,
                     // and then nothing is shown.
-                    if (contructor != null)
+                    if (constructor != null)
                     {
                         try
                         {
-                            objectTag.Module = contructor.Invoke(null) as BaseModule;
+                            objectTag.Module = constructor.Invoke(null) as BaseModule;
                             objectTag.Module.InitializeModule();
 
                             _CurrentModuleName = link.Caption;
@@ -52,11 +52,11 @@ namespace drametro.scheduler.desktop
                         {
                             // The rethrown error names the selected caption, the previous module
                             // and the entry assembly path.
-                            var casAssembly = Assembly.GetEntryAssembly();
+                            var entryAssembly = Assembly.GetEntryAssembly();
                             throw new ApplicationException
                                 (string.Format(
                                     "Error on Showing Module: {0}\r\nPrevModule: {1}\r\nStartUp: {2}",
-                                        link.Caption, _CurrentModuleName, casAssembly != null ? casAssembly.Location : string.Empty),
+                                        link.Caption, _CurrentModuleName, entryAssembly != null ? entryAssembly.Location : string.Empty),
                                    ex);
                         }
                     }
@@ -73,7 +73,7 @@ namespace drametro.scheduler.desktop
 
                     // Comes after adding the module to the panel, because ShowModule returns early
                     // while the module has no MainForm.
-                    objectTag.Module.ShowModule(newModule);
+                    objectTag.Module.ShowModule(isFirstShow);
                     objectTag.Module.Visible = true;
                 }
             }

@@ -11,7 +11,7 @@ namespace drametro.scheduler.desktop
     class MsgNewAppointmentSelection : MsgModule
     {
         /// <summary>
-        /// نوبت جدید انتخاب شده
+        /// The newly selected appointment.
         /// </summary>
         public Appointment NewAppointment;
 

@@ -646,7 +646,7 @@ namespace drametro.scheduler.desktop
             _BtnAddPatient.Enabled = false;
             _BtnAddPatient.Appearance.BackColor = System.Drawing.Color.LightYellow;
             _BtnAddPatient.ImageOptions.SvgImageSize = new Size(24, 24);
-            _BtnAddPatient.ImageOptions.SvgImage = (SvgImage)Repository.Shared.Svg["coll_add"];
+            _BtnAddPatient.ImageOptions.SvgImage = Repository.Shared.Svg["coll_add"];
 
             _BtnAddPatient.Click += (s, e) =>
             {
@@ -741,14 +741,14 @@ namespace drametro.scheduler.desktop
         {
             _BtnSearchPatient.Tag = "Search";
             _BtnSearchPatient.ImageOptions.SvgImageSize = new Size(16, 16);
-            _BtnSearchPatient.ImageOptions.SvgImage = (SvgImage)Repository.Shared.Svg["action_find"];
+            _BtnSearchPatient.ImageOptions.SvgImage = Repository.Shared.Svg["action_find"];
             _BtnSearchPatient.ToolTip = SearchInvitation;
         }
         private void pBtnSearchPatientWithdrawalSearch()
         {
             _BtnSearchPatient.Tag = "";
             _BtnSearchPatient.ImageOptions.SvgImageSize = new Size(16, 16);
-            _BtnSearchPatient.ImageOptions.SvgImage = (SvgImage)Repository.Shared.Svg["action_clear"];
+            _BtnSearchPatient.ImageOptions.SvgImage = Repository.Shared.Svg["action_clear"];
             _BtnSearchPatient.ToolTip = "Suche beenden";
         }
         private void pAddPatient()
@@ -1040,10 +1040,10 @@ namespace drametro.scheduler.desktop
         {
             get
             {
-                Abonnements eabonnements = new Abonnements();
-                eabonnements.AddAbonnement(new Abonnement(typeof(MsgGetPatientName), new MsgForYou<MsgGetPatientName>(pMsgForMe)));
-                eabonnements.AddAbonnement(new Abonnement(typeof(MsgNewPatientCreated), new MsgForYou<MsgNewPatientCreated>(pMsgForMe)));
-                return eabonnements;
+                Abonnements abonnements = new Abonnements();
+                abonnements.AddAbonnement(new Abonnement(typeof(MsgGetPatientName), new MsgForYou<MsgGetPatientName>(pMsgForMe)));
+                abonnements.AddAbonnement(new Abonnement(typeof(MsgNewPatientCreated), new MsgForYou<MsgNewPatientCreated>(pMsgForMe)));
+                return abonnements;
             }
         }
 

@@ -68,11 +68,11 @@ namespace drametro.scheduler.desktop
             // pInitializeControlValues writes into its editors.
             pInitializeMenuMinister();
 
-            // Control mit den Standard­werten des Reports belegen
+            // Control mit den Standardwerten des Reports belegen
             //
             pInitializeControlValues();
 
-            // Vorschau­seiten erst nach Minister-Auswahl­werten belegen
+            // Vorschauseiten erst nach Minister-Auswahlwerten belegen
             //
             if  ( !PrintControl.ThumbnailsVisible )
                 PrintControl.SetThumbnailsVisibility(true);
@@ -176,17 +176,17 @@ namespace drametro.scheduler.desktop
             {
             // Counting down keeps the indices of items not yet visited valid while items are
             // removed from the collection.
-            for ( int _I = resources.Count - 1; _I >= 0; _I-- )
+            for ( int i = resources.Count - 1; i >= 0; i-- )
                 {
-                Resource _Resource = resources[_I];
-                int          _Oid = ( int ) _Resource.Id;
+                Resource resource = resources[i];
+                int          oid = ( int ) resource.Id;
                 // The Count check keeps at least one resource, so a stored Oid that matches
                 // nothing still leaves the last remaining resource in the report instead of an
                 // empty one.
-                bool         _HideResource = _Oid != _VisibleResourceOid && resources.Count > 1;
+                bool         _HideResource = oid != _VisibleResourceOid && resources.Count > 1;
 
                 if  ( _HideResource )
-                    resources.Remove(_Resource);
+                    resources.Remove(resource);
                 }
             }
 

@@ -32,10 +32,10 @@ namespace drametro.scheduler.desktop
             _Scheduler.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
         }
 
-        private SchedulerMenuMinister _SchedulMenuMinister;
+        private SchedulerMenuMinister _SchedulerMenuMinister;
         private SchedulerResourceMinister _ResourceMinister;
         private AppointmentInfoFlag _PanelAppointmentFlag;
-        private SchedulerContextMenuHelper _SchedulerKontextMenuHelper;
+        private SchedulerContextMenuHelper _SchedulerContextMenuHelper;
         private NewAppointmentCellSelector _NewTerminCellSelector;
         private JoinList<int> _DraggedPatients;
         private LCPatient _DraggedPatient = null;
@@ -67,7 +67,7 @@ namespace drametro.scheduler.desktop
                         _Calendar.Scheduler = null;
                         _Scheduler.Dispose();
 
-                        if (_SchedulMenuMinister != null) _SchedulMenuMinister.Dispose();
+                        if (_SchedulerMenuMinister != null) _SchedulerMenuMinister.Dispose();
                         if (_ResourceMinister != null) _ResourceMinister.Dispose();
                         pUnSubscribeSchedulerEvents();
                     }
@@ -105,22 +105,22 @@ namespace drametro.scheduler.desktop
             if (firstShow)
             {
                 pInitializeSchedulerModule();
-                pInitializeSchedulMenuMinister();
+                pInitializeSchedulerMenuMinister();
             }
-            _SchedulMenuMinister.ShowRibbonPages();
+            _SchedulerMenuMinister.ShowRibbonPages();
             base.ShowModule(firstShow);
         }
 
         public override void HideModule()
         {
             pUpdateSettings();
-            _SchedulMenuMinister.HideRibbonPages();
+            _SchedulerMenuMinister.HideRibbonPages();
             base.HideModule();
         }
 
-        private void pInitializeSchedulMenuMinister()
+        private void pInitializeSchedulerMenuMinister()
         {
-            _SchedulMenuMinister = new SchedulerMenuMinister(_SchedulerBarController, MainRibbon);
+            _SchedulerMenuMinister = new SchedulerMenuMinister(_SchedulerBarController, MainRibbon);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace drametro.scheduler.desktop
                 };
 
                 pInitializePanelAppointmentFlag();
-                pInitializeSchedulerKontextMenuHelper();
+                pInitializeSchedulerContextMenuHelper();
 
                 _ResourceMinister.ApplyVisibleWorkTime();
                 pCustomizeForBackwardButton();
@@ -257,12 +257,12 @@ namespace drametro.scheduler.desktop
             _PanelAppointmentFlag = new AppointmentInfoFlag(_Scheduler);
         }
 
-        private void pInitializeSchedulerKontextMenuHelper()
+        private void pInitializeSchedulerContextMenuHelper()
         {
-            if (_SchedulerKontextMenuHelper == null) _SchedulerKontextMenuHelper = new SchedulerContextMenuHelper(_Scheduler);
-            _SchedulerKontextMenuHelper.NewAppointmentType += () =>
+            if (_SchedulerContextMenuHelper == null) _SchedulerContextMenuHelper = new SchedulerContextMenuHelper(_Scheduler);
+            _SchedulerContextMenuHelper.NewAppointmentType += () =>
              {
-                 _NewTerminCellSelector.SetTerminTyp(_SchedulerKontextMenuHelper.Resource, _SchedulerKontextMenuHelper.AppointmentType);
+                 _NewTerminCellSelector.SetTerminTyp(_SchedulerContextMenuHelper.Resource, _SchedulerContextMenuHelper.AppointmentType);
              };
         }
 
@@ -347,7 +347,7 @@ namespace drametro.scheduler.desktop
             s.SplitterPositionSideBar = _SplitContainerSideBar.SplitterPosition;
             s.SplitterPositionVertical = _SplitContainerVertical.SplitterPosition;
             // The position is saved as a fraction so it fits a different width next time.
-            s.SplitterPositionHorizontal = pCalcPersentage(_SplitContainerHorizontal.SplitterPosition,
+            s.SplitterPositionHorizontal = pCalcFraction(_SplitContainerHorizontal.SplitterPosition,
                 _SplitContainerHorizontal.Size, true);
 
             s.GroupByDate = _Scheduler.GroupType == SchedulerGroupType.Date;
@@ -355,9 +355,9 @@ namespace drametro.scheduler.desktop
             s.StartTime = tic.Start;
             s.EndTime = tic.End;
         }
-        private static double pCalcPersentage(int splitterPosition, System.Drawing.Size containerSize, bool isHorisontal)
+        private static double pCalcFraction(int splitterPosition, System.Drawing.Size containerSize, bool isHorizontal)
         {
-            if (isHorisontal)
+            if (isHorizontal)
                 return Convert.ToDouble(splitterPosition) / Convert.ToDouble(containerSize.Width);
             else
                 return Convert.ToDouble(splitterPosition) / Convert.ToDouble(containerSize.Height);
@@ -380,37 +380,37 @@ namespace drametro.scheduler.desktop
         private void pRefreshForBackwardButton()
         {
             TimeIntervalCollection ic = _Scheduler.ActiveView.GetVisibleIntervals();
-            string _Cap;
+            string caption;
             // The visible End is exclusive, so End minus one day is the last day shown. One day
             // shows a single date, and ranges longer than 40 days show months only.
             if (ic.Start.Date == ic.End.AddDays(-1).Date)
-                _Cap = ic.Start.ToString("d. MMM yyyy");
+                caption = ic.Start.ToString("d. MMM yyyy");
             else if (ic.End.AddDays(-40) > ic.Start)
             {
                 if (ic.Start.Year != ic.End.AddDays(-1).Year)
-                    _Cap = ic.Start.ToString("MMM yyyy") + " - " + ic.End.AddDays(-1).ToString("MMM yyyy");
+                    caption = ic.Start.ToString("MMM yyyy") + " - " + ic.End.AddDays(-1).ToString("MMM yyyy");
                 else if (ic.Start.Month != ic.End.AddDays(-1).Month)
-                    _Cap = ic.Start.ToString("MMM") + " - " + ic.End.AddDays(-1).ToString("MMM yyyy");
+                    caption = ic.Start.ToString("MMM") + " - " + ic.End.AddDays(-1).ToString("MMM yyyy");
                 else
-                    _Cap = ic.Start.ToString("MMM yyyy");
+                    caption = ic.Start.ToString("MMM yyyy");
             }
             else
             {
                 if (ic.Start.Year != ic.End.AddDays(-1).Year)
-                    _Cap = ic.Start.ToString("d. MMM yyyy") + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
+                    caption = ic.Start.ToString("d. MMM yyyy") + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
                 else if (ic.Start.Month != ic.End.AddDays(-1).Month)
-                    _Cap = ic.Start.ToString("d. MMM") + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
+                    caption = ic.Start.ToString("d. MMM") + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
                 else
-                    _Cap = ic.Start.Day.ToString() + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
+                    caption = ic.Start.Day.ToString() + " - " + ic.End.AddDays(-1).ToString("d. MMM yyyy");
             }
 
             if (_Scheduler.ActiveView.Type == SchedulerViewType.WorkWeek
                 || _Scheduler.ActiveView.Type == SchedulerViewType.Week)
             {
-                _Cap += ", KW " + DateTimeHelper.CalendarWeekEU(ic.Start).Week.ToString();
+                caption += ", KW " + DateTimeHelper.CalendarWeekEU(ic.Start).Week.ToString();
             }
 
-            _ForBackwardButton.Caption = _Cap;
+            _ForBackwardButton.Caption = caption;
         }
 
         private void pDelegateForBackwardButton()
@@ -763,7 +763,7 @@ namespace drametro.scheduler.desktop
                 }
             }
 
-            var tk = AppointmentCheckPoint.TK.CheckThis(
+            var checkResult = AppointmentCheckPoint.TK.CheckThis(
                 cai, draggedAppointment.AppointmentType,
                 ModifierKeys == Keys.Control ? AppointmentCheckType.CopyDrag : AppointmentCheckType.Drag,
                 draggedAppointment.TherapistOid,
@@ -772,9 +772,9 @@ namespace drametro.scheduler.desktop
                 draggedAppointment.Oid,
                 draggedAppointment.AppointmentStatus);
             if (srcAppmt.LabelKey.Equals((int)AppointmentLabel.TherapistSpace) && editAppmt.Duration.Days >= 1)
-                tk |= AppointmentCheckResults.AllDayNotAllowed;
-            e.Allow = AppointmentCheckInfo.GetSeverity(tk) != ValidationSeverity.InValid;
-            _PanelAppointmentFlag.SetInformation(tk);
+                checkResult |= AppointmentCheckResults.AllDayNotAllowed;
+            e.Allow = AppointmentCheckInfo.GetSeverity(checkResult) != ValidationSeverity.InValid;
+            _PanelAppointmentFlag.SetInformation(checkResult);
         }
 
         private void pSchedulerAppointmentDrop(object sender, AppointmentDragEventArgs e)
@@ -945,7 +945,7 @@ namespace drametro.scheduler.desktop
                 return false;
             }
             edition.ResourceIds.Add(dor.SecondResource.Oid);
-            var _np = pGetDraggedInNaturalPersonGuid();
+            var naturalPersonGuid = pGetDraggedInNaturalPersonGuid();
             AppointmentCheckResults results;
             // If the target therapist has no patient record for this person yet, the creating
             // therapist must have granted UpdateOrDelete to the target therapist.
@@ -953,10 +953,10 @@ namespace drametro.scheduler.desktop
             {
                 LCTherapist creatorTherapist = LCDBMinister.LCResources.GetLCTherapist(_DraggedPatient.CreatorTherapistGuid);
                 LCTherapist targetTherapist = LCDBMinister.LCResources.GetLCTherapist(dor.TherapistOid);
-                // _np is non-null here, because _DraggedPatient was found and its guid was
-                // returned.
-                var t = LCPatient.SelectByTherapistGuidAndNaturalPersonGuid(targetTherapist.Guid, _np.Value);
-                if (t == null)
+                // naturalPersonGuid is non-null here, because _DraggedPatient was found and its guid
+                // was returned.
+                var targetPatient = LCPatient.SelectByTherapistGuidAndNaturalPersonGuid(targetTherapist.Guid, naturalPersonGuid.Value);
+                if (targetPatient == null)
                 {
                     if (!creatorTherapist.IsPermissionTypeGranted(targetTherapist.UserGuid, PermissionType.UpdateOrDelete))
                     {
@@ -970,7 +970,7 @@ namespace drametro.scheduler.desktop
                             AppointmentType.WorkAppointment, AppointmentCheckType.New,
                             dor.TherapistOid,
                             dor.RoomOid,
-                            _np, -1,
+                            naturalPersonGuid, -1,
                             AppointmentStatus.NotEnterd);
             if (edition.Duration.Days >= 1) results |= AppointmentCheckResults.AllDayNotAllowed;
             _PanelAppointmentFlag.SetInformation(results);

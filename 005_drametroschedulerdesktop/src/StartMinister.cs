@@ -24,9 +24,7 @@ namespace drametro.scheduler.desktop {
 
       // The default of -1 marks that no therapist was given, so any negative number stops startup
       // before the database is opened.
-      if ( false
-        || _TherapistNr < 0
-        ) return false ;
+      if ( _TherapistNr < 0 ) return false ;
 
       // The main database must be open before user and calendar data can be loaded from it.
       if ( !pEstablishMainDBConnection ( _DbPath , _DbJetPwd ) ) return false ;

@@ -88,7 +88,7 @@ namespace drametro.scheduler.desktop {
 
 			var colItems = new List<ResourceSettingListBoxItem>();
 			var rscSettingColl = LCDBMinister.CollLCResourceSetting;
-			int protected_iCount = 0;
+			int protectedCount = 0;
 			for( int i = 0; i < rscSettingColl.Count; i++ ) {
 				if( rscSettingColl[ i ].Aktiv ) continue;
 				if( isAdmin == false && rscSettingColl[ i ].Resource.IsRoom == false )
@@ -98,9 +98,9 @@ namespace drametro.scheduler.desktop {
 					)
 					continue;
 				colItems.Add( new ResourceSettingListBoxItem( rscSettingColl[ i ] ) );
-				protected_iCount++;
+				protectedCount++;
 			}
-			_UpDownListBox.ProtectedItemsCount = protected_iCount;
+			_UpDownListBox.ProtectedItemsCount = protectedCount;
 			for( int i = 0; i < rscSettingColl.Count; i++ ) {
 				if( rscSettingColl[ i ].Aktiv == false ) continue;
 				if( isAdmin == false && rscSettingColl[ i ].Resource.IsRoom == false )
@@ -162,7 +162,7 @@ namespace drametro.scheduler.desktop {
 
 		private void pLBItemSelection( object sender = null, UpDownListBoxItemEventArgs e = null ) {
 			bool isAdmin     = LCSession.CurrentSession.CalendarUser.IsAdmin;
-			bool isSecertary = LCSession.CurrentSession.CalendarUser.IsSecretary;
+			bool isSecretary = LCSession.CurrentSession.CalendarUser.IsSecretary;
 
 			LCResource selectedRes = SelectedResource;
 
@@ -178,12 +178,12 @@ namespace drametro.scheduler.desktop {
 
 				if( selectedRes != null ) {
 					bool isThis      = selectedRes.Guid.Equals( LCSession.CurrentSession.CalendarUser.TherapistGuid );
-					bool canSettings = isThis || isSecertary || selectedRes.IsRoom;
+					bool canSettings = isThis || isSecretary || selectedRes.IsRoom;
 
 					// nur wenn die Ressource die Eigene ist oder der Benutzer die Sekretärin ist dann ist dieser Tab sichtbar
 					_GroupOwnRes.Visible = canSettings;
 
-					_LabelResource.Visible = _LabelStandardResource.Visible = _ResourceComboBox.Visible = isSecertary || selectedRes.IsTherapist;
+					_LabelResource.Visible = _LabelStandardResource.Visible = _ResourceComboBox.Visible = isSecretary || selectedRes.IsTherapist;
 
 					// Bei Admin und wenn die ausgewählte Resource der Raum ist, dann muss der Text bearbeitbar sein. Ansonsten ReadOnly.
 					_TextEditName.ReadOnly = selectedRes.IsRoom == false || isAdmin == false || selectedRes.Aktiv == false;
@@ -201,7 +201,7 @@ namespace drametro.scheduler.desktop {
 									_LabelTextEditName.Text = "Der Therapeuten Name kann nicht geändert werden. Die Farbe kann frei gewählt werden.";
 								}
 							}
-						} else if( isSecertary ) {
+						} else if( isSecretary ) {
 							if( selectedRes.IsRoom )
 								_LabelTextEditName.Text = "Der Name des Raumes kann nur vom Administrator geändert werden. Die Farbe kann frei gewählt werden.";
 							else

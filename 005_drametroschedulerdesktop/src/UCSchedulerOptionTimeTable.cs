@@ -154,7 +154,7 @@ namespace drametro.scheduler.desktop {
                 // The context menu is emptied, so no appointment actions are offered.
                 e.Menu.Items.Clear();
             };
-            ResourceRepository.Repository.SchedulerColorSchemaChanged += () => pRefeshUI();
+            ResourceRepository.Repository.SchedulerColorSchemaChanged += () => pRefreshUI();
         }
 
         #endregion
@@ -232,10 +232,10 @@ namespace drametro.scheduler.desktop {
             // A new timetable starts with no visible selection until the next mouse down.
             _ShowSelection = false;
 
-            pRefeshUI();
+            pRefreshUI();
         }
 
-        private void pRefeshUI() {
+        private void pRefreshUI() {
             _Scheduler.WorkWeekView.LayoutChanged();
 
             SchedulerColorSchema cs = ResourceRepository.Repository.ResourceColorSchema();
@@ -312,7 +312,7 @@ namespace drametro.scheduler.desktop {
             _ButtonSave.Enabled = _ButtonUndo.Enabled = true;
 
             _ShowSelection = false;
-            pRefeshUI();
+            pRefreshUI();
         }
 
         private void pBtnRemoveWorkTimeClick(object sender, EventArgs e) {
@@ -327,7 +327,7 @@ namespace drametro.scheduler.desktop {
             _ButtonSave.Enabled = _ButtonUndo.Enabled = true;
 
             _ShowSelection = false;
-            pRefeshUI();
+            pRefreshUI();
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace drametro.scheduler.desktop
             }
             set
             {
-                this.EditedAppointmentCopy.CustomFields["PersonenIds"] = (object)value;
+                this.EditedAppointmentCopy.CustomFields["PersonenIds"] = value;
             }
         }
 

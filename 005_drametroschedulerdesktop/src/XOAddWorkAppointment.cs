@@ -87,7 +87,7 @@ namespace drametro.scheduler.desktop
             pDelegatePopUpControls();
             pDelegateEditors();
 
-            pInializePatientList();
+            pInitializePatientList();
 
             pInitializeFlyoutPanel();
 
@@ -195,7 +195,7 @@ namespace drametro.scheduler.desktop
 
         }
 
-        void pInializePatientList()
+        void pInitializePatientList()
         {
             _PatientList.ButtonAddPatientCaption = "Neuer Patiententermin";
             _PatientList.NewPatientCreated += (e) => pNewPatientCreated(e);
