@@ -1,6 +1,7 @@
 // Stand-in for DevExpress (not served by any registry): a text editor with buttons at its right edge; a click on one
 // raises ButtonClick.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -31,12 +32,18 @@ namespace DevExpress.XtraEditors
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            foreach (EditorButton button in Properties.Buttons.Where(b => b.Visible).Reverse())
+            pShowButtons(this, Properties.Buttons.Where(b => b.Visible), PerformClick);
+        }
+
+        /// <summary>Docks a button for each given one at the editor's right edge, in their order; a click calls click.</summary>
+        internal static void pShowButtons(Control editor, IEnumerable<EditorButton> buttons, Action<EditorButton> click)
+        {
+            foreach (EditorButton button in buttons.Reverse())
             {
-                var shown = new Button { Dock = DockStyle.Right, Width = Height, Text = button.Caption, Cursor = Cursors.Default, TabStop = false,
+                var shown = new Button { Dock = DockStyle.Right, Width = editor.Height, Text = button.Caption, Cursor = Cursors.Default, TabStop = false,
                                          Image = button.ImageOptions.SvgImage?.Render(button.ImageOptions.SvgImageSize.IsEmpty ? new Size(16, 16) : button.ImageOptions.SvgImageSize, null) };
-                shown.Click += (s, a) => PerformClick(button);
-                Controls.Add(shown);
+                shown.Click += (s, a) => click(button);
+                editor.Controls.Add(shown);
             }
         }
     }

@@ -2,7 +2,6 @@
 // of the item whose value is the edit value, and its popup lists the items to pick from. Buttons other than the combo
 // button show at its right edge; a click on one raises ButtonClick.
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -50,13 +49,7 @@ namespace DevExpress.XtraEditors
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            foreach (EditorButton button in Properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo).Reverse())
-            {
-                var shown = new Button { Dock = DockStyle.Right, Width = Height, Text = button.Caption, Cursor = Cursors.Default, TabStop = false,
-                                         Image = button.ImageOptions.SvgImage?.Render(button.ImageOptions.SvgImageSize.IsEmpty ? new Size(16, 16) : button.ImageOptions.SvgImageSize, null) };
-                shown.Click += (s, a) => PerformClick(button);
-                Controls.Add(shown);
-            }
+            ButtonEdit.pShowButtons(this, Properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo), PerformClick);
         }
 
         protected override string GetDisplayText(object value)
