@@ -373,6 +373,11 @@ namespace CyrivoCore.Tests
             // the services are free again
             Assert.False(Assert.Single(schein.Coll_Leistung.Cast<Leistung>()).HasFaktura);
             Assert.Equal(new[] { "Leistung: New", "Faktura: OP", "Mahnung", "Buchung: Einnahme", "Faktura: Storno", "Buchung: Einnahme" }, pJournal().Select(j => j.Vorgang));
+
+            // a service given twice is listed with its whole amount
+            Serie serie2 = pSerieMitBehandlung(pPos(Anwender.GetPrivatePreisliste(_Anw.Oid), "MT", 30m), out Schein schein2);
+            Assert.Single(schein2.Coll_Leistung.Cast<Leistung>()).Anzahl = 2;
+            Assert.Equal("2 x MT-Einheit (60,00)", pHonorar(serie2).Faktura.ToString());
         }
 
         [Fact]

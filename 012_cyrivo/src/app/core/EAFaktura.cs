@@ -412,8 +412,8 @@ namespace cyrivo.app.core
 
                 foreach (var item in this)
                 {
-                    // Total is the sum of prices, independent of Anzahl.
-                    i += item.Preis.GetValueOrDefault();
+                    // Each service counts with its Anzahl times its Preis.
+                    i += item.GesamtBetrag;
                 }
 
                 return i;
