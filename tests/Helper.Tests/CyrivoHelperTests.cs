@@ -76,6 +76,7 @@ namespace Helper.Tests
             Assert.False(stack.PushNumericValue("Anzahl", 2));
             Assert.True(stack.PushStringValue("Name", "neu"));           // first seen after an edit
             Assert.Equal((2, true), (stack.EditLevel, stack.IsDirty));
+            Assert.Equal((null, (object)1), (stack.PeekOriginalString("Name"), stack.PeekOriginalNumeric("Anzahl")));
 
             Assert.True(stack.UnDo(2));
             Assert.Equal(new[] { ("Name", (object)null, (object)"neu"), ("Anzahl", 1, 2) }, events);

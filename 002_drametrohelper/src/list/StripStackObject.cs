@@ -156,7 +156,8 @@ namespace drametro.helper.list
 		public Object PeekOriginalObject(string tKey)
 		{
 			int vIndex = pGetIndexForKey(tKey);
-			return _OriginalValueStrip[vIndex];
+			// A key first used after an edit has no slot in the shorter original strip: no original value.
+			return vIndex < _OriginalValueStrip.Count ? _OriginalValueStrip[vIndex] : null;
 		}
 		#region UnDo
 
