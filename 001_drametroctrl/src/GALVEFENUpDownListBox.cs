@@ -207,7 +207,16 @@ namespace drametro.ctrl
         /// This Limit will only observed on the method 'AddItem' and will not affect the this.Add method (standard ListBox method).
         /// Set MaxItemCount = 0 to void this restriction.
         /// </summary>
-        public int MaxItemsCount { get; set; }
+        public int MaxItemsCount
+        {
+            get { return _MaxItemsCount; }
+            set
+            {
+                _MaxItemsCount = value;
+                pSetBarButtonAddBehavior();
+            }
+        }
+        private int _MaxItemsCount;
 
         /// <summary>
         /// Gets the index specifying the currently selected item.

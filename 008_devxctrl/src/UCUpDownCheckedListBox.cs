@@ -93,7 +93,14 @@ namespace devx.ctrl {
         /// <returns>(SelectedItem)</returns>
         public IUpDownListBoxItem SelectedItem => _UpDownListBoxControl.SelectedItem as IUpDownListBoxItem;
         /// <summary>Die Maxiamle anzahl der EIntraege in UpDownCheckedListBox</summary>
-        public int MaxItemsCount { get; set; }
+        public int MaxItemsCount {
+            get { return _MaxItemsCount; }
+            set {
+                _MaxItemsCount = value;
+                pSetBarButtonAddBehavior();
+            }
+        }
+        private int _MaxItemsCount;
         private bool _EnableButtonAdd = true;
         [DefaultValue( true )]
         public bool EnableButtonAdd {

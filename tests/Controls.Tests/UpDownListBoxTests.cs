@@ -62,6 +62,8 @@ namespace Controls.Tests
                 pButton(list, "_BarButtonDel").PerformClick();
                 Assert.Equal(new[] { "A", "B", "C", "D" }, list.ItemsRange);
                 Assert.True(pButton(list, "_BarButtonAdd").Enabled);
+                list.MaxItemsCount = 4;
+                Assert.False(pButton(list, "_BarButtonAdd").Enabled);
                 Assert.Equal(new[] { UpDownListBoxButton.Up, UpDownListBoxButton.Down, UpDownListBoxButton.Add, UpDownListBoxButton.Remove }, actions.ToArray());
             }
         }

@@ -50,6 +50,9 @@ namespace DevxCtrl.Tests
             list.ItemCheck += (s, e) => checks++;
             using (Ui.Show(list))
             {
+                Assert.False(pButton(list, "_BarButtonAdd").Enabled);
+                list.MaxItemsCount = 5;
+                Assert.True(pButton(list, "_BarButtonAdd").Enabled);
                 list.CheckedItems = new[] { "C", "X", "A" };
                 Assert.Equal(new[] { "A", "C" }, list.CheckedItems);
                 Assert.Equal(2, checks);
