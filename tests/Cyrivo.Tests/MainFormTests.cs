@@ -150,6 +150,10 @@ namespace Cyrivo.Tests
             // without a layout file no panel is left
             form.RestoreLayoutFromXml(file);
             Assert.Equal(0, manager.Panels.Count);
+            // a layout file that is no XML counts as none
+            System.IO.File.WriteAllText(file.FullPath, "kein XML");
+            form.RestoreLayoutFromXml(file);
+            System.IO.File.Delete(file.FullPath);
         }
     }
 }

@@ -9,8 +9,8 @@ namespace cyrivo.winform {
     private DockManager _DockManager;
 
     /// <summary>
-    /// A layout exception during setup is swallowed, leaving the reader null; later members then
-    /// throw NullReferenceException.
+    /// A layout exception during setup is swallowed, leaving the reader null; such a layout
+    /// counts as no layout file.
     /// </summary>
     public DockPanelLayoutReader(DockManager dockManager, File configFile) {
       try {
@@ -21,7 +21,7 @@ namespace cyrivo.winform {
     }
 
     public bool LayoutFileExists {
-      get { return _XMLSideBarLayoutReader.XmlFileExists; }
+      get { return _XMLSideBarLayoutReader != null && _XMLSideBarLayoutReader.XmlFileExists; }
     }
 
     public void ReStoreAllDockPanels() {
