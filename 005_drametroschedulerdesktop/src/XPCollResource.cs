@@ -115,7 +115,8 @@ namespace drametro.scheduler.desktop
         void pAddingNewRoom(object sender, AddingNewEventArgs e)
         {
             LCResource newRoomResource = (LCResource)e.NewObject;
-            if (!newRoomResource.IsRoom) 
+            // AddNew hands in no object: a room comes only through CreateNewLCRoomResource.
+            if (newRoomResource == null || !newRoomResource.IsRoom)
             {
                 // The pending object is cancelled before throwing so no placeholder row stays in
                 // the bound list.

@@ -94,6 +94,9 @@ namespace SchedulerDesktop.Tests {
             Reconnect();
             Assert.Equal(new[] { "Berger", "Huber" }, Res.LCTherapistResources.Select(r => r.Name));
             Assert.Equal(new[] { "Raum 1", "Raum 2" }, Res.LCRoomResources.Select(r => r.Name));
+            // a bound grid's AddNew hands in no room: refused, the list stays
+            Assert.Equal("Es muss ein Raum hinzugefügt werden.", Assert.Throws<Exception>(() => Res.LCRoomResources.AddNew()).Message);
+            Assert.Equal(2, Res.LCRoomResources.Count);
             LCTherapist anna = Res.GetLCTherapist(_Anna.Guid);
             Assert.Equal("Anna", anna.FirstName);
             Assert.Equal("Raum 2", Res.GetDefaultLCResource(anna.Resource.Oid).Name);
