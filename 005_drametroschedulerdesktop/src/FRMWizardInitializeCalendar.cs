@@ -158,10 +158,14 @@ namespace drametro.scheduler.desktop {
                 }
             } else if(e.PrevPage == _PageJoinCalendar) {
                 if(e.Direction == Direction.Forward) {
-                    // A secretary skips both the data-protection and the migration page.
+                    // A secretary skips both the data-protection and the migration page; a
+                    // therapist accepts the data protection first, as the welcome page lists.
                     if(_MainUser.IsMainSecretary) {
                         e.Page = _PageSummary;
                         pInitializePage7Summary();
+                    } else if(_MainUser.IsMainTherapist) {
+                        e.Page = _PageDSGVO;
+                        pInitializePage5DSGVO();
                     } else if(_MainUser.GetAppointmentCountToMigrate() > 0) {
                         e.Page = _PageMigrateData;
                         pInitializePage6Migration();

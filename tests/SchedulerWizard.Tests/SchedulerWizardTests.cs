@@ -126,6 +126,7 @@ namespace SchedulerWizard.Tests {
                     return pNext("_PageNewUser");
                 },
                 () => { seen.Add(pFind<LabelControl>("_LabelCalendarJoinInfo").Text); return pNext("_PageJoinCalendar"); },
+                () => { pFind<CheckEdit>("_CheckDSGVO").Checked = true; return pNext("_PageDSGVO"); },
                 () => { pFind<RadioGroup>("_CheckMigrateAppmts").SelectedIndex = 0; return pNext("_PageMigrateData"); },
                 () => pClick("_BtnPushExecute"),
                 () => pClick("_BtnPrintCrededials"),
