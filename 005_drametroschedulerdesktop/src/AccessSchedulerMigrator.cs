@@ -198,7 +198,10 @@ namespace drametro.scheduler.desktop
                     // logged-in user for each therapist.
                     pMigrateTherapistPermissions(migratingTherapist, calendarUser);
 
+                    // The patients' new guids are written locally in an Access transaction that
+                    // commits and rolls back with the server transaction.
                     Session.CurrentSession.BeginTransaction();
+                    _AccessTransaction = AccessConnection.DbConnection.BeginTransaction();
                     var serverPatients = pMigratePatients(migratingTherapist);
                     // Patients are always migrated, while appointments are only migrated when
                     // asked, and then inside the same transaction as the patients.
@@ -207,6 +210,7 @@ namespace drametro.scheduler.desktop
                         pMigrateAppointments(serverPatients);
                     }
                     Session.CurrentSession.CommitTransaction();
+                    _AccessTransaction.Commit();
                 }
                 else
                 {
@@ -226,6 +230,7 @@ namespace drametro.scheduler.desktop
                 catch (Exception)
                 {
                 }
+                if (_AccessTransaction != null) _AccessTransaction.Rollback();
                 throw;
             }
             finally
@@ -475,6 +480,7 @@ namespace drametro.scheduler.desktop
             {
                 using (var localCmd = AccessConnection.DbConnection.CreateCommand())
                 {
+                    localCmd.Transaction = _AccessTransaction;
                     localCmd.CommandText = $"UPDATE {AccessDBMinister.TABLE_MAIN_PATIENT} SET PersonGuid = ? WHERE EDVNr = ?;";
 
                     var param = localCmd.CreateParameter();

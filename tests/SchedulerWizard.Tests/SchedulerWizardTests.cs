@@ -179,6 +179,21 @@ namespace SchedulerWizard.Tests {
             Assert.Empty(pQuery(pCalendarDatabase(), "SELECT revision_id FROM room"));
         }
 
+        [Fact]
+        public void MigrationErrorAfterThePatients_LeavesNoPatientGuidInAccess() {
+            pQuery(_Mdb, "INSERT INTO Termine SELECT 6, 1, NULL, NULL, StartDatum, NULL, 'ohne Ende', 1, 0 FROM Termine WHERE TerminID = 1");
+            AccessConnection.ConnectAndOpenDataBase(_Mdb, "geheim");
+            var admin = new AccessUser(1);
+            var executor = new AccessMaintenanceExecutor(admin);
+            executor.CreateUser("ABerger", USER_PWD);
+            executor.CreateCalendarWithAdminUser("PraxisBerger", CALENDAR_PWD);
+
+            // a note without an end stops the migration after the patients: they go back on the server and in Access
+            Assert.ThrowsAny<Exception>(() => AccessSchedulerMigrator.GetMigrator(admin).MigrateDataToOnlineScheduler(CalendarUserRole.Admin, true));
+            Assert.Empty(pQuery(pCalendarDatabase(), "SELECT revision_id FROM patient"));
+            Assert.Empty(pQuery(_Mdb, "SELECT EDVNr FROM Patienten WHERE PersonGuid IS NOT NULL"));
+        }
+
         /// <summary>The admin's calendar as the wizard leaves it (server, Access rows, migration), without the wizard.</summary>
         string pCreateCalendarAsAdmin() {
             AccessConnection.ConnectAndOpenDataBase(_Mdb, "geheim");
