@@ -1011,12 +1011,13 @@ namespace cyrivo.xpo
 		{
 			get
 			{
+				// _IsDirtyDetecting guards against re-entry: a child that asks its parent for
+				// IsDirty while this check runs gets false instead of recursing endlessly. The
+				// re-entrant call returns before the try, so it leaves the outer check's flag set.
+				if (_IsDirtyDetecting || IsLoading || IsDeleted || IsEmpty)
+					return false;
 				try
 				{
-					// _IsDirtyDetecting guards against re-entry: a child that asks its parent for
-					// IsDirty while this check runs gets false instead of recursing endlessly.
-					if (_IsDirtyDetecting || IsLoading || IsDeleted || IsEmpty)
-						return false;
 					_IsDirtyDetecting = true;
 
 					if (IsDirtyProperties)

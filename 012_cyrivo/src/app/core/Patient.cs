@@ -265,13 +265,13 @@ namespace cyrivo.app.core
         {
             get
             {
+                // The guard stops endless recursion when checking the person for changes leads
+                // back to this patient's IsDirty; it returns before the try, so the flag stays set.
+                if (_IsDirtyDetecting)
+                    return false;
+
                 try
                 {
-                    // The guard stops endless recursion when checking the person for changes leads
-                    // back to this patient's IsDirty.
-                    if (_IsDirtyDetecting)
-                        return false;
-
                     _IsDirtyDetecting = true;
                     // A patient counts as changed when only its person has changed, so editing the
                     // name or birth date still marks the patient for saving.
