@@ -41,13 +41,12 @@ namespace drametro.scheduler.desktop {
 					RoomGalleryItemGroup.ReOrganize(LCDBMinister.CollLCResourceSetting.RoomsResourceSetting, _CheckedImage, _UnCheckedImage);
 				}
 				// After any list change, all entries shown in both galleries are checked; if none
-				// is visible, the first therapist entry is made visible and committed. This
-				// assumes the therapist gallery holds at least one item, otherwise indexing
-				// Items[0] throws.
+				// is visible, the first therapist entry is made visible and committed. Without a
+				// therapist entry there is none to show.
 				bool BlAtLeastOneResourceSettingIsVisible = false; // at least one setting has to be visible, otherwise problems with scheduler ctrl
 				foreach (ResourceGalleryItem item in TherapistGalleryItemGroup.Items) BlAtLeastOneResourceSettingIsVisible |= item.ResourceSetting.Visible;
 				foreach (ResourceGalleryItem item in RoomGalleryItemGroup.Items) BlAtLeastOneResourceSettingIsVisible |= item.ResourceSetting.Visible;
-				if (!BlAtLeastOneResourceSettingIsVisible) {
+				if (!BlAtLeastOneResourceSettingIsVisible && TherapistGalleryItemGroup.Items.Count > 0) {
 					((ResourceGalleryItem)TherapistGalleryItemGroup.Items[0]).ResourceSetting.Visible = true;
 					LCDBMinister.CommitChanges();
 				}
