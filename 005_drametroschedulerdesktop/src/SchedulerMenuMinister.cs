@@ -260,15 +260,18 @@ namespace drametro.scheduler.desktop
             {
                 try
                 {
-                    // This cast gives null when the active print style is not a DailyPrintStyle,
-                    // and the next line then throws; the catch below reports that as a message.
+                    // Only a daily print style gets these fonts; any other active style is
+                    // exported as it is set.
                     var _DailyPrintStyle = Scheduler.ActivePrintStyle as DailyPrintStyle;
-                    _DailyPrintStyle.AppointmentFont = new System.Drawing.Font("Arial", 8, FontStyle.Regular);
-                    _DailyPrintStyle.HeadingsFont = new System.Drawing.Font("Arial", 10, FontStyle.Regular);
-                    _DailyPrintStyle.CalendarHeaderVisible = false;
-                    // These settings change the scheduler's active print style itself, so they
-                    // also apply to later prints.
-                    _DailyPrintStyle.PrintAllAppointments = false;
+                    if (_DailyPrintStyle != null)
+                    {
+                        _DailyPrintStyle.AppointmentFont = new System.Drawing.Font("Arial", 8, FontStyle.Regular);
+                        _DailyPrintStyle.HeadingsFont = new System.Drawing.Font("Arial", 10, FontStyle.Regular);
+                        _DailyPrintStyle.CalendarHeaderVisible = false;
+                        // These settings change the scheduler's active print style itself, so they
+                        // also apply to later prints.
+                        _DailyPrintStyle.PrintAllAppointments = false;
+                    }
 
                     // A fresh PrintingSystem is created per export, so each export builds its own
                     // document.
