@@ -168,11 +168,7 @@ namespace SchedulerWizard.Tests {
         public void MigrationError_IsRolledBackAndReported() {
             pQuery(_Mdb, "DELETE FROM ZeitplanEinträge WHERE ZeitplanID = 2");
             pQuery(_Mdb, "DELETE FROM Zeitpläne WHERE ZeitplanID = 2");
-            AccessConnection.ConnectAndOpenDataBase(_Mdb, "geheim");
-            var admin = new AccessUser(1);
-            var executor = new AccessMaintenanceExecutor(admin);
-            executor.CreateUser("ABerger", USER_PWD);
-            executor.CreateCalendarWithAdminUser("PraxisBerger", CALENDAR_PWD);
+            AccessUser admin = pAdminWithCalendar();
 
             // Raum 2's time table is gone: the migration stops there
             Assert.ThrowsAny<Exception>(() => AccessSchedulerMigrator.GetMigrator(admin).MigrateDataToOnlineScheduler(CalendarUserRole.Admin, true));
@@ -182,11 +178,7 @@ namespace SchedulerWizard.Tests {
         [Fact]
         public void MigrationErrorAfterThePatients_LeavesNoPatientGuidInAccess() {
             pQuery(_Mdb, "INSERT INTO Termine SELECT 6, 1, NULL, NULL, StartDatum, NULL, 'ohne Ende', 1, 0 FROM Termine WHERE TerminID = 1");
-            AccessConnection.ConnectAndOpenDataBase(_Mdb, "geheim");
-            var admin = new AccessUser(1);
-            var executor = new AccessMaintenanceExecutor(admin);
-            executor.CreateUser("ABerger", USER_PWD);
-            executor.CreateCalendarWithAdminUser("PraxisBerger", CALENDAR_PWD);
+            AccessUser admin = pAdminWithCalendar();
 
             // a note without an end stops the migration after the patients: they go back on the server and in Access
             Assert.ThrowsAny<Exception>(() => AccessSchedulerMigrator.GetMigrator(admin).MigrateDataToOnlineScheduler(CalendarUserRole.Admin, true));
@@ -194,13 +186,19 @@ namespace SchedulerWizard.Tests {
             Assert.Empty(pQuery(_Mdb, "SELECT EDVNr FROM Patienten WHERE PersonGuid IS NOT NULL"));
         }
 
-        /// <summary>The admin's calendar as the wizard leaves it (server, Access rows, migration), without the wizard.</summary>
-        string pCreateCalendarAsAdmin() {
+        /// <summary>The admin's user and calendar on the server and in the Access rows, not yet migrated.</summary>
+        AccessUser pAdminWithCalendar() {
             AccessConnection.ConnectAndOpenDataBase(_Mdb, "geheim");
             var admin = new AccessUser(1);
             var executor = new AccessMaintenanceExecutor(admin);
             executor.CreateUser("ABerger", USER_PWD);
             executor.CreateCalendarWithAdminUser("PraxisBerger", CALENDAR_PWD);
+            return admin;
+        }
+
+        /// <summary>The admin's calendar as the wizard leaves it (server, Access rows, migration), without the wizard.</summary>
+        string pCreateCalendarAsAdmin() {
+            AccessUser admin = pAdminWithCalendar();
             AccessSchedulerMigrator.GetMigrator(admin).MigrateDataToOnlineScheduler(CalendarUserRole.Admin, true);
             admin.SetMigrationState(MigrationState.Migrated);
             pNewProcess();
