@@ -547,12 +547,13 @@ namespace drametro.scheduler.desktop {
                 }
                 credentials.Add(@"\pard\sa200\sl276\slmult1\f0\fs22\lang7 Der Online Kalender wird mit folgenden Zugangsdaten eingerichtet:\par");
                 // Doubled backslashes produce the RTF control words \tab, \b and \par in the
-                // interpolated string.
-                credentials.Add($"Benutzername\\tab\\b {_TextUserName.EditValue}\\b0\\par");
-                credentials.Add($"Benutzerpasswort\\tab\\b {_TextUserPwd.EditValue}\\b0\\par");
+                // interpolated string. A backslash or brace in a value is escaped, so it prints as
+                // typed.
+                credentials.Add($"Benutzername\\tab\\b {pRtfText(_TextUserName.EditValue)}\\b0\\par");
+                credentials.Add($"Benutzerpasswort\\tab\\b {pRtfText(_TextUserPwd.EditValue)}\\b0\\par");
                 if(_MainUser.IsMainAdmin) {
-                    credentials.Add($"Kalendername\\tab\\b {_TextCalendarName.EditValue}\\b0\\par");
-                    credentials.Add($"Kalenderpasswort\\tab\\b {_TextCalendarPwd.EditValue}\\b0\\par");
+                    credentials.Add($"Kalendername\\tab\\b {pRtfText(_TextCalendarName.EditValue)}\\b0\\par");
+                    credentials.Add($"Kalenderpasswort\\tab\\b {pRtfText(_TextCalendarPwd.EditValue)}\\b0\\par");
                 }
                 if(clipBoard) {
                     credentials.Add("}");
@@ -569,6 +570,10 @@ namespace drametro.scheduler.desktop {
                 }
             }
             return credentials.Join(Environment.NewLine);
+        }
+
+        private static string pRtfText(object value) {
+            return Convert.ToString(value).Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}");
         }
 
         private void pBtnPushExecute(object sender, EventArgs e) {

@@ -28,11 +28,11 @@ namespace SchedulerWizard.Tests {
     /// </summary>
     public class SchedulerWizardTests : IDisposable {
         const string USER_PWD = "Geheim-Passwort-2024";
-        const string CALENDAR_PWD = "Kalender-Geheim-77";
+        const string CALENDAR_PWD = @"Kalender{Geheim}\77";
         readonly string _Folder = Path.Combine(Path.GetTempPath(), "drametro-" + Guid.NewGuid().ToString("N"));
         readonly string _Mdb;
         readonly ServerStandIn _Server;
-        string _PrintCode;
+        string _PrintCode, _PrintedText;
 
         public SchedulerWizardTests() {
             _Mdb = Path.Combine(_Folder, "Praxis.mdb");
@@ -94,6 +94,7 @@ namespace SchedulerWizard.Tests {
                 "falscher Druck-Code, Kalender erstellen: False",
                 "_PageComplete",
                 "Online Kalender: LCTherapistUser" }, seen);
+            Assert.Contains("Kalenderpasswort\t" + CALENDAR_PWD, _PrintedText);
             // the Access rows: the user, the calendar with its admin, the new guids of therapist, rooms and patients
             Assert.Equal(new[] { "ABerger -1" }, pQuery(_Mdb, "SELECT drametro_user_name, migrationState FROM Therapeuten_drametro_user"));
             Assert.Equal(new[] { "PraxisBerger 1 0" }, pQuery(_Mdb, "SELECT display_name, ThpNr, role FROM online_calendar JOIN online_calendar_user USING (db_guid)"));
@@ -276,7 +277,8 @@ namespace SchedulerWizard.Tests {
         /// <summary>Runs while the print preview is open: reads the print code from the document and prints it.</summary>
         bool pPrintFromPreview() {
             PrintPreviewFormEx preview = Application.OpenForms.OfType<PrintPreviewFormEx>().Single();
-            _PrintCode = Regex.Match(preview.Controls.OfType<RichTextBox>().Single().Text, @"Druck-Code: (\w+)").Groups[1].Value;
+            _PrintedText = preview.Controls.OfType<RichTextBox>().Single().Text;
+            _PrintCode = Regex.Match(_PrintedText, @"Druck-Code: (\w+)").Groups[1].Value;
             preview.Controls.OfType<Button>().Single(b => b.Text == "Drucken").PerformClick();
             return true;
         }
