@@ -108,8 +108,9 @@ namespace cyrivo.app.core
     /// </summary>
     public class VPOperator
     {
-        public VPOperator()
+        public VPOperator(VPContract contract)
         {
+            this.VPContract = contract;
         }
 
         /// <summary>
