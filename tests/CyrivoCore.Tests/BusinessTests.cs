@@ -600,6 +600,11 @@ namespace CyrivoCore.Tests
             Assert.Equal(new DateTime(1980, 1, 1), p.GetOriginalValue<DateTime?>("Geburtsdatum"));
             Assert.Equal((int)Sex.Weiblich, p.GetOriginalValue<int?>("Geschlecht"));
             Assert.Equal("Huber", p.GetOriginalValue<string>("Nachname"));
+            // two unsaved parents share the new Oid, yet the second one replaces the first
+            Zuweiser zuweiser = pNeu<Zuweiser>(z => z.Arzt = Factory.XPO.NewEO<Arzt>(_S), _S);
+            Arzt zweiter = Factory.XPO.NewEO<Arzt>(_S);
+            zuweiser.Arzt = zweiter;
+            Assert.Same(zweiter, zuweiser.Arzt);
         }
     }
 }

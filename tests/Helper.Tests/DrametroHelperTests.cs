@@ -73,6 +73,7 @@ namespace Helper.Tests
             Assert.True(Numeric.IsGreater(2.0, 1.0));
             Assert.False(Numeric.IsGreater(1f, 2f, Numeric.FloatEpsilonDefault));
             Assert.True(cyrivo.helper.Numeric.IsLess(1f, 2f));
+            Assert.False(cyrivo.helper.Numeric.IsGreater(1f, (float?)2f));
             Assert.False(cyrivo.helper.Numeric.IsGreater(1.0, 2.0));
         }
 
